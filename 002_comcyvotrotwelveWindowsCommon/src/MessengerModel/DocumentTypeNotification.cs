@@ -1,0 +1,10 @@
+namespace com.cyvotro.twelve.Windows.Common.MessengerModel
+{
+    /// <summary>
+    /// Create a new DocumentTypeNotification class 
+    /// </summary>
+    public class DocumentTypeNotification : BaseNotification
+    {
+       
+    }
+}

@@ -1,0 +1,10 @@
+namespace com.cyvotro.twelve.Windows.Common.MessengerModel
+{
+    /// <summary>
+    /// Create a new PollNotification class 
+    /// </summary>
+    public class PollNotification : BaseNotification
+    {
+        
+    }
+}
