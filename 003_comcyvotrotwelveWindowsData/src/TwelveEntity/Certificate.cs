@@ -6,9 +6,6 @@ using System.Data.Entity;
 
 
 
-using com.cyvotro.twelve.Windows.Data.DataAccess;
-using com.cyvotro.twelve.Windows.Extension;
-using com.cyvotro.twelve.Windows.Http.PublicService;
 using com.cyvotro.twelve.Windows.Security;
 
 namespace com.cyvotro.twelve.Windows.Data.TwelveEntity

@@ -5,8 +5,6 @@ using System.Linq.Expressions;
 using SQLite.CodeFirst;
 
 
-using com.cyvotro.twelve.Windows.Data.DataAccess;
-using com.cyvotro.twelve.Windows.Http.PublicService;
 using com.cyvotro.twelve.Windows.Security;
 
 namespace com.cyvotro.twelve.Windows.Data.TwelveEntity

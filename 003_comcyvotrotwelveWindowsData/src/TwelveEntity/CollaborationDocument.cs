@@ -6,9 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 
 
-using com.cyvotro.twelve.Windows.Data.DataAccess;
 using com.cyvotro.twelve.Windows.Data.Helper;
-using com.cyvotro.twelve.Windows.Http.PublicService;
 using SQLite.CodeFirst;
 
 namespace com.cyvotro.twelve.Windows.Data.TwelveEntity

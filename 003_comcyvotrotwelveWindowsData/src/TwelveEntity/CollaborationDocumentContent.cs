@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
 
-using com.cyvotro.twelve.Windows.Data.DataAccess;
 using SQLite.CodeFirst;
 
 

@@ -3,9 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq.Expressions;
 using SQLite.CodeFirst;
-using com.cyvotro.twelve.Windows.Data.DataAccess;
 using com.cyvotro.twelve.Windows.Data.Helper;
-using com.cyvotro.twelve.Windows.Http.PublicService;
 using com.cyvotro.twelve.Windows.Security;
 
 namespace com.cyvotro.twelve.Windows.Data.TwelveEntity

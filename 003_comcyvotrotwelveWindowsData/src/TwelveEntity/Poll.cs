@@ -351,7 +351,7 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         /// <summary>
         /// Bookmarks on the poll or on any of its documents count.
         /// </summary>
-        public bool HasBookmarks { get { return BaseBookmarks.Any() || PollDocuments.Any(p => p.HasBookmarks); } }
+        public override bool HasBookmarks { get { return BaseBookmarks.Any() || PollDocuments.Any(p => p.HasBookmarks); } }
 
         public bool IsSecretValue { get { return IsSecret == true; } }
 
@@ -359,7 +359,7 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
 		/// Annotations count when the poll content has non-empty annotation data or when any
 		/// document has annotations.
 		/// </summary>
-		public bool HasAnnotations { get { return (BaseDocumentContent.AnnotationData != null && BaseDocumentContent.AnnotationData.Length > 0) || PollDocuments.Any(p => p.HasAnnotations); } }
+		public override bool HasAnnotations { get { return (BaseDocumentContent.AnnotationData != null && BaseDocumentContent.AnnotationData.Length > 0) || PollDocuments.Any(p => p.HasAnnotations); } }
 
 		public override void Refresh()
 		{

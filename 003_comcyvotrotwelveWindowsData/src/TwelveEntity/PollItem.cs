@@ -175,11 +175,11 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
             {
                 // Wenn die Abstimmung noch nicht abgeschlossen ist.
                 if (Poll.PollStatus != PollStatus.Ended)
-                    return Common.Enums.PollItemDecision.None;
+                    return Common.Enums.PollItemDecision.OnGoing;
 
                 // Wenn die "Stimmenmindestzahl" nicht erreicht wurde.
                 if (Validity == PollItemValidity.NotValid)
-                    return Common.Enums.PollItemDecision.NotEnoughVotes;
+                    return Common.Enums.PollItemDecision.NotValid;
 
                 // Ermitteln der JA- und NEIN-Stimmen.
                 var numberOfYesVotes   = YesPollVotes. Count();
@@ -190,11 +190,11 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
                     return Common.Enums.PollItemDecision.Yes;
                 // Equal counts, including zero against zero, give a draw.
                 if (numberOfYesVotes == numberOfNoVotes)
-                    return Common.Enums.PollItemDecision.Draw;
+                    return Common.Enums.PollItemDecision.Undecided;
                 if (numberOfYesVotes < numberOfNoVotes)
                     return Common.Enums.PollItemDecision.No;
                 
-                return Common.Enums.PollItemDecision.None;
+                return Common.Enums.PollItemDecision.OnGoing;
             }
         }
 

@@ -1,0 +1,316 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using com.cyvotro.twelve.Windows.Data.TenantEntity;
+using com.cyvotro.twelve.Windows.Utility;
+
+namespace com.cyvotro.twelve.Windows.Data.Helper
+{
+	/// <summary>
+	/// The texts of the user interface, taken from the translations of the current tenant
+	/// (<see cref="TenantDataLayer.CurrentTenant"/>).
+	/// </summary>
+	/// <remarks>
+	/// <para>
+	/// Each text property returns the text of the tenant's translation whose Control equals the
+	/// property name, in the current <see cref="Language"/> (its two-letter code, see
+	/// <see cref="LanguageHelper.GetCultureInfo"/>); failing that in the
+	/// <see cref="DefaultLanguage"/>; failing that the English text written in this class. Without
+	/// a current tenant the English text is returned.
+	/// </para>
+	/// <para>
+	/// The server sends the translations as the attachment of its system parameter
+	/// "translations" (<see cref="UpdateTranslations"/>). The attachment is UTF-8 text (a byte
+	/// order mark is allowed) with one translation per line:
+	/// <code>language;screen;control;text</code>
+	/// language is a two-letter code ("de", "en", "fr"), screen names the screen the text is
+	/// shown on (informational only), control is the property name (for example LabelPoll), and
+	/// text is everything after the third ';', so it may itself contain ';'. The two characters
+	/// \n in the text stand for a line break. Fields are trimmed. Empty lines and lines starting
+	/// with '#' are skipped, and so are lines with fewer than three ';'. The Id of each
+	/// translation is its line number (counted from 1); when a control appears twice for the same
+	/// language, the later line wins. Example:
+	/// <code>
+	/// # language;screen;control;text
+	/// de;Poll;LabelPoll;Abstimmung
+	/// en;Poll;LabelPoll;Poll
+	/// </code>
+	/// </para>
+	/// </remarks>
+	public class Translations : INotifyPropertyChanged
+	{
+		private static Translations _instance;
+
+		private readonly object _lock = new object();
+		private Languages _language;
+		private Tenant _loadedTenant;
+		private Dictionary<string, string> _texts;
+
+		public event PropertyChangedEventHandler PropertyChanged;
+
+		/// <summary>
+		/// The instance, created on first access.
+		/// </summary>
+		public static Translations Instance => _instance ?? (_instance = new Translations());
+
+		/// <summary>
+		/// The language is taken from the UI culture of the creating thread, which the App sets
+		/// from its language setting at startup.
+		/// </summary>
+		private Translations()
+		{
+			_language = LanguageHelper.GetLanguage(CultureInfo.CurrentUICulture);
+		}
+
+		/// <summary>
+		/// Makes the next read load the texts again, in the language of the calling thread's
+		/// current UI culture, and tells every listener that all texts may have changed. The
+		/// instance itself is kept, so handlers attached to <see cref="PropertyChanged"/> stay
+		/// attached.
+		/// </summary>
+		public static void Reset()
+		{
+			Translations instance = _instance;
+			if (instance == null)
+			{
+				return;
+			}
+			lock (instance._lock)
+			{
+				instance._language = LanguageHelper.GetLanguage(CultureInfo.CurrentUICulture);
+				instance._texts = null;
+				instance._loadedTenant = null;
+			}
+			instance.OnAllPropertiesChanged();
+		}
+
+		/// <summary>
+		/// Gets or sets the language of the texts. It starts as the language of the current UI
+		/// culture (System when that is neither German, English nor French).
+		/// </summary>
+		public Languages Language
+		{
+			get { return _language; }
+			set
+			{
+				lock (_lock)
+				{
+					if (_language == value)
+					{
+						return;
+					}
+					_language = value;
+					_texts = null;
+				}
+				OnAllPropertiesChanged();
+			}
+		}
+
+		/// <summary>
+		/// Gets the language whose texts are used when the current language has none.
+		/// </summary>
+		public Languages DefaultLanguage => LanguageHelper.DefaultLanguage;
+
+		/// <summary>
+		/// Replaces the translations of the current tenant with those in the attachment of the
+		/// server's "translations" system parameter, and saves them. The format is described on
+		/// this class. A null attachment, or no current tenant, changes nothing.
+		/// </summary>
+		/// <param name="attachment">The attachment: UTF-8 text, one translation per line.</param>
+		public void UpdateTranslations(byte[] attachment)
+		{
+			if (attachment == null)
+			{
+				return;
+			}
+			Tenant tenant = TenantDataLayer.Instance.CurrentTenant;
+			if (tenant == null)
+			{
+				Logger.Instance.Log(Level.Warning, "Translations.UpdateTranslations", "No current tenant, translations skipped.");
+				return;
+			}
+
+			List<Translation> translations = Parse(attachment, tenant.Id);
+
+			// Old and new rows can share a key, so the old ones are deleted and saved first.
+			var set = TenantDataLayer.Instance.Translations;
+			set.RemoveRange(set.Where(t => t.IdTenant == tenant.Id).ToList());
+			TenantDataLayer.Instance.SaveChanges();
+			set.AddRange(translations);
+			TenantDataLayer.Instance.SaveChanges();
+			Logger.Instance.Log(Level.Info, "Translations.UpdateTranslations", "{0} translations saved.", translations.Count);
+
+			lock (_lock)
+			{
+				_texts = null;
+			}
+			OnAllPropertiesChanged();
+		}
+
+		/// <summary>
+		/// Reads the translations of an attachment in the format described on this class.
+		/// </summary>
+		internal static List<Translation> Parse(byte[] attachment, int idTenant)
+		{
+			var translations = new List<Translation>();
+			using (var reader = new StreamReader(new MemoryStream(attachment), Encoding.UTF8, true))
+			{
+				int lineNumber = 0;
+				string line;
+				while ((line = reader.ReadLine()) != null)
+				{
+					lineNumber++;
+					if (string.IsNullOrWhiteSpace(line) || line.TrimStart().StartsWith("#"))
+					{
+						continue;
+					}
+					string[] fields = line.Split(new[] { ';' }, 4);
+					if (fields.Length < 4 || string.IsNullOrWhiteSpace(fields[0]) || string.IsNullOrWhiteSpace(fields[2]))
+					{
+						Logger.Instance.Log(Level.Warning, "Translations.Parse", "Line {0} skipped: {1}", lineNumber, line);
+						continue;
+					}
+					translations.Add(new Translation
+					{
+						Id = lineNumber,
+						IdTenant = idTenant,
+						Language = fields[0].Trim().ToLowerInvariant(),
+						Screen = fields[1].Trim(),
+						Control = fields[2].Trim(),
+						TranslatedText = fields[3].Trim().Replace("\\n", Environment.NewLine)
+					});
+				}
+			}
+			return translations;
+		}
+
+		/// <summary>
+		/// Looks up the text of a control; see the class remarks.
+		/// </summary>
+		/// <param name="defaultText">The English text used when the tenant has none.</param>
+		/// <param name="control">The control, by default the name of the calling property.</param>
+		private string Get(string defaultText, [CallerMemberName] string control = null)
+		{
+			Tenant tenant;
+			try
+			{
+				tenant = TenantDataLayer.Instance.CurrentTenant;
+			}
+			catch (Exception ex)
+			{
+				Logger.Instance.Log(Level.Warning, "Translations.Get", ex);
+				return defaultText;
+			}
+			if (tenant == null || control == null)
+			{
+				return defaultText;
+			}
+
+			Dictionary<string, string> texts;
+			lock (_lock)
+			{
+				if (_texts == null || !ReferenceEquals(_loadedTenant, tenant))
+				{
+					_texts = Load(tenant);
+					_loadedTenant = tenant;
+				}
+				texts = _texts;
+			}
+
+			string text;
+			return texts.TryGetValue(control, out text) ? text : defaultText;
+		}
+
+		/// <summary>
+		/// Loads the texts of a tenant by control: those of the default language, overwritten by
+		/// those of the current language. Empty texts are left out, so they fall back.
+		/// </summary>
+		private Dictionary<string, string> Load(Tenant tenant)
+		{
+			var texts = new Dictionary<string, string>(StringComparer.Ordinal);
+			try
+			{
+				string language = LanguageHelper.GetCultureInfo(_language).TwoLetterISOLanguageName.ToLowerInvariant();
+				string defaultLanguage = LanguageHelper.GetCultureInfo(DefaultLanguage).TwoLetterISOLanguageName.ToLowerInvariant();
+				int idTenant = tenant.Id;
+				List<Translation> rows = TenantDataLayer.Instance.Translations
+					.Where(t => t.IdTenant == idTenant && (t.Language == language || t.Language == defaultLanguage))
+					.ToList();
+				foreach (Translation row in rows
+					.Where(t => !string.IsNullOrEmpty(t.Control) && !string.IsNullOrEmpty(t.TranslatedText))
+					.OrderBy(t => t.Language == language ? 1 : 0)
+					.ThenBy(t => t.Id))
+				{
+					texts[row.Control] = row.TranslatedText;
+				}
+			}
+			catch (Exception ex)
+			{
+				Logger.Instance.Log(Level.Warning, "Translations.Load", ex);
+			}
+			return texts;
+		}
+
+		/// <summary>
+		/// Raises <see cref="PropertyChanged"/> once for each public property, so listeners that
+		/// watch a single name (the App's main window watches TabBarItemVoting) hear it too.
+		/// </summary>
+		private void OnAllPropertiesChanged()
+		{
+			foreach (PropertyInfo property in GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+			{
+				OnPropertyChanged(property.Name);
+			}
+		}
+
+		protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
+		{
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+		}
+
+		#region Texts
+
+		/// <summary>
+		/// Type shown for an agenda item in search results.
+		/// </summary>
+		public string LabelCaptionAgenda => Get("Agenda");
+
+		/// <summary>
+		/// Caption of the group of personal files of a meeting.
+		/// </summary>
+		public string LabelCaptionMyFiles => Get("My files");
+
+		/// <summary>
+		/// Type shown for a collaboration document.
+		/// </summary>
+		public string LabelCollaborationDocument => Get("Collaboration document");
+
+		/// <summary>
+		/// Type shown for a personal file.
+		/// </summary>
+		public string LabelMyFile => Get("My file");
+
+		/// <summary>
+		/// Type shown for a poll and a poll document.
+		/// </summary>
+		public string LabelPoll => Get("Poll");
+
+		/// <summary>
+		/// Type shown for a signature document.
+		/// </summary>
+		public string LabelSignatureDocument => Get("Signature document");
+
+		/// <summary>
+		/// Type shown for a task document.
+		/// </summary>
+		public string LabelTaskDocument => Get("Task document");
+
+		#endregion // Texts
+	}
+}
