@@ -1511,7 +1511,7 @@ namespace com.cyvotro.twelve.Windows.Sync
                 AgendaType agendaType = new AgendaType
                 {
                     PreVoteResult = LicensingService.LicenseMeetingMinutes ? agenda.PreVoteResult : null,
-                    PostVoteResult = LicensingService.LicenseMeetingMinutes ? agenda.PreVoteResult : null,
+                    PostVoteResult = LicensingService.LicenseMeetingMinutes ? agenda.PostVoteResult : null,
                     AgendaId = agenda.AgendaId.Value,
                     Minutes = LicensingService.LicenseMeetingMinutes ? agenda.Minutes : null,
                     AgendaNotes = agenda.AgendaNotes

@@ -15,6 +15,8 @@ using com.cyvotro.twelve.Windows.Sync.TwelveServiceReference;
 using com.cyvotro.twelve.Windows.Utility;
 using com.cyvotro.twelve.Windows.Utility.HttpFormsLoginToken;
 using com.cyvotro.twelve.Windows.Utility.HttpUserAgent;
+using AgendaPersonDocumentType = com.cyvotro.twelve.Windows.Sync.TwelveServiceReference.AgendaPersonDocumentType;
+using DocumentType = com.cyvotro.twelve.Windows.Sync.TwelveServiceReference.DocumentType;
 
 namespace com.cyvotro.twelve.Windows.Sync
 {
@@ -233,7 +235,7 @@ namespace com.cyvotro.twelve.Windows.Sync
 			};
 
 			// Basic configuration
-			if (authenticationMethod == "form" || authenticationMethod == "ntlm")
+			if (authenticationMethod == "forms" || authenticationMethod == "ntlm")
 			{
 				retVal.Security.Mode = BasicHttpsSecurityMode.Transport;
 				retVal.Security.Transport.ClientCredentialType = authenticationMethod == "forms" ? HttpClientCredentialType.None : 

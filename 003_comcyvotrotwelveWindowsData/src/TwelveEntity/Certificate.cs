@@ -1,5 +1,6 @@
 using System;
 using System.Linq.Expressions;
+using System.Security.Cryptography.X509Certificates;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;
@@ -113,6 +114,26 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         }
 
         
+        /// <summary>
+        /// Installs a client certificate (PKCS#12 with its password) into the user's personal
+        /// store and returns its subject, by which the service layer finds it again.
+        /// </summary>
+        public static string InstallClientCertificate(byte[] certificate, string password)
+        {
+            var clientCertificate = new X509Certificate2(certificate, password, X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.UserKeySet);
+            var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            try
+            {
+                store.Open(OpenFlags.ReadWrite);
+                store.Add(clientCertificate);
+            }
+            finally
+            {
+                store.Close();
+            }
+            return clientCertificate.Subject;
+        }
+
         private int _id;
 
         private string _clientIdentity;
