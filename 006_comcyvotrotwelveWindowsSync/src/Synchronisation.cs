@@ -1597,9 +1597,12 @@ namespace com.cyvotro.twelve.Windows.Sync
                     TransferDate = now
                 });
                 if (result.Operation != SuccessOperation) Logger.Instance.Log(Level.Verbose, "Synchronisation.WritePollVotes", "Status Fail");
-                pollVote.SpId = result.Id;
-                pollVote.TransferDate = now;
-                TwelveDataLayer.Instance.SaveChanges();
+                else
+                {
+                    pollVote.SpId = result.Id;
+                    pollVote.TransferDate = now;
+                    TwelveDataLayer.Instance.SaveChanges();
+                }
                 Logger.Instance.Log(Level.Verbose, "Synchronisation.WritePollVotes", "Wrote Poll Vote");
                 if (CheckCancellation()) return false;
             }

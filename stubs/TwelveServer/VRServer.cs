@@ -281,6 +281,9 @@ namespace TwelveServer
                 if (pollItem == null || pollItem.Deleted) return Ack("Fail", 0);
                 var personId = vote.PersonId != 0 ? vote.PersonId : user.PersonId;
                 var pollId = vote.PollId != 0 ? vote.PollId : pollItem.As<PollItemType>().IdPoll;
+                // A poll that has ended takes no more votes.
+                var poll = Data.Find("Poll", pollId);
+                if (poll != null && poll.As<PollType>().EndDate != DateTime.MinValue && poll.As<PollType>().EndDate < DateTime.Now) return Ack("Fail", 0);
                 var item = Data.ItemsOf("PollVote").FirstOrDefault(i => !i.Deleted && i.As<PollVoteType>().PollItemId == vote.PollItemId && i.As<PollVoteType>().PersonId == personId);
                 if (item == null) item = AddItem("PollVote", new PollVoteType(), user);
                 else Touch(item, user);

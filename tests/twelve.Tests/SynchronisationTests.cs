@@ -74,6 +74,13 @@ namespace com.cyvotro.twelve.Windows.Tests
                 Assert.Equal("no", vote.Decision);
                 Assert.NotNull(layer.PollVotesSet.Single(v => v.Id == -1).TransferDate);
 
+                // The poll ends: the service refuses a further vote, which stays to be sent.
+                service.Host.Data.Find("Poll", 401).As<Sync.TwelveServiceReference.PollType>().EndDate = DateTime.Now.AddDays(-1);
+                layer.PollVotesSet.Add(new PollVote { Id = -2, IdPoll = 401, IdPollItem = 411, IdPerson = 1, Decision = "yes", DecisionDate = DateTime.Now });
+                layer.SaveChanges();
+                Assert.True(service.Run(s => s.RunPoll()), service.Error?.ToString());
+                Assert.Null(layer.PollVotesSet.Single(v => v.Id == -2).TransferDate);
+
                 Assert.True(service.Run(s => s.RunAnnotation()), service.Error?.ToString());
                 Assert.Equal("AQID", service.Host.Data.FindUser("anna").Annotations["Document/101"]);
                 Assert.False(layer.DocumentsSet.Single(d => d.Id == 101).DocumentContent.AnnotationChanged);
