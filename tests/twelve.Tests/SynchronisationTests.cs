@@ -117,5 +117,72 @@ namespace com.cyvotro.twelve.Windows.Tests
                 Assert.Null(TenantDataLayer.Instance.CurrentTenant.VisibleName);
             }
         }
+
+        [Fact]
+        public void MinutesAndTasksGoBackAndADocumentIsReloadedInFull()
+        {
+            using (var service = new ServiceFixture())
+            {
+                LicensingService.SetLicens((int)(Common.Enums.Licensing.Basic | Common.Enums.Licensing.MeetingMinutes | Common.Enums.Licensing.TaskManagement));
+                Assert.True(service.Run(), service.Error?.ToString());
+                var layer = TwelveDataLayer.Instance;
+                Assert.Equal(new DateTime(2030, 12, 31), TwelveServiceLayer.Instance.GetPasswordExpireDate());
+
+                var agenda = layer.AgendasSet.Single(a => a.Id == 12);
+                agenda.Minutes = "Approved";
+                agenda.PostVoteResult = "5:0";
+                agenda.HasChanges = true;
+                var task = layer.ProjectTasksSet.Single(t => t.Id == 511);
+                task.Title = "Prepare the budget 2027";
+                task.Changed = true;
+                layer.SaveChanges();
+
+                Assert.True(service.Run(s => s.RunAgendaType()), service.Error?.ToString());
+                var written = service.Host.Data.Find("Agenda", 12).As<Sync.TwelveServiceReference.AgendaType>();
+                Assert.Equal("Approved", written.Minutes);
+                Assert.Equal("5:0", written.PostVoteResult);
+                Assert.False(agenda.HasChanges);
+
+                Assert.True(service.Run(s => s.RunProjectTask()), service.Error?.ToString());
+                Assert.Equal("Prepare the budget 2027", service.Host.Data.Find("ProjectTask", 511).As<Sync.TwelveServiceReference.ProjectTaskType>().Title);
+
+                var document = layer.DocumentsSet.Single(d => d.Id == 101);
+                var original = document.DocumentContent.DocumentBlob;
+                document.DocumentContent.DocumentBlob = new byte[] { 0 };
+                layer.SaveChanges();
+                TwelveServiceLayer.Instance.ReloadDocument(document);
+                Assert.Equal(original, layer.DocumentsSet.Single(d => d.Id == 101).DocumentContent.DocumentBlob);
+            }
+        }
+
+        [Fact]
+        public void HandwrittenNotesAndCollaborationDocumentsGoBack()
+        {
+            using (var service = new ServiceFixture())
+            {
+                LicensingService.SetLicens((int)(Common.Enums.Licensing.Basic | Common.Enums.Licensing.FeedbackAndCollaboration));
+                Assert.True(service.Run(), service.Error?.ToString());
+                var layer = TwelveDataLayer.Instance;
+                var pdf = layer.DocumentsSet.Single(d => d.Id == 101).DocumentContent.DocumentBlob;
+
+                var note = new AgendaPersonDocumentType { AgendaId = 12, DocumentGuid = "note-1", DocumentName = "note", PhysicalType = ".pdf", DocumentBlob = pdf, HasChanges = true };
+                layer.AgendaPersonDocumentTypesSet.Add(note);
+                var collaboration = new CollaborationDocument { Title = "Budget remarks", PhysicalType = ".pdf", CollaborationGuid = "c-1", IdSenderPerson = 1, CollaborationDocumentContent = new CollaborationDocumentContent { DocumentBlob = pdf } };
+                collaboration.Collaborations.Add(new Collaboration { IdRecipientPerson = 2, CollaborationGuid = "c-1" });
+                layer.CollaborationDocumentsSet.Add(collaboration);
+                layer.SaveChanges();
+                layer.CollaborationQueuesSet.Add(new CollaborationQueue { IdCollaborationDocument = collaboration.Id, PersonIdGuid = "2;c-1", Operation = "insert", ObjectType = "Collaboration" });
+                layer.SaveChanges();
+
+                Assert.True(service.Run(s => s.RunAgendaPersonDocumentType()), service.Error?.ToString());
+                Assert.False(note.HasChanges);
+                Assert.Single(service.Host.Data.Get<Sync.TwelveServiceReference.AgendaPersonDocumentType>(), d => d.DocumentGuid == "note-1" && d.Id == note.Id);
+
+                Assert.True(service.Run(s => s.RunCollaboration()), service.Error?.ToString());
+                Assert.Empty(layer.CollaborationQueuesSet.ToList());
+                Assert.Single(service.Host.Data.Get<Sync.TwelveServiceReference.CollaborationDocumentType>(), d => d.Title == "Budget remarks");
+                Assert.NotNull(layer.CollaborationsSet.Single().SyncDate);
+            }
+        }
     }
 }
