@@ -35,13 +35,5 @@ namespace com.cyvotro.twelve.Windows.Sync.TwelveServiceReference {
 		}
 
 		public void Refresh(AgendaPersonDocument item) => item.Refresh();
-
-		/// <summary>
-		/// Personal agenda documents are shown inside the meetings.
-		/// </summary>
-		public static void Refresh() {
-			TwelveDataLayer.Instance.OnPropertyChanged("FilteredMeetings");
-			TwelveDataLayer.Instance.OnPropertyChanged("PersonalMeetings");
-		}
 	}
 }

@@ -23,23 +23,16 @@ namespace com.cyvotro.twelve.Windows.Sync.TwelveServiceReference {
 		/// </summary>
 		public int[] Ids => MyFilesReadDateType.ParseIds(DocumentIds);
 
-		public void Update(Document item, Version version, bool force = false) => SetViewDate(item);
+		public void Update(Document item, Version version, bool force = false) => SetViewDate(item, ViewDate);
 
-		public void Update(InformationDocument item, Version version, bool force = false) => SetViewDate(item);
-
-		public static void Refresh() {
-			TwelveDataLayer.Instance.OnPropertyChanged("FilteredDocuments");
-			TwelveDataLayer.Instance.OnPropertyChanged("UnreadDocuments");
-			TwelveDataLayer.Instance.OnPropertyChanged("UnreadInformationDocuments");
-			TwelveDataLayer.Instance.OnPropertyChanged("UnreadDocumentsPersonalMeetingsCount");
-		}
+		public void Update(InformationDocument item, Version version, bool force = false) => SetViewDate(item, ViewDate);
 
 		/// <summary>
 		/// DateTime.MinValue means no date; a local read date is only replaced by a later one.
 		/// </summary>
-		private void SetViewDate(DocumentBase item) {
-			if (ViewDate == DateTime.MinValue) return;
-			if (!item.ViewDate.HasValue || ViewDate > item.ViewDate.Value) item.ViewDate = ViewDate;
+		internal static void SetViewDate(DocumentBase item, DateTime viewDate) {
+			if (viewDate == DateTime.MinValue) return;
+			if (!item.ViewDate.HasValue || viewDate > item.ViewDate.Value) item.ViewDate = viewDate;
 		}
 	}
 }

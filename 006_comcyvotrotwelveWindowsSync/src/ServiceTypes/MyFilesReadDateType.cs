@@ -19,19 +19,7 @@ namespace com.cyvotro.twelve.Windows.Sync.TwelveServiceReference {
 		/// </summary>
 		public int[] Ids => ParseIds(MyFileIds);
 
-		/// <summary>
-		/// DateTime.MinValue means no date; a local read date is only replaced by a later one.
-		/// </summary>
-		public void Update(MyFile item, Version version, bool force = false) {
-			if (ViewDate == DateTime.MinValue) return;
-			if (!item.ViewDate.HasValue || ViewDate > item.ViewDate.Value) item.ViewDate = ViewDate;
-		}
-
-		public static void Refresh() {
-			TwelveDataLayer.Instance.OnPropertyChanged("FilteredMyFiles");
-			TwelveDataLayer.Instance.OnPropertyChanged("UnreadMyFiles");
-			TwelveDataLayer.Instance.OnPropertyChanged("UnreadDocumentsPersonalMeetingsCount");
-		}
+		public void Update(MyFile item, Version version, bool force = false) => DocumentPersonType.SetViewDate(item, ViewDate);
 
 		/// <summary>
 		/// "3, 8,,12" gives 3, 8, 12; entries that are not numbers are skipped.
