@@ -209,8 +209,7 @@ namespace com.cyvotro.twelve.Windows.Data
 
 		/// <summary>
 		/// The root folders of the information documents (ParentDocumentType 0) that hold
-		/// documents or sub-folders, by sort order and name. Types without a parent belong to
-		/// meeting documents. Information page (AuxiliaryData, Auxiliary).
+		/// documents or sub-folders, by sort order and name. Information page (AuxiliaryData, Auxiliary).
 		/// </summary>
 		public IEnumerable<DocumentType> InformationDocumentTypes
 		{

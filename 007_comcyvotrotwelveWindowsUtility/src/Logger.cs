@@ -108,11 +108,18 @@ namespace com.cyvotro.twelve.Windows.Utility
                 case Level.Info:
                     return log4net.Core.Level.Info;
 
+                case Level.Warn:
+                    return log4net.Core.Level.Warn;
+
                 case Level.Error:
+                case Level.Exception:
                     return log4net.Core.Level.Error;
+
+                case Level.Fatal:
+                    return log4net.Core.Level.Fatal;
             }
 
-            // Any level not matched above is written at Trace.
+            // Verbose is written at Trace.
             return log4net.Core.Level.Trace;
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using com.cyvotro.twelve.Windows.Utility;
 using Xunit;
 
@@ -25,6 +26,28 @@ namespace com.cyvotro.twelve.Windows.Tests
             finally
             {
                 Logger.Instance.AdditionalLogger = null;
+            }
+        }
+
+        [Fact]
+        public void WarningsFatalErrorsAndExceptionsReachLog4netAtTheirLevel()
+        {
+            var instance = Logger.Instance;
+            var logger = (log4net.Repository.Hierarchy.Logger)log4net.LogManager.GetLogger(typeof(Logger).Assembly, "twelve").Logger;
+            var memory = new log4net.Appender.MemoryAppender();
+            logger.AddAppender(memory);
+            logger.Repository.Configured = true;
+            try
+            {
+                instance.Log(Level.Warning, "Test", "warning");
+                instance.Log(Level.Fatal, "Test", "fatal");
+                instance.Log(Level.Exception, "Test", "exception");
+                Assert.Equal(new[] { log4net.Core.Level.Warn, log4net.Core.Level.Fatal, log4net.Core.Level.Error },
+                    memory.PopAllEvents().Select(e => e.Level));
+            }
+            finally
+            {
+                logger.RemoveAppender(memory);
             }
         }
     }

@@ -28,6 +28,9 @@ namespace com.cyvotro.twelve.Windows.Tests
                 var document = layer.DocumentsSet.Single(d => d.Id == 101);
                 Assert.StartsWith("%PDF", System.Text.Encoding.ASCII.GetString(document.DocumentContent.DocumentBlob, 0, 4));
                 Assert.Equal(1, layer.InformationDocumentsSet.Count());
+                var root = layer.InformationDocumentTypes.Single();
+                Assert.Equal(201, root.InformationDocuments.Single().Id);
+                Assert.Equal(2, layer.SubDocumentTypes(root.Id).Single().Id);
                 Assert.Equal("Example Ltd", TenantDataLayer.Instance.CurrentTenant.VisibleName);
                 Assert.True(SystemParameters.Instance.LastSyncComplete);
                 Assert.Equal(1, layer.CurrentPerson.Id);

@@ -19,7 +19,7 @@ namespace com.cyvotro.twelve.Windows.Sync.TwelveServiceReference {
 		public string ListName => "DocumentType";
 
 		/// <summary>
-		/// Copies the received columns; the icon arrives as Base64 and a parent of 0 means none.
+		/// Copies the received columns; the icon arrives as Base64 and a parent of 0 marks a root folder.
 		/// IsItemTree is left to the tree update that follows the information documents.
 		/// </summary>
 		public void Update(DocumentTypeEntity item, Version version, bool force = false) {
@@ -29,7 +29,7 @@ namespace com.cyvotro.twelve.Windows.Sync.TwelveServiceReference {
 			item.AllowAnnotations = AllowAnnotations;
 			item.AllowPrinting = AllowPrinting;
 			item.AllowSharing = AllowSharing;
-			item.ParentDocumentType = ParentDocumentType == 0 ? (int?)null : ParentDocumentType;
+			item.ParentDocumentType = ParentDocumentType;
 			item.DocumentTypeIcon = string.IsNullOrEmpty(DocumentTypeIcon) ? null : Convert.FromBase64String(DocumentTypeIcon);
 		}
 
