@@ -221,7 +221,7 @@ namespace com.cyvotro.twelve.Windows.App
             {
                 Logger.Instance.Log(Level.Exception, "App.OnStartup", exception, "Error while upgrading settings.");
             }
-            if (Settings.Default.Language != Languages.Default)
+            if (Settings.Default.Language != Languages.System)
             {
                 var culture = LanguageHelper.GetCultureInfo(Settings.Default.Language);
                 Thread.CurrentThread.CurrentCulture = culture;
@@ -360,8 +360,8 @@ namespace com.cyvotro.twelve.Windows.App
 
         private void NotificationCallbackChanged(object sender, PropertyChangedEventArgs e)
         {
-            Logger.Instance.Log(Level.Information, "App.NotificationCallbackChanged", "Received notification: {0}, {1}, {2}", this.NotificationCallback.Notification.Title, this.NotificationCallback.Notification.Text, this.NotificationCallback.Notification.Icon);
-            this.Notify(this.NotificationCallback.Notification.Title, this.NotificationCallback.Notification.Text, this.NotificationCallback.Notification.Icon);
+            Logger.Instance.Log(Level.Information, "App.NotificationCallbackChanged", "Received notification: {0}, {1}, {2}", this.NotificationCallback.Notification.Title, this.NotificationCallback.Notification.Message, this.NotificationCallback.Notification.Icon);
+            this.Notify(this.NotificationCallback.Notification.Title, this.NotificationCallback.Notification.Message, this.NotificationCallback.Notification.Icon);
         }
 
         private void Notify(Exception exception, bool notifyuser = true)

@@ -27,7 +27,6 @@ using com.cyvotro.twelve.Windows.Data;
 using com.cyvotro.twelve.Windows.Data.Helper;
 using com.cyvotro.twelve.Windows.Data.TenantEntity;
 using com.cyvotro.twelve.Windows.Data.TwelveEntity;
-using com.cyvotro.twelve.Windows.PDF.Printing.Toolkit;
 using com.cyvotro.twelve.Windows.Security;
 using com.cyvotro.twelve.Windows.Sync;
 using com.cyvotro.twelve.Windows.Sync.TwelveServiceReference;
@@ -42,6 +41,7 @@ using SharePoint = Microsoft.SharePoint.Client;
 using GalaSoft.MvvmLight.Messaging;
 using System.Security.Principal;
 using HWND = System.IntPtr;
+using Path = System.IO.Path;
 using Screen = System.Windows.Forms.Screen;
 using SystemParameters = com.cyvotro.twelve.Windows.Data.Helper.SystemParameters;
 using System.Windows.Interop;
@@ -146,6 +146,16 @@ namespace com.cyvotro.twelve.Windows.App
                 return _notificationcallback;
             }
         }
+
+        /// <summary>
+        /// The open document viewers, hidden at idle logout and closed with the window.
+        /// </summary>
+        public List<ModernWindow> Viewers { get; } = new List<ModernWindow>();
+
+        /// <summary>
+        /// The page open at idle logout, shown again after the next login.
+        /// </summary>
+        public string LogoutSource { get; set; }
 
         public bool IsTenantSelected
         {
@@ -459,7 +469,7 @@ namespace com.cyvotro.twelve.Windows.App
         {
             try
             {
-                Dispatcher.Invoke(
+                Dispatcher.BeginInvoke(
                     new System.Action(
                         () =>
                             {
@@ -517,31 +527,31 @@ namespace com.cyvotro.twelve.Windows.App
                                 }
                                 switch (args.Status)
                                 {
-                                    case SynchronisationStatus.Preparing:
-                                        // Data is a string for Preparing, Update and Canceled, the
-                                        // total step count as an int for Start, and an Exception
+                                    case SynchronisationStatus.Running:
+                                        // Data is a string for Running, Message and Cancel, the
+                                        // total step count as an int for Total, and an Exception
                                         // for Error. A different type throws here and the update
                                         // is lost to the log.
                                         ProgressMessage = (string) args.Data;
                                         IsProgressIndeterminate = true;
                                         IsProgressActive = true;
                                         break;
-                                    case SynchronisationStatus.Start:
+                                    case SynchronisationStatus.Total:
                                         _progressstep = 0;
                                         _progresstotal = (int) args.Data;
                                         ProgressValue = _progressstep/_progresstotal;
                                         IsProgressIndeterminate = false;
                                         break;
-                                    case SynchronisationStatus.Update:
+                                    case SynchronisationStatus.Message:
                                         ProgressMessage = (string) args.Data;
                                         break;
-                                    case SynchronisationStatus.Succeed:
+                                    case SynchronisationStatus.Continue:
                                         IsProgressIndeterminate = false;
                                         UpdateCounter(true);
                                         break;
-                                    case SynchronisationStatus.Progress:
-                                        // Steps are counted only after Start has made the bar
-                                        // determinate. Example: with a total of 40, ten Progress
+                                    case SynchronisationStatus.Step:
+                                        // Steps are counted only after Total has made the bar
+                                        // determinate. Example: with a total of 40, ten Step
                                         // events give 0.25.
                                         if (!IsProgressIndeterminate)
                                         {
@@ -550,13 +560,13 @@ namespace com.cyvotro.twelve.Windows.App
                                         }
                                         UpdateCounter(true);
                                         break;
-                                    case SynchronisationStatus.Finished:
+                                    case SynchronisationStatus.Completed:
                                         IsProgressActive = false;
                                         ProgressMessage = string.Empty;
                                         UpdateCounter(true);
                                         UpdateView();
                                         break;
-                                    case SynchronisationStatus.Canceled:
+                                    case SynchronisationStatus.Cancel:
                                         IsProgressActive = false;
                                         ProgressMessage = (string) args.Data;
                                         break;
@@ -732,7 +742,7 @@ namespace com.cyvotro.twelve.Windows.App
             {
                 if (_notificationservice != null)
                 {
-                    _notificationtimer.Dispose();
+                    _notificationtimer?.Dispose();
                     // Unregister this app for notification services.
                     Logger.Instance.Log(Level.Debug, "MainWindow.WindowClosed", "Unregistering app as {0}", Identification);
                     try
@@ -855,17 +865,17 @@ namespace com.cyvotro.twelve.Windows.App
         /// </summary>
         private void NotificationCallbackChanged(object sender, PropertyChangedEventArgs e)
         {
-            Logger.Instance.Log(Level.Debug, "MainWindow.NotificationCallbackChanged", "Received notification: {0}, {1}, {2}", this.NotificationCallback.Notification.Title, this.NotificationCallback.Notification.Text, this.NotificationCallback.Notification.Icon);
+            Logger.Instance.Log(Level.Debug, "MainWindow.NotificationCallbackChanged", "Received notification: {0}, {1}, {2}", this.NotificationCallback.Notification.Title, this.NotificationCallback.Notification.Message, this.NotificationCallback.Notification.Icon);
             // Immediate start sync if intend to sync documents on startup.
             if (this.NotificationCallback.Notification.Title != "Error" && Settings.Default.AutoSyncOnStartup)
             {
                 Synchronisation.Instance.Run(null);
             }
-            else if (NotificationCallback.Notification.Text.Contains("AntiVirus"))
+            else if (NotificationCallback.Notification.Message.Contains("AntiVirus"))
             {
                 ModernDialog.ShowMessage(Translations.Instance.MessageBodyWarningAntiVirus, Translations.Instance.MessageTitleWarningAntiVirus, MessageBoxButton.OK, this, null, null, null, Translations.Instance.MessageOk, null);
             }
-            else if (NotificationCallback.Notification.Text.Contains("Bitlocker"))
+            else if (NotificationCallback.Notification.Message.Contains("Bitlocker"))
             {
                 ModernDialog.ShowMessage(Translations.Instance.MessageBodyWarningBitlocker, Translations.Instance.MessageTitleWarningBitlocker, MessageBoxButton.OK, this, null, null, null, Translations.Instance.MessageOk, null);
             }

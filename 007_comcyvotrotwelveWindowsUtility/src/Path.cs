@@ -28,5 +28,10 @@ namespace com.cyvotro.twelve.Windows.Utility
         /// file of the tenant store
         /// </summary>
         public static string TenantDatabase => System.IO.Path.Combine(DataDirectory, "tenant.db");
+
+        /// <summary>
+        /// folder for temporary files, such as documents handed to the PDF converter
+        /// </summary>
+        public static string Temp => System.IO.Path.GetTempPath();
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for PDFTron PDFNet, written for this project. It is NOT the real library and holds only
-// what twelve.Utility's PdfNetHelper calls. See PDF/PDFDoc.cs for how documents are kept.
+// what twelve.Utility's PdfNetHelper and the App (viewer, tools, signing, printing) call.
+// See PDF/PDFDoc.cs for how documents are kept and PDF/PDFViewWPF.cs for what the view shows.
 
 namespace pdftron
 {

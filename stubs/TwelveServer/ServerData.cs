@@ -84,6 +84,8 @@ namespace TwelveServer
         public bool RequireLoginToken { get; set; } = true;
         public List<ServerUser> Users { get; } = new List<ServerUser>();
         public List<ServerItem> Items { get; } = new List<ServerItem>();
+        /// <summary>What the provisioning server serves, one entry per customer (see ProvisioningServer).</summary>
+        public List<ProvisioningCustomer> Provisioning { get; } = new List<ProvisioningCustomer>();
         /// <summary>Login token → user.</summary>
         public Dictionary<string, ServerUser> Tokens { get; } = new Dictionary<string, ServerUser>();
 
@@ -169,7 +171,8 @@ namespace TwelveServer
         /// <summary>
         /// Reads the data file. Root element TwelveServer (attributes VersionCode, RequireLoginToken);
         /// child elements User (Name, Password, PersonId, PasswordExpires, ReplacementCertificateFile,
-        /// ReplacementCertificatePassword) and one element per item, named after its list, whose
+        /// ReplacementCertificatePassword), Provisioning (one customer of the provisioning server, see
+        /// ProvisioningCustomer.Load) and one element per item, named after its list, whose
         /// attributes are the DTO's property names, plus File (document file, relative to the data
         /// file) and Persons (person ids, ';'-separated, who get the item; default everybody).
         /// Numbers and booleans in XML form, dates as xs:dateTime (2026-03-01T10:00:00).
@@ -200,7 +203,12 @@ namespace TwelveServer
                     data.Users.Add(user);
                     continue;
                 }
-                var type = DtoType(name) ?? throw new InvalidDataException(where + "unknown element <" + name + ">; expected User or one of " + string.Join(", ", Lists) + ".");
+                if (name == "Provisioning")
+                {
+                    data.Provisioning.Add(ProvisioningCustomer.Load(element, directory, where));
+                    continue;
+                }
+                var type = DtoType(name) ?? throw new InvalidDataException(where + "unknown element <" + name + ">; expected User, Provisioning or one of " + string.Join(", ", Lists) + ".");
                 var item = new ServerItem { List = name, Dto = Activator.CreateInstance(type) };
                 foreach (var attribute in element.Attributes())
                 {

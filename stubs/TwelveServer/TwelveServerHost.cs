@@ -3,6 +3,7 @@
 // page on (a GET answers 200, which TwelveServiceLayer.IsOnline relies on). Usable in-process:
 //   var host = new TwelveServerHost(); host.Start(8443, "data.xml", "server.cer", "server.pvk");
 //   ... lock (host.Data) { host.Data.Get<PollVoteType>() ... } ... host.Stop();
+// With host.StartProvisioning(8080) it also serves provisioning on http://127.0.0.1:8080/ (see ProvisioningServer).
 using System;
 using System.IO;
 using System.ServiceModel;
@@ -26,6 +27,22 @@ namespace TwelveServer
 
         /// <summary>One line per call is written here when set (before Start).</summary>
         public TextWriter Log { get; set; }
+
+        /// <summary>The provisioning web server once StartProvisioning ran; its Address is the provisioning URL.</summary>
+        public ProvisioningServer Provisioning { get; private set; }
+
+        /// <summary>
+        /// After Start: also serves the data's Provisioning customers on http://127.0.0.1:PORT/,
+        /// handing out this server's Address as web service URL where a customer names none.
+        /// </summary>
+        public void StartProvisioning(int port)
+        {
+            if (Data == null || _host == null) throw new InvalidOperationException("Start the server first.");
+            if (Provisioning != null) throw new InvalidOperationException("Provisioning is already served.");
+            var provisioning = new ProvisioningServer(Data, Address) { Log = Log };
+            provisioning.Start(port);
+            Provisioning = provisioning;
+        }
 
         /// <summary>Loads the data file and starts listening.</summary>
         public void Start(int port, string dataFile, string certFile, string keyFile) =>
@@ -63,6 +80,8 @@ namespace TwelveServer
 
         public void Stop()
         {
+            Provisioning?.Stop();
+            Provisioning = null;
             var host = _host;
             _host = null;
             if (host == null) return;

@@ -21,6 +21,7 @@ using pdftron.PDF.Annots;
 using pdftron.PDF.Tools;
 using Environment = System.Environment;
 using Path = System.IO.Path;
+using Convert = System.Convert;
 using SDF = pdftron.SDF;
 using Bookmark = com.cyvotro.twelve.Windows.Data.TwelveEntity.Bookmark;
 using System.Collections.Concurrent;

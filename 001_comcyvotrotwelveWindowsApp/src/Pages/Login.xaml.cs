@@ -1,6 +1,4 @@
 using com.cyvotro.twelve.Windows.Data;
-using com.cyvotro.twelve.Windows.Data.Locale;
-using com.cyvotro.twelve.Windows.Extension;
 using com.cyvotro.twelve.Windows.Security;
 using com.cyvotro.twelve.Windows.Sync;
 using com.cyvotro.twelve.Windows.Utility;
@@ -14,7 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using FirstFloor.ModernUI.Windows.Controls;
-using Tenant = com.cyvotro.twelve.Windows.Data.TwelveEntity.Tenant;
+using Tenant = com.cyvotro.twelve.Windows.Data.TenantEntity.Tenant;
 
 namespace com.cyvotro.twelve.Windows.App.Pages {
     public partial class Login : PageBase {
@@ -39,7 +37,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
                 ParentWindow.IsStartup = true;
                 ParentWindow.IsMenuVisible = false;
                 ParentWindow.ProgressMessage = string.Empty;
-                Translations.Reset();
+                twelve.Windows.Data.Helper.Translations.Reset();
 
                 DataContext = new LoginData {
                     Tenant = TenantDataLayer.Instance.CurrentTenant,
@@ -173,7 +171,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
             // service initialisation.
             if (ParentWindow.LogoutSource != null) {
                 ParentWindow.IsLoggedIn = true;
-                Properties.SystemParameters.Reset();
+                twelve.Windows.Data.Helper.SystemParameters.Reset();
                 ParentWindow.ContentSource = new Uri(ParentWindow.LogoutSource, UriKind.Relative);
                 ParentWindow.LogoutSource = null;
                 return;
@@ -195,7 +193,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
                     TwelveDataLayer.Initialize(data.Tenant, parentWindow.TwelveDataInProgressChanged);
                 } catch (TwelveDataLayer.OutOfDateException ex) {
                     if (ex.Task == TwelveDataLayer.OutOfDateException.OutOfDateTask.InitDatabase)
-                        ModernDialog.ShowMessage("Current mandate will be reseted.", ex.Message, MessageBoxButton.OK, ParentWindow, new Action<MessageBoxResult>(result => {
+                        ModernDialog.ShowMessage("Current mandate will be reseted.", ex.Message, MessageBoxButton.OK, parentWindow, new Action<MessageBoxResult>(result => {
                             // Synchronisation stops first. Certificates are copied to the tenant
                             // before BaseDataLayer.Reset so they outlive it, and then the data
                             // layer is initialised again.
@@ -228,7 +226,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
 
                     IsHitTestVisible = true;
                     // A license value of 0 is treated as 1.
-                    Utility.LicensingService.SetLicens(Properties.SystemParameters.License == 0 ? 1 : Properties.SystemParameters.License);
+                    Utility.LicensingService.SetLicens(SystemParameters.License == 0 ? 1 : SystemParameters.License);
                     ParentWindow.ContentSource = new Uri("Pages/Overview.xaml", UriKind.Relative);
                     // Link arguments are handled only after the overview page is set.
                     new Handler.LinkHandler(true).ParseArgs();
@@ -247,11 +245,11 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
                 // The expiry check needs a service of version 4.5.1 or later. Older services only
                 // get a log entry.
                 if (version >= new Version("4.5.1")) {
-                    Logger.Instance.Log(Level.Info, $"{nameof(Login)}.{nameof(CheckPasswordExpirationDate)}", $"The parameter {nameof(Properties.SystemParameters.EnableResetPassword)} - {Properties.SystemParameters.EnableResetPassword}");
-                    Logger.Instance.Log(Level.Info, $"{nameof(Login)}.{nameof(CheckPasswordExpirationDate)}", $"The parameter {nameof(Properties.SystemParameters.CheckPasswordExpirationDate)} - {Properties.SystemParameters.CheckPasswordExpirationDate}");
-                    Logger.Instance.Log(Level.Info, $"{nameof(Login)}.{nameof(CheckPasswordExpirationDate)}", $"The parameter {nameof(Properties.SystemParameters.CheckPasswordExpirationLeadTimeInDays)} - {Properties.SystemParameters.CheckPasswordExpirationLeadTimeInDays}");
+                    Logger.Instance.Log(Level.Info, $"{nameof(Login)}.{nameof(CheckPasswordExpirationDate)}", $"The parameter {nameof(SystemParameters.EnableResetPassword)} - {SystemParameters.EnableResetPassword}");
+                    Logger.Instance.Log(Level.Info, $"{nameof(Login)}.{nameof(CheckPasswordExpirationDate)}", $"The parameter {nameof(SystemParameters.CheckPasswordExpirationDate)} - {SystemParameters.CheckPasswordExpirationDate}");
+                    Logger.Instance.Log(Level.Info, $"{nameof(Login)}.{nameof(CheckPasswordExpirationDate)}", $"The parameter {nameof(SystemParameters.CheckPasswordExpirationLeadTimeInDays)} - {SystemParameters.CheckPasswordExpirationLeadTimeInDays}");
 
-                    if (Properties.SystemParameters.EnableResetPassword && Properties.SystemParameters.CheckPasswordExpirationDate) {
+                    if (SystemParameters.EnableResetPassword && SystemParameters.CheckPasswordExpirationDate) {
                         DateTime expireDate = TwelveServiceLayer.Instance.GetPasswordExpireDate();
 
                         // A default DateTime means the service reported no expiry date, so no
@@ -259,7 +257,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
                         if (expireDate.Date != new DateTime().Date) {
                             // With a lead time of 7 days, an expiry 4 days away prompts, because
                             // now plus 7 is later. An expiry 9 days away does not prompt.
-                            if (DateTime.Now.AddDays(Properties.SystemParameters.CheckPasswordExpirationLeadTimeInDays) > expireDate) {
+                            if (DateTime.Now.AddDays(SystemParameters.CheckPasswordExpirationLeadTimeInDays) > expireDate) {
                                 ModernDialog.ShowMessage(Translations.MessageChangePasswordProposition, $"{Translations.CaptionChangePasswordProposition} {expireDate.ToLongDateString()}", MessageBoxButton.YesNo, ParentWindow, new Action<MessageBoxResult>(result => {
 
                                     // Any answer other than Yes leaves the password unchanged.

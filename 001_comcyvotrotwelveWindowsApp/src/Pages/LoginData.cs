@@ -7,6 +7,7 @@ using com.cyvotro.twelve.Windows.Data.Helper;
 using com.cyvotro.twelve.Windows.Security;
 using com.cyvotro.twelve.Windows.Utility.Converter;
 using Translations = com.cyvotro.twelve.Windows.Data.Helper.Translations;
+using TenantEntity = com.cyvotro.twelve.Windows.Data.TenantEntity;
 
 namespace com.cyvotro.twelve.Windows.App.Pages
 {

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using com.cyvotro.twelve.Windows.Data.Helper;
 using FirstFloor.ModernUI.Windows.Controls;
+using SystemParameters = com.cyvotro.twelve.Windows.Data.Helper.SystemParameters;
 
 namespace com.cyvotro.twelve.Windows.App.Pages
 {
@@ -13,6 +14,13 @@ namespace com.cyvotro.twelve.Windows.App.Pages
     public class PageBase : Page
     {
         private bool _unloading = false;
+
+        public PageBase()
+        {
+            Initialized += (sender, e) => PageInitialized(sender, e);
+            Loaded += (sender, e) => PageLoaded(sender, e);
+            Unloaded += (sender, e) => PageUnloaded(sender, e);
+        }
 
         public MainWindow ParentWindow
         {

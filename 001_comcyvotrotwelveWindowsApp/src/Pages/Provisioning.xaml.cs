@@ -14,6 +14,7 @@ using System.Xml;
 using com.cyvotro.twelve.Windows.App.Properties;
 using com.cyvotro.twelve.Windows.Data;
 using com.cyvotro.twelve.Windows.Data.TenantEntity;
+using com.cyvotro.twelve.Windows.Data.TwelveEntity;
 using com.cyvotro.twelve.Windows.Utility;
 using com.cyvotro.twelve.Windows.Utility.Extensions;
 using FirstFloor.ModernUI.Windows.Controls;

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using JetBrains.Annotations;
 using System.Runtime.CompilerServices;
 
 namespace com.cyvotro.twelve.Windows.App.Pages
@@ -7,7 +8,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
     /// Bindable holder for setup input. Each setter raises PropertyChanged only when the value
     /// actually changes, so assigning the same text again does not notify bindings.
     /// </summary>
-    public class ProvisioningData : INotifyPropertyChanged
+    public class ProvisioningData : INotifyPropertyChanged, IDataErrorInfo
     {
         #region members
 
@@ -116,6 +117,28 @@ namespace com.cyvotro.twelve.Windows.App.Pages
             }
         }
         #endregion public members
+
+        #region interface IDataErrorInfo
+
+        public string Error
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// The entries the page validates must not be empty; the page checks the admin and the
+        /// customer user's entries only when they are enabled.
+        /// </summary>
+        public string this[string columnName]
+        {
+            get
+            {
+                var value = GetType().GetProperty(columnName)?.GetValue(this) as string;
+                return columnName != "ProvisioningDescription" && string.IsNullOrWhiteSpace(value) ? "This field is required." : null;
+            }
+        }
+
+        #endregion interface IDataErrorInfo
 
         #region interface INotifyPropertyChanged
         /// <summary>

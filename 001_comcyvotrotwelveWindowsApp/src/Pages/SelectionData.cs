@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using JetBrains.Annotations;
 using System.Runtime.CompilerServices;
 using com.cyvotro.twelve.Windows.Data.TenantEntity;
 

@@ -311,6 +311,150 @@ namespace com.cyvotro.twelve.Windows.Data.Helper
 		/// </summary>
 		public string LabelTaskDocument => Get("Task document");
 
+		public string AlertButtonNo => Get("No");
+
+		public string AlertButtonYes => Get("Yes");
+
+		public string AlertConvertToPdfError => Get("The file could not be converted to PDF.");
+
+		public string AlertTextPasswordChangeDetected => Get("Your password has been changed. Please enter the new password.");
+
+		public string AlertTitlePasswordChangeDetected => Get("Password changed for");
+
+		public string ButtonChangeMandate => Get("Change mandate");
+
+		public string ButtonInformation => Get("Information");
+
+		public string ButtonLogout => Get("Log out");
+
+		public string ButtonMarkAsRead => Get("Mark all as read");
+
+		public string ButtonResetMandate => Get("Reset mandate");
+
+		public string ButtonSendLog => Get("Send log");
+
+		public string ButtonStartProvisioning => Get("Add mandate");
+
+		public string ButtonWipeData => Get("Wipe data");
+
+		public string CaptionChangePassword => Get("Change password for");
+
+		public string CaptionChangePasswordProposition => Get("Your password expires on");
+
+		public string LabelAutoSyncOnStartup => Get("Synchronise automatically");
+
+		public string LabelCaptionDataWiped => Get("Data wiped");
+
+		public string LabelCaptionEmailSecretariat => Get("Email:");
+
+		public string LabelCaptionEmailTechSupport => Get("Email:");
+
+		public string LabelCaptionPhoneSecretariat => Get("Phone:");
+
+		public string LabelCaptionPhoneTechSupport => Get("Phone:");
+
+		public string LabelCaptionQuickReferenceGuide => Get("Quick reference guide");
+
+		public string LabelCaptionSupport => Get("Technical support");
+
+		public string LabelMessageDataWiped => Get("Too many wrong passwords: all data has been deleted from this device.");
+
+		public string LabelMessageEmptyPasswords => Get("Please enter a password.");
+
+		public string LabelMessageEmptyUsername => Get("Please enter a user name.");
+
+		public string LabelMessageFourAttemptsLeft => Get("Wrong password. 4 attempts left.");
+
+		public string LabelMessageLastAttempt => Get("Wrong password. Last attempt left.");
+
+		public string LabelMessageMoreThanFourAttemptsLeft => Get("Wrong password.");
+
+		public string LabelMessageOneAttemptLeft => Get("Wrong password. 1 attempt left.");
+
+		public string LabelMessagePasswordsNotMatch => Get("The passwords do not match.");
+
+		public string LabelMessageThreeAttemptsLeft => Get("Wrong password. 3 attempts left.");
+
+		public string LabelMessageTwoAttemptsLeft => Get("Wrong password. 2 attempts left.");
+
+		public string LanguageSystem => Get("System language");
+
+		public string MessageBodyDocumentCorrupt => Get("The document is damaged and is downloaded again.");
+
+		public string MessageBodyDocumentCorruptUnableToRestore => Get("The document is damaged and could not be restored.");
+
+		public string MessageBodyLanguageChange => Get("The language changes when the program is started again.");
+
+		public string MessageBodyLinkInvalid => Get("The link can't be opened.");
+
+		public string MessageBodyOffline => Get("The service can't be reached. Check your network connection.");
+
+		public string MessageBodyUnavailable => Get("The service is not available at the moment.");
+
+		public string MessageBodyWarningAntiVirus => Get("No active virus protection was found on this device.");
+
+		public string MessageBodyWarningBitlocker => Get("The drive of this device is not encrypted.");
+
+		public string MessageBodyWipeData => Get("Delete all data of all mandates from this device?");
+
+		public string MessageBodyWipeMandate => Get("Delete the data of this mandate and download it again?");
+
+		public string MessageCancel => Get("Cancel");
+
+		public string MessageChangePasswordError => Get("The password could not be changed.");
+
+		public string MessageChangePasswordProposition => Get("Do you want to change your password now?");
+
+		public string MessageChangePasswordStart => Get("Please enter your new password.");
+
+		public string MessageChangePasswordSuccess => Get("The password has been changed.");
+
+		public string MessageOk => Get("OK");
+
+		public string MessageTitleDocumentCorrupt => Get("Damaged document");
+
+		public string MessageTitleInfo => Get("Information");
+
+		public string MessageTitleLanguageChange => Get("Language");
+
+		public string MessageTitleOffline => Get("Offline");
+
+		public string MessageTitleUnavailable => Get("Service unavailable");
+
+		public string MessageTitleWarningAntiVirus => Get("Virus protection");
+
+		public string MessageTitleWarningBitlocker => Get("Drive encryption");
+
+		public string MessageTitleWipeData => Get("Wipe data");
+
+		public string MessageTitleWipeMandate => Get("Reset mandate");
+
+		public string NavigationBarPrefix => Get("Welcome to");
+
+		public string NavigationBarSuffix => Get("Please log in.");
+
+		public string SendLogComplete => Get("The log has been sent.");
+
+		public string SendLogProcessing => Get("Sending the log...");
+
+		public string TabBarItemAllMeetings => Get("All meetings");
+
+		public string TabBarItemAuxiliary => Get("Information");
+
+		public string TabBarItemConstitution => Get("Constitution");
+
+		public string TabBarItemHelp => Get("Help");
+
+		public string TabBarItemHome => Get("Home");
+
+		public string TabBarItemMyMeetings => Get("My meetings");
+
+		public string TabBarItemSearch => Get("Search");
+
+		public string TabBarItemSettings => Get("Settings");
+
+		public string TabBarItemVoting => Get("Voting");
+
 		#endregion // Texts
 	}
 }

@@ -134,6 +134,43 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
             return clientCertificate.Subject;
         }
 
+        /// <summary>
+        /// Installs a root CA certificate (DER or Base64, no key) into the user's trusted root store.
+        /// </summary>
+        public static void InstallRootCertificate(byte[] certificate)
+        {
+            var rootCertificate = new X509Certificate2(certificate);
+            var store = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
+            try
+            {
+                store.Open(OpenFlags.ReadWrite);
+                store.Add(rootCertificate);
+            }
+            finally
+            {
+                store.Close();
+            }
+        }
+
+        /// <summary>
+        /// Installs an intermediate CA certificate (DER or Base64, no key) into the user's
+        /// intermediate certification authorities store.
+        /// </summary>
+        public static void InstallIntermediateCertificate(byte[] certificate)
+        {
+            var intermediateCertificate = new X509Certificate2(certificate);
+            var store = new X509Store(StoreName.CertificateAuthority, StoreLocation.CurrentUser);
+            try
+            {
+                store.Open(OpenFlags.ReadWrite);
+                store.Add(intermediateCertificate);
+            }
+            finally
+            {
+                store.Close();
+            }
+        }
+
         private int _id;
 
         private string _clientIdentity;

@@ -1,5 +1,5 @@
 // Stand-in for PDFTron PDFNet, written for this project. It is NOT the real library and holds only
-// what twelve.Utility's PdfNetHelper calls.
+// what twelve.Utility's PdfNetHelper calls. The annotations of an FDF as objects: FdfAnnotations.cs.
 
 using System;
 using System.Text;

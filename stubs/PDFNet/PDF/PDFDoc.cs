@@ -1,186 +1,267 @@
-// Stand-in for PDFTron PDFNet, written for this project. It is NOT the real library and holds only
-// what twelve.Utility's PdfNetHelper calls.
+// Stand-in for PDFTron PDFNet, written for this project. It is NOT the real library.
 //
-// How a document is kept: as two byte arrays, the document's own bytes (taken as given, never
-// parsed or checked) and its annotations as FDF bytes (or none). Merging an FDF replaces the
-// annotations as a whole with the FDF given; extracting gives them back unchanged, or an FDF
-// without annotations (FDFDoc.EmptyFdf) when the document has none.
-//
-// Container format written by Save when the document has annotations (own format of this
-// stand-in, not a PDF feature):
-//
-//     <document bytes> "\n%twelve-stand-in-fdf:" <Base64 of the FDF bytes> ":" <N> "\n"
-//
-// N is the count of document bytes, in decimal ASCII. The added part is one PDF comment line after
-// the document's %%EOF. Opening bytes that end in such a line, with N equal to the position where
-// the line starts and valid Base64, splits them back into document and annotations; any other bytes
-// are taken whole as the document, without annotations. A document without annotations is saved as
-// its bytes unchanged, so a PDF file round-trips byte for byte.
+// How a document is kept: its own bytes (taken as given, only looked through for page count, page
+// size and signature fields, see SDF/PdfScan.cs), its annotations as FDF bytes (or none) with the
+// annotations as objects beside them (FDF/FdfAnnotations.cs), and its bookmarks as a tree
+// (Bookmark.cs). Merging an FDF replaces the annotations as a whole with the FDF given; extracting
+// gives the FDF back unchanged as long as no annotation was added, edited or removed since; after
+// such a change the FDF is written anew from the annotations (other FDF objects kept as read).
+// How Save puts these together into one byte array is described in PDFDoc.Storage.cs.
 
 using System;
-using System.Globalization;
-using System.Text;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
 
 using pdftron.FDF;
+using pdftron.SDF;
 
 namespace pdftron.PDF
 {
     /// <summary>
     /// a PDF document held in memory
     /// </summary>
-    public class PDFDoc : IDisposable
+    public partial class PDFDoc : IDisposable
     {
-        /// <summary>
-        /// start of the line that carries the annotations in a saved document
-        /// </summary>
-        const string Marker = "\n%twelve-stand-in-fdf:";
-
-        /// <summary>
-        /// the document's own bytes, without annotations; null once disposed
-        /// </summary>
+        /// <summary>the document's own bytes, without annotations and bookmarks; null once disposed</summary>
         byte[] _document;
 
-        /// <summary>
-        /// the annotations as FDF bytes; null when there are none
-        /// </summary>
+        /// <summary>the annotations as FDF bytes; null when there are none</summary>
         byte[] _annotations;
 
+        /// <summary>the annotations as objects, read from _annotations when first needed</summary>
+        FdfAnnotations _fdf;
+
+        /// <summary>the bookmarks at the top level of the outline</summary>
+        readonly List<Bookmark> _bookmarks = new List<Bookmark>();
+
+        /// <summary>facts of the document's bytes, read when first needed</summary>
+        PdfScan _scan;
+
+        /// <summary>true after a change since opening or the last save</summary>
+        bool _modified;
+
+        /// <summary>Lock/Unlock (write) and LockRead/UnlockRead; recursive on one thread</summary>
+        readonly ReaderWriterLockSlim _lock = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
+
         /// <summary>
-        /// opens a document from bytes, as written by <see cref="Save"/> or as a plain PDF file
+        /// opens a document from bytes, as written by <see cref="Save()"/> or as a plain PDF file
         /// </summary>
         /// <param name="buffer"></param>
         public PDFDoc(byte[] buffer)
         {
             if (buffer == null) throw new ArgumentNullException(nameof(buffer));
-            if (!TrySplit(buffer, out _document, out _annotations))
+            string outline;
+            _document = Split(buffer, out _annotations, out outline);
+            if (outline != null)
             {
-                _document = (byte[])buffer.Clone();
-                _annotations = null;
+                try
+                {
+                    Bookmark.Read(outline, this, _bookmarks);
+                }
+                catch (FormatException)
+                {
+                    _bookmarks.Clear();
+                }
             }
         }
 
-        /// <summary>
-        /// extracts the annotations
-        /// </summary>
-        /// <returns>the annotations last merged or loaded, or an FDF without annotations</returns>
+        /// <summary>extracts the annotations</summary>
+        /// <returns>the annotations' FDF, or an FDF without annotations</returns>
         public FDFDoc FDFExtract()
         {
             CheckOpen();
             return _annotations == null ? new FDFDoc() : new FDFDoc(_annotations);
         }
 
-        /// <summary>
-        /// merges annotations into the document, replacing those it has
-        /// </summary>
+        /// <summary>merges annotations into the document, replacing those it has</summary>
         /// <param name="fdf"></param>
         public void FDFMerge(FDFDoc fdf)
         {
             if (fdf == null) throw new ArgumentNullException(nameof(fdf));
             CheckOpen();
+            DropAnnotationObjects();
             _annotations = fdf.Save();
+            _modified = true;
         }
 
-        /// <summary>
-        /// removes all annotations from the document
-        /// </summary>
+        /// <summary>removes all annotations from the document</summary>
         public void RemoveAnnotations()
         {
             CheckOpen();
+            DropAnnotationObjects();
             _annotations = null;
+            _modified = true;
         }
 
-        /// <summary>
-        /// saves the document with its annotations
-        /// </summary>
-        /// <returns>the document's bytes, followed by the annotation line when it has annotations</returns>
-        public byte[] Save()
+        /// <summary>takes a write lock; Unlock releases it. Recursive on one thread.</summary>
+        public void Lock()
+        {
+            _lock.EnterWriteLock();
+        }
+
+        /// <summary>releases a lock taken with Lock</summary>
+        public void Unlock()
+        {
+            _lock.ExitWriteLock();
+        }
+
+        /// <summary>takes a read lock; UnlockRead releases it</summary>
+        public void LockRead()
+        {
+            _lock.EnterReadLock();
+        }
+
+        /// <summary>releases a lock taken with LockRead</summary>
+        public void UnlockRead()
+        {
+            _lock.ExitReadLock();
+        }
+
+        /// <summary>true after a change (annotations, bookmarks, signature) since opening or the last save</summary>
+        public bool IsModified()
+        {
+            return _modified;
+        }
+
+        /// <summary>saves the document; every option gives the bytes of <see cref="Save()"/></summary>
+        public byte[] Save(SDFDoc.SaveOptions options)
+        {
+            return Save();
+        }
+
+        /// <summary>saves the document into a file (the bytes of <see cref="Save()"/>)</summary>
+        public void Save(string path, SDFDoc.SaveOptions options)
+        {
+            if (path == null) throw new ArgumentNullException(nameof(path));
+            File.WriteAllBytes(path, Save());
+        }
+
+        /// <summary>the first top-level bookmark; one whose IsValid is false when there are none</summary>
+        public Bookmark GetFirstBookmark()
         {
             CheckOpen();
-            if (_annotations == null) return (byte[])_document.Clone();
+            return _bookmarks.Count > 0 ? _bookmarks[0] : Bookmark.None();
+        }
 
-            var line = Encoding.ASCII.GetBytes(Marker + Convert.ToBase64String(_annotations) + ":"
-                + _document.Length.ToString(CultureInfo.InvariantCulture) + "\n");
-            var result = new byte[_document.Length + line.Length];
-            Buffer.BlockCopy(_document, 0, result, 0, _document.Length);
-            Buffer.BlockCopy(line, 0, result, _document.Length, line.Length);
-            return result;
+        /// <summary>adds a bookmark at the end of the top level</summary>
+        public void AddRootBookmark(Bookmark bookmark)
+        {
+            if (bookmark == null) throw new ArgumentNullException(nameof(bookmark));
+            CheckOpen();
+            bookmark.PlaceIn(_bookmarks);
+            _modified = true;
+        }
+
+        /// <summary>the page with a number (from 1)</summary>
+        public Page GetPage(int number)
+        {
+            CheckOpen();
+            return new Page(this, number);
         }
 
         /// <summary>
-        /// releases the document; later calls throw ObjectDisposedException
+        /// the number of pages: the /Count of the page tree, else the count of page objects, at least 1
         /// </summary>
+        public int GetPageCount()
+        {
+            return Math.Max(1, Scan.PageCount);
+        }
+
+        /// <summary>releases the document; later calls throw ObjectDisposedException</summary>
         public void Dispose()
         {
+            DropAnnotationObjects();
             _document = null;
             _annotations = null;
+            _bookmarks.Clear();
         }
 
-        /// <summary>
-        /// throws when the document is disposed
-        /// </summary>
+        /// <summary>throws when the document is disposed</summary>
         void CheckOpen()
         {
             if (_document == null) throw new ObjectDisposedException(nameof(PDFDoc));
         }
 
-        /// <summary>
-        /// splits saved bytes into document and annotations when they end in an annotation line
-        /// </summary>
-        /// <param name="data"></param>
-        /// <param name="document"></param>
-        /// <param name="annotations"></param>
-        /// <returns>false when the bytes have no valid annotation line</returns>
-        static bool TrySplit(byte[] data, out byte[] document, out byte[] annotations)
+        /// <summary>facts of the document's bytes</summary>
+        internal PdfScan Scan
         {
-            document = null;
-            annotations = null;
-            if (data.Length == 0 || data[data.Length - 1] != (byte)'\n') return false;
-
-            // The annotation line is the last line: it starts at the last '\n' before the final one.
-            var start = Array.LastIndexOf(data, (byte)'\n', data.Length - 2 < 0 ? 0 : data.Length - 2);
-            if (start < 0 || !StartsWith(data, start, Encoding.ASCII.GetBytes(Marker))) return false;
-
-            var from = start + Marker.Length;
-            // The line holds Base64 and digits only, so reading it as ASCII is exact.
-            var line = Encoding.ASCII.GetString(data, from, data.Length - 1 - from);
-            var colon = line.LastIndexOf(':');
-            if (colon < 0) return false;
-
-            int length;
-            if (!int.TryParse(line.Substring(colon + 1), NumberStyles.None, CultureInfo.InvariantCulture, out length)
-                || length != start)
-                return false;
-
-            try
+            get
             {
-                annotations = Convert.FromBase64String(line.Substring(0, colon));
+                CheckOpen();
+                return _scan ?? (_scan = PdfScan.Read(_document));
             }
-            catch (FormatException)
-            {
-                annotations = null;
-                return false;
-            }
-
-            document = new byte[start];
-            Buffer.BlockCopy(data, 0, document, 0, start);
-            return true;
         }
 
-        /// <summary>
-        /// tells whether a byte pattern occurs at a position
-        /// </summary>
-        /// <param name="data"></param>
-        /// <param name="index"></param>
-        /// <param name="pattern"></param>
-        /// <returns></returns>
-        static bool StartsWith(byte[] data, int index, byte[] pattern)
+        /// <summary>notes a change</summary>
+        internal void MarkModified()
         {
-            if (index + pattern.Length > data.Length) return false;
-            for (var i = 0; i < pattern.Length; i++)
+            _modified = true;
+        }
+
+        /// <summary>the annotation objects, read from the FDF when first needed (none when it is not readable)</summary>
+        FdfAnnotations Fdf
+        {
+            get
             {
-                if (data[index + i] != pattern[i]) return false;
+                CheckOpen();
+                if (_fdf == null)
+                    _fdf = (_annotations == null ? null : FdfAnnotations.Parse(_annotations)) ?? FdfAnnotations.Empty();
+                return _fdf;
             }
-            return true;
+        }
+
+        /// <summary>the annotations on a page, in FDF order</summary>
+        internal IEnumerable<AnnotData> AnnotsOnPage(int page)
+        {
+            return Fdf.Annots.Where(a => a.Valid && a.Page == page).ToList();
+        }
+
+        /// <summary>all annotations of the document</summary>
+        internal IEnumerable<AnnotData> AllAnnots()
+        {
+            return Fdf.Annots.Where(a => a.Valid).ToList();
+        }
+
+        /// <summary>adds an annotation (made by a tool)</summary>
+        internal void AddAnnot(AnnotData annot)
+        {
+            Fdf.Annots.Add(annot);
+            AnnotationsChanged();
+        }
+
+        /// <summary>removes an annotation and its popup</summary>
+        internal void RemoveAnnot(AnnotData annot)
+        {
+            annot.Valid = false;
+            foreach (var popup in Fdf.Annots.Where(a => annot.PopupNumber > 0 && a.ObjectNumber == annot.PopupNumber))
+                popup.Valid = false;
+            AnnotationsChanged();
+        }
+
+        /// <summary>changes an annotation's text</summary>
+        internal void EditAnnot(AnnotData annot, string contents)
+        {
+            annot.SetContents(contents, DateTime.Now);
+            AnnotationsChanged();
+        }
+
+        /// <summary>writes the FDF anew after a change of the annotation objects</summary>
+        void AnnotationsChanged()
+        {
+            _annotations = Fdf.IsEmpty ? null : Fdf.Write();
+            _modified = true;
+        }
+
+        /// <summary>forgets the annotation objects; those handed out become invalid</summary>
+        void DropAnnotationObjects()
+        {
+            if (_fdf != null)
+            {
+                foreach (var annot in _fdf.Annots) annot.Valid = false;
+            }
+            _fdf = null;
         }
     }
 }
