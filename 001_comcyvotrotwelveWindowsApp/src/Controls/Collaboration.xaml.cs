@@ -18,7 +18,6 @@ namespace com.cyvotro.twelve.Windows.App.Controls
     using CancelEventArgs = System.ComponentModel.CancelEventArgs;
     using B = com.cyvotro.twelve.Windows.App.Properties.Settings;
     using Screen = System.Windows.Forms.Screen;
-    using twelve.Windows.App.Helpers;
     using com.cyvotro.twelve.Windows.Security;
 
     /// <summary>

@@ -11,7 +11,6 @@ using com.cyvotro.twelve.Windows.App.Common;
 using com.cyvotro.twelve.Windows.App.Controls.Buttons;
 using com.cyvotro.twelve.Windows.App.Properties;
 using com.cyvotro.twelve.Windows.App.Services;
-using com.cyvotro.twelve.Windows.App.Utility;
 using com.cyvotro.twelve.Windows.Common.Enums;
 using com.cyvotro.twelve.Windows.Data;
 using com.cyvotro.twelve.Windows.Data.TwelveEntity;
@@ -396,7 +395,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
             // Nothing is created if the agenda already holds a document whose name matches the
             // pen-notes translation, compared case-insensitively in the current culture.
             if (SelectedAgenda?.AgendaPersonDocumentType?.FirstOrDefault(p =>
-                    p.DocumentName.Equals(string.Format("{0}", ParentWindow.Translations.AgendaActionNotesPen), StringComparison.CurrentCultureIgnoreCase)) != null)
+                    p.DocumentName.Equals(string.Format("{0}.pdf", ParentWindow.Translations.AgendaActionNotesPen), StringComparison.CurrentCultureIgnoreCase)) != null)
                 return;
 
             // A non-empty template from the system parameters takes precedence over the embedded
@@ -660,15 +659,15 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         
         private bool IsValidFileExtension(string fileName)
         {
-            // A file is accepted when its extension maps to any format other than NoFileAllowed.
-            return FileUploadService.GetImageFormatByExtension(fileName) != AllowedFiles.NoFileAllowed;
+            // A file is accepted when its extension maps to any format other than Unknown.
+            return FileUploadService.GetImageFormatByExtension(fileName) != AllowedFiles.Unknown;
         }
 
         private bool IsValidFileHeaderByContent(byte[] fileData)
         {
             // The content check works on the bytes after conversion, so converted images are
             // checked as PDF output.
-            return FileUploadService.GetImageFormatByContent(fileData) != AllowedFiles.NoFileAllowed;
+            return FileUploadService.GetImageFormatByContent(fileData) != AllowedFiles.Unknown;
         }
 
         #endregion
@@ -825,7 +824,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                            // pen-notes document. A null agenda or a null document collection also
                            // allows it.
                            return SelectedAgenda?.AgendaPersonDocumentType?.FirstOrDefault(p =>
-                               p.DocumentName.Equals(string.Format("{0}", ParentWindow.Translations.AgendaActionNotesPen), StringComparison.CurrentCultureIgnoreCase)) == null;
+                               p.DocumentName.Equals(string.Format("{0}.pdf", ParentWindow.Translations.AgendaActionNotesPen), StringComparison.CurrentCultureIgnoreCase)) == null;
                        }));
             }
         }

@@ -5,7 +5,6 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using FirstFloor.ModernUI.Windows.Controls;
 using com.cyvotro.twelve.Windows.Data.TwelveEntity;
-using com.cyvotro.twelve.Windows.Utility.Logic;
 
 namespace com.cyvotro.twelve.Windows.App.Controls
 {

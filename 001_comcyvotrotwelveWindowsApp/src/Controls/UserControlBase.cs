@@ -9,7 +9,8 @@ using SystemParameters = com.cyvotro.twelve.Windows.Data.Helper.SystemParameters
 
 namespace com.cyvotro.twelve.Windows.App.Controls {
 	/// <summary>
-	/// Base of the App's controls; the Control handlers run on the control's events.
+	/// The Control handlers are not attached here; they run only once wired to the control's
+	/// events.
 	/// </summary>
 	public class UserControlBase : UserControl {
 		#region Variables
@@ -17,12 +18,6 @@ namespace com.cyvotro.twelve.Windows.App.Controls {
 		private bool _unloading;
 
 		#endregion
-
-		public UserControlBase() {
-			Initialized += (sender, e) => ControlInitialized(sender, e);
-			Loaded += (sender, e) => ControlLoaded(sender, e);
-			Unloaded += (sender, e) => ControlUnloaded(sender, e);
-		}
 
 		#region Properties
 

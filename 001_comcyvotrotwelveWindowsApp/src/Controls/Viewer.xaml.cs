@@ -261,7 +261,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         Owner = parent,
         ParentOwner = parent,
         Title = Windows.Data.Helper.Translations.Instance.LabelCaptionQuickReferenceGuide,
-        Icon = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/twelve;component/Resources/twelve.ico", UriKind.Absolute)),
+        Icon = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/twelve.App;component/Resources/twelve.ico", UriKind.Absolute)),
         Content = viewer,
         IsTitleVisible = true,
         Width = viewer.ParentWindow.Width,
@@ -274,6 +274,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         ShowInTaskbar = true
       };
 
+      viewer.Window = wnd;
       viewer.ParentWindow.Viewers.Add(wnd);
       wnd.KeyDown += (sender, args) =>
       {
@@ -325,7 +326,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         Owner = parent,
         ParentOwner = parent,
         Title = agendaPersonDocument.DisplayDocumentName,
-        Icon = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/twelve;component/Resources/twelve.ico", UriKind.Absolute)),
+        Icon = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/twelve.App;component/Resources/twelve.ico", UriKind.Absolute)),
         IsTitleVisible = true,
         Content = viewer,
         Width = viewer.ParentWindow.Width,
@@ -361,7 +362,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       }
     }
 
-    public static void OpenViewer(DocumentBase document, Window parent, bool annotationsallowed, bool printingallowed, bool sharingsallowed, Bookmark bookmark = null, string search = null, int page = -1)
+    public static void OpenViewer(DocumentBase document, Window parent, bool annotationsallowed = false, bool printingallowed = true, bool sharingsallowed = true, Bookmark bookmark = null, string search = null, int page = -1)
     {
       // The view date is saved before the window opens.
       document.ViewDate = DateTime.Now;
@@ -383,7 +384,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         Owner = parent,
         ParentOwner = parent,
         Title = document.Title,
-        Icon = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/twelve;component/Resources/twelve.ico", UriKind.Absolute)),
+        Icon = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/twelve.App;component/Resources/twelve.ico", UriKind.Absolute)),
         IsTitleVisible = true,
         Content = viewer,
         Width = viewer.ParentWindow.Width,

@@ -101,7 +101,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 Owner = parent,
                 ParentOwner = parent,
                 Title = document.Title,
-                Icon = new BitmapImage(new Uri("pack://application:,,,/twelve;component/Resources/twelve.ico", UriKind.Absolute)),
+                Icon = new BitmapImage(new Uri("pack://application:,,,/twelve.App;component/Resources/twelve.ico", UriKind.Absolute)),
                 IsTitleVisible = true,
                 Content = pollViewer,
                 Width = pollViewer.ParentWindow.Width,

@@ -13,6 +13,7 @@ using com.cyvotro.twelve.Windows.Common.MessengerModel;
 using com.cyvotro.twelve.Windows.Data;
 using com.cyvotro.twelve.Windows.Data.TwelveEntity;
 using com.cyvotro.twelve.Windows.Utility;
+using Collaboration = com.cyvotro.twelve.Windows.App.Controls.Collaboration;
 
 #endregion
 

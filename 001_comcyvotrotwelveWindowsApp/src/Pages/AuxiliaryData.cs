@@ -8,6 +8,7 @@ using com.cyvotro.twelve.Windows.App.Common;
 using com.cyvotro.twelve.Windows.Data;
 using com.cyvotro.twelve.Windows.Data.Helper;
 using com.cyvotro.twelve.Windows.Data.TwelveEntity;
+using com.cyvotro.twelve.Windows.Data.Service;
 using com.cyvotro.twelve.Windows.Utility;
 
 namespace com.cyvotro.twelve.Windows.App.Pages

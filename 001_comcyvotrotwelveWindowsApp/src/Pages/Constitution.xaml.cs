@@ -1,5 +1,4 @@
 using com.cyvotro.twelve.Windows.Data;
-using com.cyvotro.twelve.Windows.Data.Locale;
 using com.cyvotro.twelve.Windows.Data.TwelveEntity;
 using com.cyvotro.twelve.Windows.Utility;
 using System;

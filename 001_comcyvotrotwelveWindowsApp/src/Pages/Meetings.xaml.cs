@@ -16,6 +16,7 @@ using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Threading;
 using com.cyvotro.twelve.Windows.Security;
+using TextBlock = System.Windows.Controls.TextBlock;
 
 namespace com.cyvotro.twelve.Windows.App.Pages
 {

@@ -1,13 +1,18 @@
 using System.Windows;
-using com.cyvotro.twelve.Windows.Data;
 
 namespace com.cyvotro.twelve.Windows.App.Pages
 {
     /// <summary>
-    /// The home page shown after login: the tenant and the signed-in person.
+    /// The home page shown after login: the tenant and the signed-in person, the next meeting,
+    /// the open tasks, the annotated documents and the project tasks.
     /// </summary>
     public partial class Overview : PageBase
     {
+        public OverviewData Data
+        {
+            get { return DataContext as OverviewData; }
+        }
+
         public Overview()
         {
             InitializeComponent();
@@ -18,17 +23,26 @@ namespace com.cyvotro.twelve.Windows.App.Pages
             if (IsUnloading)
                 return;
             base.PageLoaded(sender, e);
-            UpdateCounter();
+
+            if (Data == null)
+                DataContext = new OverviewData();
+            else
+                Data.GetData();
+            CheckDialogs();
         }
 
         /// <summary>
-        /// Shows the page's data again after a synchronisation or a change of read state.
+        /// Reads the home page's data again, so its lists and counts follow a synchronisation or
+        /// a change made on the page.
         /// </summary>
         public void UpdateCounter()
         {
-            TbTenant.Text = TenantDataLayer.Instance.CurrentTenant?.DisplayName;
-            var person = TwelveDataLayer.IsInitialized ? TwelveDataLayer.Instance.CurrentPerson : null;
-            TbPerson.Text = person?.Fullname;
+            // A control that has not loaded yet still shows the page's data and reads its own when
+            // it loads.
+            Data?.GetData();
+            (CtlTasks.DataContext as Controls.Overview.TasksData)?.GetData();
+            (CtlAnnotations.DataContext as Controls.Overview.AnnotationsData)?.GetData();
+            (CtlProjectTasks.DataContext as Controls.Overview.ProjectTasksData)?.GetData();
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Windows;
 using FirstFloor.ModernUI.Windows;
 using FirstFloor.ModernUI.Windows.Navigation;
 using com.cyvotro.twelve.Windows.App.Controls;
-using com.cyvotro.twelve.Windows.App.Dialogs;
 using com.cyvotro.twelve.Windows.Data;
 using com.cyvotro.twelve.Windows.Data.TwelveEntity;
 using com.cyvotro.twelve.Windows.Utility;

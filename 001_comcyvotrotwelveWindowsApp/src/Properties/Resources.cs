@@ -8,8 +8,8 @@ namespace com.cyvotro.twelve.Windows.App.Properties
 {
     /// <summary>
     /// The App's resources: texts, and the files under Resources/ embedded in the assembly
-    /// (icon, sounds, and one quick reference guide per language, "QuickReferenceGuide_English.pdf"
-    /// read as "QuickReferenceGuide_English").
+    /// (icon, sounds, the handwritten notes template, and one quick reference guide per language;
+    /// a PDF such as "QuickReferenceGuide_English.pdf" is read as "QuickReferenceGuide_English").
     /// </summary>
     internal class Resources : ResourceManager
     {
@@ -30,7 +30,12 @@ namespace com.cyvotro.twelve.Windows.App.Properties
         internal static Stream error => Open("error.wav");
 
         /// <summary>
-        /// The guide of that name as bytes, or null when there is none.
+        /// The blank page new handwritten notes start from.
+        /// </summary>
+        internal static byte[] HandWrittenNotes => (byte[])ResourceManager.GetObject("HandWrittenNotes");
+
+        /// <summary>
+        /// The PDF of that name as bytes, or null when there is none.
         /// </summary>
         public override object GetObject(string name, CultureInfo culture)
         {

@@ -266,6 +266,51 @@ namespace com.cyvotro.twelve.Windows.Data.Helper
 		/// </summary>
 		public string TextColor => GetText("textcolor");
 
+		/// <summary>
+		/// Gets whether documents can be shared for collaboration (parameter "showcollaboration").
+		/// </summary>
+		public bool ShowCollaboration => GetBool("showcollaboration");
+
+		/// <summary>
+		/// Gets whether documents to be signed are shown (parameter "showdigitalsignatures").
+		/// </summary>
+		public bool ShowDigitalSignatures => GetBool("showdigitalsignatures");
+
+		/// <summary>
+		/// Gets whether the meetings can be exported to Outlook (parameter "enablecalendarexport").
+		/// </summary>
+		public bool EnableCalendarExport => GetBool("enablecalendarexport");
+
+		/// <summary>
+		/// Gets whether My Meetings skips months without entries (parameter "skipemptymonths").
+		/// </summary>
+		public bool SkipEmptyMonths => GetBool("skipemptymonths");
+
+		/// <summary>
+		/// Gets whether files can be added to agenda items (parameter "useagendadocumentupload").
+		/// </summary>
+		public bool UseAgendaDocumentUpload => GetBool("useagendadocumentupload");
+
+		/// <summary>
+		/// Gets whether the home page shows the weather at the next meeting's place (parameter
+		/// "enableweatherinformation"); null when missing.
+		/// </summary>
+		public bool? EnableWeatherInformation => GetValue("enableweatherinformation") == null ? (bool?)null : GetBool("enableweatherinformation");
+
+		/// <summary>
+		/// Gets the background and text colours of the date column of All Meetings (parameters
+		/// "calendardatecolumnbackgroundcolor" and "calendardatecolumntextcolor"); empty when missing.
+		/// </summary>
+		public string CalendarDateColumnBackgroundColor => GetText("calendardatecolumnbackgroundcolor");
+
+		public string CalendarDateColumnTextColor => GetText("calendardatecolumntextcolor");
+
+		/// <summary>
+		/// Gets the PDF template of handwritten notes, the attachment of parameter
+		/// "handwrittennotestemplate"; empty when missing.
+		/// </summary>
+		public byte[] HandwrittenNotesTemplate => (TwelveDataLayer.IsInitialized ? Find("handwrittennotestemplate")?.Attachment : null) ?? new byte[0];
+
 		#endregion // From the server
 
 		#region Rows

@@ -455,6 +455,84 @@ namespace com.cyvotro.twelve.Windows.Data.Helper
 
 		public string TabBarItemVoting => Get("Voting");
 
+		public string AddHandWrittenNotesButton => Get("Handwritten notes");
+
+		public string AddPersonalFilesButton => Get("Add files");
+
+		public string AddPersons => Get("Add persons");
+
+		public string AgendaActionMinutes => Get("Minutes");
+
+		public string AgendaActionNotesPen => Get("Handwritten notes");
+
+		public string AgendaActionNotesTypeWriter => Get("Notes");
+
+		public string AgendaVotingButton => Get("Vote");
+
+		public string AlertTextDeleteCollaborationDocumentManual => Get("Delete this collaboration document?");
+
+		public string AlertTextDeleteSignatureDocumentManual => Get("Delete this signature document?");
+
+		public string AlertTextDeleteTaskDocument => Get("Delete this task document?");
+
+		public string AlertTitleDeleteCollaborationDocumentManual => Get("Delete collaboration document");
+
+		public string AlertTitleDeleteSignatureDocumentManual => Get("Delete signature document");
+
+		public string AlertTitleDeleteTaskDocument => Get("Delete task document");
+
+		public string ButtonCollaborateAuxiliary => Get("Collaborate");
+
+		public string ButtonCollaborateMyMeetings => Get("Collaborate");
+
+		public string ButtonDeleteCollaboration => Get("Delete");
+
+		public string ButtonDeleteHomeAnnotationsAndBookmarks => Get("Remove");
+
+		public string ButtonDeleteHomeTasks => Get("Remove");
+
+		public string ButtonExport => Get("Export to Outlook");
+
+		public string ButtonFlagAuxiliary => Get("Flag");
+
+		public string ButtonFlagMyMeetings => Get("Flag");
+
+		public string ButtonFlagSearch => Get("Flag");
+
+		public string ButtonRemove => Get("Remove");
+
+		public string ButtonSave => Get("Save");
+
+		public string ButtonSendBack => Get("Send back");
+
+		public string CloseButton => Get("Close");
+
+		public string IncorrectFilesDialogHeader => Get("File not accepted");
+
+		public string IncorrectFilesDialogText => Get("Only PDF files and images (BMP, JPEG, GIF, TIFF, PNG) can be added.");
+
+		public string LabelCaptionAgendaVotingDialogTitle => Get("Vote");
+
+		public string LabelDate => Get("Date");
+
+		public string MessageBodyCalendarClean => Get("The calendar has been removed from Outlook.");
+
+		public string MessageBodyCalendarExport => Get("The meetings have been exported to Outlook.");
+
+		public string MessageTitleCalendarExport => Get("Calendar");
+
+		public string NavigationBarAuxiliaryDocumentTypes => Get("Folders");
+
+		public string NavigationBarDocuments => Get("Documents");
+
+		public string NavigationBarNewEvent => Get("New task");
+
+		public string NavigationBarWeatherForecast => Get("Weather forecast");
+
+		public string PlaceholderDuration => Get("Duration");
+
+		public string PlaceholderStartDate => Get("Start date");
+
 		#endregion // Texts
 	}
 }

@@ -135,6 +135,16 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         public abstract ICollection<Bookmark> BaseBookmarks { get; }
 
         /// <summary>
+        /// The bookmarks as a tree for the home page's list: the top-level bookmarks by page, each
+        /// with the bookmarks below it.
+        /// </summary>
+        [NotMapped]
+        public IEnumerable<Utility.Extensions.HierarchyNode<Bookmark>> BookmarkHierarchy =>
+            BaseBookmarks.Where(b => b.IdParent == null).OrderBy(b => b.Page)
+                .Select(b => new Utility.Extensions.HierarchyNode<Bookmark>(b, c => c.Children.OrderBy(x => x.Page)))
+                .ToList();
+
+        /// <summary>
         /// Additional text shown in lists and search results, for example the meeting title.
         /// </summary>
         [NotMapped]

@@ -33,7 +33,7 @@ namespace com.cyvotro.twelve.Windows.Utility.Assistants
         /// <typeparam name="T"></typeparam>
         /// <param name="element"></param>
         /// <returns>empty when element is null</returns>
-        public static IEnumerable<T> FindChildren<T>(DependencyObject element) where T : DependencyObject
+        public static IEnumerable<T> FindChildren<T>(this DependencyObject element) where T : DependencyObject
         {
             var result = new List<T>();
             if (element == null)

@@ -10,7 +10,6 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
     using com.cyvotro.twelve.Windows.App.Pages;
     using com.cyvotro.twelve.Windows.Data;
     using com.cyvotro.twelve.Windows.Data.TwelveEntity;
-    using com.cyvotro.twelve.Windows.Data.TwelveViewModel;
     using com.cyvotro.twelve.Windows.Utility;
 
     #endregion
