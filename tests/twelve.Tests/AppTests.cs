@@ -1,12 +1,14 @@
 using System;
 using com.cyvotro.twelve.Windows.App.Handler;
 using com.cyvotro.twelve.Windows.App.Pages;
+using com.cyvotro.twelve.Windows.App.Services;
+using com.cyvotro.twelve.Windows.Common.Enums;
 using Xunit;
 
 namespace com.cyvotro.twelve.Windows.Tests
 {
     /// <summary>
-    /// The App's classes that need no WPF: provisioning rules and link parsing.
+    /// The App's classes that need no WPF: provisioning rules, agenda file checks and link parsing.
     /// </summary>
     /// <remarks>
     /// LoginData is not tested here: its validation shows ModernDialog, and Mono has no WPF to
@@ -23,6 +25,15 @@ namespace com.cyvotro.twelve.Windows.Tests
             Assert.NotNull(data["CustomerName"]);
             Assert.NotNull(data["AdminUser"]);
             Assert.Null(data["ProvisioningDescription"]);
+        }
+
+        [Fact]
+        public void AgendaFilesAreCheckedByExtensionAndByContent()
+        {
+            Assert.Equal(AllowedFiles.Jpeg, FileUploadService.GetImageFormatByExtension("scan.JPG"));
+            Assert.Equal(AllowedFiles.Unknown, FileUploadService.GetImageFormatByExtension("minutes.docx"));
+            Assert.Equal(AllowedFiles.Pdf, FileUploadService.GetImageFormatByContent(System.Text.Encoding.ASCII.GetBytes("%PDF-1.4")));
+            Assert.Equal(AllowedFiles.Unknown, FileUploadService.GetImageFormatByContent(new byte[] { 0x42 }));
         }
 
         [Fact]

@@ -214,7 +214,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                             };
                             Data.ProjectTaskPersonStatus.Add(personStatus);
                             TwelveDataLayer.Instance.SaveChanges();
-                            DocumentsListBox.Items.Refresh();
+                            AssignedMembersListBox.Items.Refresh();
                         }
                     });
                     oldPersonIds.Except(newPersonIds).ToList().ForEach(personId =>
@@ -225,7 +225,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                         personStatus.Deleted = true;
                         personStatus.Changed = true;
                         TwelveDataLayer.Instance.SaveChanges();
-                        DocumentsListBox.Items.Refresh();
+                        AssignedMembersListBox.Items.Refresh();
                     });
                     EditMode = false;
                     _okButton.Content = Translations.CloseButton;
@@ -347,9 +347,9 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         private void AddPerson(object sender, RoutedEventArgs e)
         {
             // Already assigned ids are excluded. Candidates are limited to owner committee members
-            // whose TaskPermission contains "Read". The callback clears _personDialog, so a later
-            // close won't close it twice.
-            _personDialog = PersonPicker.GetPerson(Data.NewProjectTaskPersonStatus.Keys, person =>
+            // whose TaskPermission contains "Read". The picker is modal: it has closed when
+            // GetPerson returns, so its dialog is not kept.
+            PersonPicker.GetPerson(Data.NewProjectTaskPersonStatus.Keys, person =>
             {
                 _personDialog = null;
                 if (person != null)

@@ -540,16 +540,19 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       TwelveDataLayer.Instance.SaveChanges();
       Data.Refresh();
 
+      // A Run* call is dropped while another run is going on, so when more than one kind is to
+      // be sent, one full run sends them all.
+      var runs = new List<System.Action>();
       if (Data is TaskDocument || Data is CollaborationDocument)
       {
         if (Settings.Default.AutoSyncOnStartup)
         {
-          Sync.Synchronisation.Instance.RunCollaboration();
+          runs.Add(Sync.Synchronisation.Instance.RunCollaboration);
         }
       }
       if (SystemParameters.SyncBackAnnotations && Settings.Default.AutoSyncOnStartup)
       {
-        Sync.Synchronisation.Instance.RunAnnotation();
+        runs.Add(Sync.Synchronisation.Instance.RunAnnotation);
       }
 
       var projectTaskDocument = Data as ProjectTaskDocument;
@@ -558,9 +561,13 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         projectTaskDocument.Changed = true;
         if (Settings.Default.AutoSyncOnStartup)
         {
-          Sync.Synchronisation.Instance.RunProjectTaskDocument();
+          runs.Add(Sync.Synchronisation.Instance.RunProjectTaskDocument);
         }
       }
+      if (runs.Count > 1)
+        Sync.Synchronisation.Instance.Run();
+      else
+        runs.ForEach(run => run());
 
       document.Unlock();
     }

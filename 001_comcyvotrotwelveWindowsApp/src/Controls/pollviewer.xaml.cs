@@ -182,7 +182,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 return;
 
             //Open in window
-            var data = new PollItemDetail { Comment = pollitem.PersonalVote.Comment, IsOpen = Data.PollStatus != PollStatus.Closed && Data.PollStatus != PollStatus.AccessRemoved };
+            var data = new PollItemDetail { Comment = pollitem.PersonalVote?.Comment, IsOpen = Data.PollStatus != PollStatus.Closed && Data.PollStatus != PollStatus.AccessRemoved };
             var wnd = new ModernDialog { Title = Data.Title, DataContext = pollitem, Content = data, Owner = Window};
             wnd.SizeChanged += (o, args) =>
             {
@@ -222,6 +222,12 @@ namespace com.cyvotro.twelve.Windows.App.Controls
             {
                 // Without a chosen decision nothing is saved, even an edited comment.
                 if (data.Desicion == null) return;
+                // A first vote gets its own row, with an id below all others until the service
+                // gives it one.
+                if (pollitem.PersonalVote == null)
+                {
+                    pollitem.PollVotes.Add(new PollVote { Id = Math.Min(TwelveDataLayer.Instance.PollVotesSet.Select(v => (int?)v.Id).Min() ?? 0, 0) - 1, IdPoll = pollitem.IdPoll, IdPollItem = pollitem.Id, IdPerson = TwelveDataLayer.Instance.CurrentPerson.Id });
+                }
                 // An unchanged decision and comment leave the vote and its decision date
                 // untouched.
                 if (pollitem.PersonalVote.Decision == data.Desicion && pollitem.PersonalVote.Comment == data.Comment) return;

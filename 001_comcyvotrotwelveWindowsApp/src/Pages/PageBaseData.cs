@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using com.cyvotro.twelve.Windows.Data;
@@ -6,17 +7,17 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 {
     /// <summary>
     /// Base of the pages' and controls' data: it hears the changes of the tenant store and of
-    /// the twelve store (weakly, so a page's data that is no longer shown can go) and hands them
-    /// to <see cref="DataPropertyChanged"/>.
+    /// the twelve store and hands them to <see cref="DataPropertyChanged"/>. The stores hold it
+    /// only weakly, so the data of a page that is no longer shown can go.
     /// </summary>
     public abstract class PageBaseData : INotifyPropertyChanged
     {
         protected PageBaseData()
         {
-            PropertyChangedEventManager.AddHandler(TenantDataLayer.Instance, DataPropertyChanged, string.Empty);
+            Listen(TenantDataLayer.Instance);
             if (TwelveDataLayer.IsInitialized)
             {
-                PropertyChangedEventManager.AddHandler(TwelveDataLayer.Instance, DataPropertyChanged, string.Empty);
+                Listen(TwelveDataLayer.Instance);
             }
         }
 
@@ -42,6 +43,24 @@ namespace com.cyvotro.twelve.Windows.App.Pages
         public virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>
+        /// Subscribes a handler that reaches this data through a weak reference and unsubscribes
+        /// itself once the data is gone.
+        /// </summary>
+        private void Listen(INotifyPropertyChanged source)
+        {
+            var target = new WeakReference<PageBaseData>(this);
+            PropertyChangedEventHandler handler = null;
+            handler = (sender, e) =>
+            {
+                if (target.TryGetTarget(out var data))
+                    data.DataPropertyChanged(sender, e);
+                else
+                    source.PropertyChanged -= handler;
+            };
+            source.PropertyChanged += handler;
         }
     }
 }
