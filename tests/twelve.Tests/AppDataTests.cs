@@ -76,6 +76,16 @@ namespace com.cyvotro.twelve.Windows.Tests
         }
 
         [Fact]
+        public void SearchFindsDocumentsAndAgendaItemsSortedByAColumnHeader()
+        {
+            var search = new SearchData { Search = "budget", Sort = "DocumentTitle" };
+            search.Documents = TwelveDataLayer.Instance.Search(search.Search, search.Sort, search.Asc);
+            Assert.True(search.HasDocuments);
+            Assert.Contains(search.Documents, d => d.Title == "Budget 2027");
+            Assert.Equal(search.Documents.Select(d => d.Title).OrderBy(t => t), search.Documents.Select(d => d.Title));
+        }
+
+        [Fact]
         public void MyProjectTasksAreTheOnesAssignedToMe()
         {
             var tasks = new App.Controls.Overview.ProjectTasksData();
