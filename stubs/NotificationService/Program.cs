@@ -69,7 +69,7 @@ namespace NotificationService
 
             var stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
-            WatchUnixSignals(stop);
+            StandIn.UnixSignals.Watch(stop);
             new Thread(() => ReadCommands(host, stop)) { IsBackground = true }.Start();
             stop.WaitOne();
             host.Stop();
@@ -135,23 +135,6 @@ namespace NotificationService
         private class NoCallback : INotificationServiceCallback
         {
             public void OnCallback(NotificationData notification) { }
-        }
-
-        /// <summary>
-        /// Under Mono, SIGTERM and SIGINT also stop the service cleanly (Mono.Posix's UnixSignal,
-        /// loaded by name so the program builds against the plain .NET Framework).
-        /// </summary>
-        private static void WatchUnixSignals(ManualResetEvent stop)
-        {
-            const string assembly = ", Mono.Posix, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756";
-            var signalType = Type.GetType("Mono.Unix.UnixSignal" + assembly);
-            var signumType = Type.GetType("Mono.Unix.Native.Signum" + assembly);
-            if (signalType == null || signumType == null) return;
-            var signals = Array.CreateInstance(signalType, 2);
-            signals.SetValue(Activator.CreateInstance(signalType, Enum.Parse(signumType, "SIGTERM")), 0);
-            signals.SetValue(Activator.CreateInstance(signalType, Enum.Parse(signumType, "SIGINT")), 1);
-            var waitAny = signalType.GetMethod("WaitAny", new[] { signals.GetType() });
-            new Thread(() => { waitAny.Invoke(null, new object[] { signals }); stop.Set(); }) { IsBackground = true }.Start();
         }
     }
 }
