@@ -358,11 +358,12 @@ namespace com.cyvotro.twelve.Windows.App
             {
                 Dispatcher.Invoke(UpdateSystemParameters);
             }
-            // Tenant colours are only reapplied while a user is logged in. A missing or malformed
-            // colour string throws in ConvertFromString and is logged, leaving the old colours.
-            if (IsLoggedIn)
+            // Tenant colours are only reapplied while a user is logged in, which is read on the UI
+            // thread. A missing or malformed colour string throws in ConvertFromString and is
+            // logged, leaving the old colours.
+            if ((e.PropertyName == "AccentColor") || (e.PropertyName == "TextColor"))
             {
-                if ((e.PropertyName == "AccentColor") || (e.PropertyName == "TextColor"))
+                if (Dispatcher.Invoke(() => IsLoggedIn))
                 {
                     Dispatcher.Invoke(() =>
                                           {
@@ -1402,6 +1403,8 @@ namespace com.cyvotro.twelve.Windows.App
                     // Each call adds another subscription to the synchronisation, translation and
                     // parameter events.
                     InitializeEvents();
+                    // The licence is applied as at the password login.
+                    SystemParametersChanged(this, new PropertyChangedEventArgs("License"));
 
                     ContentSource = new System.Uri("Pages/Overview.xaml", System.UriKind.Relative);
                 }));

@@ -58,6 +58,8 @@ namespace com.cyvotro.twelve.Windows.App.Controls
             // Categories are loaded once per viewer and sorted by title. SelectedValuePath binds
             // them by Id.
             CategoryComboBox.ItemsSource = TwelveDataLayer.Instance.ProjectTaskCategoriesSet.OrderBy(c => c.Title).ToArray();
+            // The status is free text; the statuses the tasks already use are offered.
+            StatusComboBox.ItemsSource = TwelveDataLayer.Instance.ProjectTasksSet.Select(t => t.Status).Distinct().ToArray().Where(s => !string.IsNullOrEmpty(s)).OrderBy(s => s).ToArray();
         }
 
         /// <summary>

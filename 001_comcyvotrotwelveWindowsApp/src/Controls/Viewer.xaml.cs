@@ -503,7 +503,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       document.Unlock();
     }
 
-    public void UpdateData()
+    public void UpdateData(List<System.Action> pending = null)
     {
       // Nothing is written back unless the PDF reports a modification. The document stays locked
       // while annotations and bookmarks are read out of it.
@@ -540,9 +540,8 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       TwelveDataLayer.Instance.SaveChanges();
       Data.Refresh();
 
-      // A Run* call is dropped while another run is going on, so when more than one kind is to
-      // be sent, one full run sends them all.
-      var runs = new List<System.Action>();
+      // The runs are started below, or by a caller that hands in its own list.
+      var runs = pending ?? new List<System.Action>();
       if (Data is TaskDocument || Data is CollaborationDocument)
       {
         if (Settings.Default.AutoSyncOnStartup)
@@ -564,12 +563,22 @@ namespace com.cyvotro.twelve.Windows.App.Controls
           runs.Add(Sync.Synchronisation.Instance.RunProjectTaskDocument);
         }
       }
+      if (pending == null)
+        StartRuns(runs);
+
+      document.Unlock();
+    }
+
+    /// <summary>
+    /// A Run* call is dropped while another run is going on, so when more than one kind is to be
+    /// sent, one full run sends them all.
+    /// </summary>
+    internal static void StartRuns(List<System.Action> runs)
+    {
       if (runs.Count > 1)
         Sync.Synchronisation.Instance.Run();
       else
         runs.ForEach(run => run());
-
-      document.Unlock();
     }
 
     private void UpdateBookmark(BookmarkItem bookmark, Bookmark parent)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
@@ -135,18 +136,21 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 // half-built.
                 if (args.Key != Key.Escape || !pollViewer.Viewer.IsViewerInitialized) return;
 
-                pollViewer.Viewer.Dispose();
                 wnd.Close();
                 wnd.ParentOwner.Activate();
             };
             wnd.Closing += (sender, args) =>
             {
-                // Pending viewer state is written back only when a document was shown.
+                // Pending viewer state is written back only when a document was shown; the viewer
+                // is disposed after that.
+                var runs = new List<Action>();
                 if (pollViewer.Viewer.Visibility == Visibility.Visible)
-                    pollViewer.Viewer.UpdateData();
+                    pollViewer.Viewer.UpdateData(runs);
+                pollViewer.Viewer.Dispose();
                 pollViewer.ParentWindow.Viewers.Remove(wnd);
                 // A poll sync runs on every close when the AutoSyncOnStartup setting is on.
-                if (Properties.Settings.Default.AutoSyncOnStartup) Sync.Synchronisation.Instance.RunPoll();
+                if (Properties.Settings.Default.AutoSyncOnStartup) runs.Add(Sync.Synchronisation.Instance.RunPoll);
+                Viewer.StartRuns(runs);
             };
 
             try

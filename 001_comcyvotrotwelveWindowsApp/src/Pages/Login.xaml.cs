@@ -202,7 +202,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
                             BaseDataLayer.Reset();
                             Logger.Instance.Log(Level.Info, "Login.BtnLoginClick", "Mandate reseted.");
                             TwelveDataLayer.Initialize(data.Tenant, parentWindow.TwelveDataInProgressChanged);
-                        }), button1: Translations.MessageOk);
+                        }), button1: parentWindow.Translations.MessageOk);
                 }
 
                 Dispatcher.Invoke(() => {

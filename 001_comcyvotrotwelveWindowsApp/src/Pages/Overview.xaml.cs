@@ -16,6 +16,17 @@ namespace com.cyvotro.twelve.Windows.App.Pages
         public Overview()
         {
             InitializeComponent();
+            TasksTab.IsSelected = true;
+        }
+
+        private void OnTasksSelected(object sender, RoutedEventArgs e)
+        {
+            CtlHomeList.Content = new Controls.Overview.Tasks();
+        }
+
+        private void OnAnnotationsSelected(object sender, RoutedEventArgs e)
+        {
+            CtlHomeList.Content = new Controls.Overview.Annotations();
         }
 
         internal override void PageLoaded(object sender, RoutedEventArgs e)
@@ -40,8 +51,9 @@ namespace com.cyvotro.twelve.Windows.App.Pages
             // A control that has not loaded yet still shows the page's data and reads its own when
             // it loads.
             Data?.GetData();
-            (CtlTasks.DataContext as Controls.Overview.TasksData)?.GetData();
-            (CtlAnnotations.DataContext as Controls.Overview.AnnotationsData)?.GetData();
+            var homeList = (FrameworkElement)CtlHomeList.Content;
+            (homeList.DataContext as Controls.Overview.TasksData)?.GetData();
+            (homeList.DataContext as Controls.Overview.AnnotationsData)?.GetData();
             (CtlProjectTasks.DataContext as Controls.Overview.ProjectTasksData)?.GetData();
         }
     }
