@@ -1,7 +1,8 @@
 // Stand-in for PDFTron PDFNet, written for this project. It is NOT the real library.
 //
 // How a document is kept: its own bytes (taken as given, only looked through for page count, page
-// size and signature fields, see SDF/PdfScan.cs), its annotations as FDF bytes (or none) with the
+// size and signature fields, see SDF/PdfScan.cs, and read by PdfPig for the words of the pages
+// that the view's search looks through), its annotations as FDF bytes (or none) with the
 // annotations as objects beside them (FDF/FdfAnnotations.cs), and its bookmarks as a tree
 // (Bookmark.cs). Merging an FDF replaces the annotations as a whole with the FDF given; extracting
 // gives the FDF back unchanged as long as no annotation was added, edited or removed since; after
@@ -38,6 +39,9 @@ namespace pdftron.PDF
 
         /// <summary>facts of the document's bytes, read when first needed</summary>
         PdfScan _scan;
+
+        /// <summary>the words of the pages, read when first needed</summary>
+        IReadOnlyList<IReadOnlyList<UglyToad.PdfPig.Content.Word>> _words;
 
         /// <summary>true after a change since opening or the last save</summary>
         bool _modified;
@@ -191,6 +195,34 @@ namespace pdftron.PDF
             {
                 CheckOpen();
                 return _scan ?? (_scan = PdfScan.Read(_document));
+            }
+        }
+
+        /// <summary>
+        /// the words of each page with their boxes, read by PdfPig when first needed; no pages when
+        /// PdfPig can't read the document's bytes
+        /// </summary>
+        internal IReadOnlyList<IReadOnlyList<UglyToad.PdfPig.Content.Word>> Words
+        {
+            get
+            {
+                CheckOpen();
+                return _words ?? (_words = ReadWords(_document));
+            }
+        }
+
+        static IReadOnlyList<IReadOnlyList<UglyToad.PdfPig.Content.Word>> ReadWords(byte[] document)
+        {
+            try
+            {
+                using (var pdf = UglyToad.PdfPig.PdfDocument.Open(document))
+                {
+                    return pdf.GetPages().Select(p => (IReadOnlyList<UglyToad.PdfPig.Content.Word>)p.GetWords().ToList()).ToList();
+                }
+            }
+            catch (Exception)
+            {
+                return new List<IReadOnlyList<UglyToad.PdfPig.Content.Word>>();
             }
         }
 

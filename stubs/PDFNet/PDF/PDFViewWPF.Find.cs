@@ -1,12 +1,14 @@
 // Part of the stand-in for PDFTron PDFNet, written for this project. It is NOT the real library.
 //
-// Text search of PDFViewWPF. The stand-in does not read the text of pages (it does not parse
-// content streams), so it searches the text it has: the annotations' text and subject. A hit goes
-// to the annotation's page and is reported with the annotation's rectangle as its quadrilateral;
-// searching again finds the next hit. The result comes asynchronously, like a search in the
-// background, through FindTextFinished; CancelFindText drops a pending result.
+// Text search of PDFViewWPF. The words of each page are read by PdfPig (PDFDoc.Words) and joined
+// by single spaces into the page's text, which is searched with the options given; a match does
+// not run over into the next page. A hit goes to its page and is reported with one quadrilateral
+// per word it covers; searching again finds the next hit (or the one before, searching up), from
+// the last hit on, wrapping round at the end of the document. The result comes asynchronously,
+// like a search in the background, through FindTextFinished; CancelFindText drops a pending result.
 
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Threading;
@@ -18,7 +20,7 @@ namespace pdftron.PDF
         /// <summary>number of the latest search; a result of an older one is dropped</summary>
         int _findId;
 
-        /// <summary>position of the last hit in the list of annotations; -1 for none</summary>
+        /// <summary>where the last hit starts in the text of the whole document; -1 for none</summary>
         int _lastHit = -1;
 
         /// <summary>
@@ -63,17 +65,40 @@ namespace pdftron.PDF
                 return none;
             }
 
-            var annots = _doc.AllAnnots().Where(a => a.Type != Annot.Type.e_Popup).OrderBy(a => a.Page).ToList();
-            var start = _lastHit >= 0 ? _lastHit : up ? annots.Count : -1;
-            for (var step = 1; step <= annots.Count; step++)
+            // Each hit: where it starts in the text of the whole document, its page and the boxes of
+            // the words it covers.
+            var hits = new List<Tuple<int, int, double[]>>();
+            var offset = 0;
+            var pages = _doc.Words;
+            for (var page = 0; page < pages.Count; page++)
             {
-                var index = ((start + (up ? -step : step)) % annots.Count + annots.Count) % annots.Count;
-                var a = annots[index];
-                if (!pattern.IsMatch(a.Contents ?? "") && !pattern.IsMatch(a.Subject ?? "")) continue;
-                _lastHit = index;
-                return new Selection(a.Page, new[] { a.X1, a.Y2, a.X2, a.Y2, a.X2, a.Y1, a.X1, a.Y1 });
+                var words = pages[page];
+                var pageText = string.Join(" ", words.Select(w => w.Text));
+                foreach (Match match in pattern.Matches(pageText))
+                {
+                    if (match.Length == 0) continue;
+                    var quads = new List<double>();
+                    var start = 0;
+                    foreach (var word in words)
+                    {
+                        if (start < match.Index + match.Length && start + word.Text.Length > match.Index)
+                        {
+                            var box = word.BoundingBox;
+                            quads.AddRange(new[] { box.Left, box.Top, box.Right, box.Top, box.Right, box.Bottom, box.Left, box.Bottom });
+                        }
+                        start += word.Text.Length + 1;
+                    }
+                    hits.Add(Tuple.Create(offset + match.Index, page + 1, quads.ToArray()));
+                }
+                offset += pageText.Length + 1;
             }
-            return none;
+            if (hits.Count == 0) return none;
+
+            var hit = up
+                ? hits.LastOrDefault(h => _lastHit < 0 || h.Item1 < _lastHit) ?? hits[hits.Count - 1]
+                : hits.FirstOrDefault(h => h.Item1 > _lastHit) ?? hits[0];
+            _lastHit = hit.Item1;
+            return new Selection(hit.Item2, hit.Item3);
         }
     }
 }

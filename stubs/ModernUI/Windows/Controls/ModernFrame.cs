@@ -13,7 +13,8 @@ namespace FirstFloor.ModernUI.Windows.Controls
     /// <summary>
     /// A WPF <see cref="Frame"/> without navigation bar and without history. Each navigation loads
     /// a new instance of the page (pages are not cached). Content implementing
-    /// <see cref="IContent"/> is told about navigation to, from and to fragments.
+    /// <see cref="IContent"/> is told about navigation to, from and to fragments; new content
+    /// hears of its fragment right after OnNavigatedTo, before it loads.
     /// Relative sources such as "Pages/Login.xaml" are taken relative to the application
     /// (pack://application:,,,/), so they name pages of the application's assembly.
     /// </summary>
@@ -22,6 +23,13 @@ namespace FirstFloor.ModernUI.Windows.Controls
         private const string ApplicationBase = "pack://application:,,,/";
 
         private object _shownContent;
+
+        // Set by a clear (navigation to nothing) until the next navigation.
+        private bool _clearing;
+
+        // Set when new content was given its fragment on arrival: WPF's later FragmentNavigation
+        // for it is not passed on again.
+        private bool _fragmentPassed;
 
         public ModernFrame()
         {
@@ -48,7 +56,17 @@ namespace FirstFloor.ModernUI.Windows.Controls
         /// </summary>
         public void Navigate(Uri oldValue, Uri newValue, NavigationType navigationType)
         {
-            Source = ToAbsolute(newValue);
+            var source = ToAbsolute(newValue);
+            // While the clear is still pending, WPF would take the page shown for the target and
+            // make this a fragment navigation within it, so the page is loaded again instead.
+            if (_clearing && source != null && source == CurrentSource)
+            {
+                _clearing = false;
+                Refresh();
+                return;
+            }
+            _clearing = source == null;
+            Source = source;
         }
 
         /// <summary>Drops any kept navigation entries; pages are never cached.</summary>
@@ -92,6 +110,7 @@ namespace FirstFloor.ModernUI.Windows.Controls
 
         private void OnFrameNavigating(object sender, System.Windows.Navigation.NavigatingCancelEventArgs e)
         {
+            _fragmentPassed = false;
             var content = _shownContent as IContent;
             if (content == null)
             {
@@ -116,6 +135,15 @@ namespace FirstFloor.ModernUI.Windows.Controls
             {
                 (previous as IContent)?.OnNavigatedFrom(new MuiNavigationEventArgs(source));
                 (e.Content as IContent)?.OnNavigatedTo(new MuiNavigationEventArgs(source));
+                // The page reads its fragment before it loads; WPF raises FragmentNavigation for
+                // new content only after that.
+                var text = e.Uri?.OriginalString;
+                var index = text?.IndexOf('#') ?? -1;
+                if (index >= 0 && e.Content is IContent)
+                {
+                    ((IContent)e.Content).OnFragmentNavigation(new MuiFragmentNavigationEventArgs(text.Substring(index + 1)));
+                    _fragmentPassed = true;
+                }
             }
 
             ResetContentCache();
@@ -129,7 +157,11 @@ namespace FirstFloor.ModernUI.Windows.Controls
             {
                 return;
             }
-            content.OnFragmentNavigation(new MuiFragmentNavigationEventArgs(e.Fragment));
+            if (!_fragmentPassed)
+            {
+                content.OnFragmentNavigation(new MuiFragmentNavigationEventArgs(e.Fragment));
+            }
+            _fragmentPassed = false;
             e.Handled = true;
         }
     }
