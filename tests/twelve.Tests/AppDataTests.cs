@@ -49,6 +49,10 @@ namespace com.cyvotro.twelve.Windows.Tests
             var personal = new PersonalData(2);
             Assert.Equal(2, personal.SelectedCalendarEntry.Id);
             Assert.Equal(new DateTime(2030, 3, 1), personal.SelectedDate);
+            // The meeting's project tasks tab lists its committee's tasks, by each header's key.
+            var meeting = (Data.TwelveEntity.Meeting)personal.SelectedCalendarEntry;
+            meeting.ProjectTasksSort = "CategoryTitle";
+            Assert.Equal(new[] { 511 }, meeting.SortedProjectTasks.Select(t => t.Id));
         }
 
         [Fact]
