@@ -53,6 +53,9 @@ namespace com.cyvotro.twelve.Windows.Tests
             var meeting = (Data.TwelveEntity.Meeting)personal.SelectedCalendarEntry;
             meeting.ProjectTasksSort = "CategoryTitle";
             Assert.Equal(new[] { 511 }, meeting.SortedProjectTasks.Select(t => t.Id));
+
+            // A link to an entry that is no longer listed opens a month with entries.
+            Assert.Equal(new DateTime(2030, 3, 1), new PersonalData(999).SelectedDate);
         }
 
         [Fact]
@@ -62,6 +65,13 @@ namespace com.cyvotro.twelve.Windows.Tests
             Assert.Equal(1, information.SelectedDocumentType.Id);
             Assert.Equal(2, information.NewSubDocumentTypes.Single().Id);
             Assert.Equal(201, information.NewDocuments.Single().Id);
+            // Back from the sub-folder tells the view of the new selection.
+            information.SelectedDocumentType = information.NewSubDocumentTypes.Single();
+            var changed = new System.Collections.Generic.List<string>();
+            information.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            information.Back();
+            Assert.Equal(1, information.SelectedDocumentType.Id);
+            Assert.Contains("SelectedDocumentType", changed);
 
             var constitution = new ConstitutionData();
             Assert.Equal(1, constitution.SelectedCommittee.Id);
@@ -74,6 +84,10 @@ namespace com.cyvotro.twelve.Windows.Tests
             var home = new OverviewData();
             Assert.Equal(1, home.CurrentPerson.Id);
             Assert.Equal(2, home.NextMeeting.NextMeeting.Id);
+            // Without weather information there is no place time, not even an earlier one.
+            home.NextMeeting.MeetingPlaceDate = DateTime.Now;
+            home.NextMeeting.GetData();
+            Assert.Null(home.NextMeeting.MeetingPlaceDate);
 
             Assert.Equal(new[] { 2 }, new PersonPickerData(new int?[] { 1 }).Persons.Select(p => p.Id));
             Assert.Equal(new[] { 1 }, new PersonPickerData(new int?[0], new[] { 1 }).Persons.Select(p => p.Id));

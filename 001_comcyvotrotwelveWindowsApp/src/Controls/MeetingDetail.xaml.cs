@@ -686,8 +686,12 @@ namespace com.cyvotro.twelve.Windows.App.Controls
             if (obj != null && obj is Agenda)
             {
                 var agenda = obj as Agenda;
+                // Data that holds no files (text, say) gives no paths and adds nothing.
                 var filePaths = (string[])e.Data.GetData(DataFormats.FileDrop);
-                AddPersonalFilesToAgenda(filePaths, agenda.Id);
+                if (filePaths != null)
+                {
+                    AddPersonalFilesToAgenda(filePaths, agenda.Id);
+                }
             }
         }
 

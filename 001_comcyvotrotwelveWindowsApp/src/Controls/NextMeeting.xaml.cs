@@ -39,7 +39,11 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 
     private void ControlDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
     {
-      Data.LocalTime = DateTime.Now;
+      // A cleared data context has no clock to set.
+      if (Data != null)
+      {
+        Data.LocalTime = DateTime.Now;
+      }
 
       if (Timer == null) // First run
       {
@@ -100,7 +104,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       }
 
       // The Forecast control and its data are kept across openings; only the highlighted date and
-      // the Wunderground source are replaced each time.
+      // the Wunderground source are replaced each time. Each dialog lets go of it when it closes.
       if (Forecast == null)
       {
         Forecast = new Forecast();
@@ -154,6 +158,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       // Only the OK button, with its translated label, is shown.
       modalWindow.Buttons = new[] { okButton };
       modalWindow.ShowDialog();
+      modalWindow.Content = null;
     }
     #endregion
   }

@@ -64,7 +64,11 @@ namespace com.cyvotro.twelve.Windows.App.Controls {
 				// location; no meeting or an empty location skips it.
 				if (SystemParameters.Instance.EnableWeatherInformation == true && !string.IsNullOrEmpty(NextMeeting?.WeatherServiceLocation)) {
 					Wunderground.BeginGetLocation(NextMeeting.WeatherServiceLocation);
-				} else MeetingPlaceError = "";
+				} else {
+					// Without weather or a location there is no place time to keep.
+					MeetingPlaceError = "";
+					MeetingPlaceDate = null;
+				}
 			} catch( WebException webex ) {
 				// A network failure drops the place time, while other exceptions are only logged
 				// and leave the earlier values showing.

@@ -436,9 +436,18 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         private void HandleDocument(string filePath)
         {
             var fileName = System.IO.Path.GetFileName(filePath);
-            // The whole file is read into memory. A failing file throws after the files before it
-            // have already been saved.
-            var bytes = System.IO.File.ReadAllBytes(filePath);
+            // The whole file is read into memory. A file that can't be read (a folder, a locked
+            // file) is logged and skipped; the files before and after it are still saved.
+            byte[] bytes;
+            try
+            {
+                bytes = System.IO.File.ReadAllBytes(filePath);
+            }
+            catch (Exception exception)
+            {
+                Utility.Logger.Instance.Log(Utility.Level.Error, "ProjectTaskViewer.HandleDocument", exception);
+                return;
+            }
             // Same negative id scheme as for person statuses. The content row reuses id - 1 so it
             // matches its document.
             int id = TwelveDataLayer.Instance.ProjectTaskDocumentsSet.Any() ? TwelveDataLayer.Instance.ProjectTaskDocumentsSet.Min(p => p.Id) : 0;

@@ -783,7 +783,8 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       {
         // The service call and the database save run on a worker thread. Every touch of the
         // dialog, the parent window, DataContext and the load itself is marshalled back through
-        // Dispatcher.Invoke.
+        // Dispatcher.Invoke. The dialog is shown modeless, so the reload starts at once; a reload
+        // that fails is logged and counts as one attempt.
         new System.Threading.Thread(() =>
         {
           ModernDialog dialog = null;
@@ -802,13 +803,20 @@ namespace com.cyvotro.twelve.Windows.App.Controls
               MaxHeight = 480,
               MaxWidth = 640
             };
-            dialog.ShowDialog();
+            dialog.Show();
             data = Data;
           }));
 
-          Sync.TwelveServiceLayer.Instance.ReloadDocument(data);
-          data.ViewDate = DateTime.Now;
-          TwelveDataLayer.Instance.SaveChanges();
+          try
+          {
+            Sync.TwelveServiceLayer.Instance.ReloadDocument(data);
+            data.ViewDate = DateTime.Now;
+            TwelveDataLayer.Instance.SaveChanges();
+          }
+          catch (Exception exception)
+          {
+            Logger.Instance.Log(Level.Error, "Viewer.ReloadDocument", exception);
+          }
 
           Dispatcher.Invoke(new System.Action(() =>
           {
@@ -2003,13 +2011,14 @@ namespace com.cyvotro.twelve.Windows.App.Controls
           var rect = annot.GetRect();
           var markup = new Markup(annot);
           // Position joins the rectangle as "x1|y1|x2|y2". The action scrolls the page so its top
-          // is at rect.y2, and the date is kept to whole seconds without a time zone.
+          // is at rect.y2, and the date is kept to whole seconds without a time zone; an annotation
+          // without a date (all fields 0) gets the default date.
           annotations.Add(new Annotation
           {
             Id = string.Concat(page, i),
             Title = markup.GetSubject(),
             Page = page,
-            Date = new DateTime(date.year, date.month, date.day, date.hour, date.minute, date.second),
+            Date = date.year == 0 ? default(DateTime) : new DateTime(date.year, date.month, date.day, date.hour, date.minute, date.second),
             Author = markup.GetTitle(),
             Content = annot.GetContents(),
             Type = annotType.ToString(),

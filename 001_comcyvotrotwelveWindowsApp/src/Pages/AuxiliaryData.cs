@@ -151,8 +151,10 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                     : TwelveDataLayer.Instance.DocumentTypesSet.Where(w => w.ParentDocumentType == result.ParentDocumentType).ToList();
                 DocumentTypes = new ObservableCollection<DocumentType>(isStateResult);
                 // Assigns the field rather than the property, so the setter's sibling reload does
-                // not replace the list built above. Refresh then raises the change notifications.
+                // not replace the list built above. The selection's change is raised here, and
+                // Refresh raises the others.
                 _selectedDocumentType = result;
+                OnPropertyChanged("SelectedDocumentType");
 
                 Refresh();
             }

@@ -153,7 +153,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
                 return;
 
             // Input stays blocked while signing in. It is re-enabled in the UI-thread block after
-            // the service layer starts.
+            // the service layer starts, or when the data layer fails to start.
             IsHitTestVisible = false;
 
             // On first use, the entered username and a hash of the password become the tenant's
@@ -203,6 +203,13 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
                             Logger.Instance.Log(Level.Info, "Login.BtnLoginClick", "Mandate reseted.");
                             TwelveDataLayer.Initialize(data.Tenant, parentWindow.TwelveDataInProgressChanged);
                         }), button1: parentWindow.Translations.MessageOk);
+                } catch (Exception ex) {
+                    // Any other failure is logged and shown, and the input is enabled again so
+                    // the user can try once more.
+                    Logger.Instance.Log(Level.Error, "Login.BtnLoginClick", ex);
+                    Dispatcher.Invoke(() => IsHitTestVisible = true);
+                    ModernDialog.ShowMessage(ex.Message, "Login", MessageBoxButton.OK, parentWindow, button1: parentWindow.Translations.MessageOk);
+                    return;
                 }
 
                 Dispatcher.Invoke(() => {

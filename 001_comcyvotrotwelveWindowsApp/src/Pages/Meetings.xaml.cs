@@ -818,6 +818,8 @@ namespace com.cyvotro.twelve.Windows.App.Pages
             // OK, with translated text, is the only button.
             dlg.Buttons = new[] { btn };
             dlg.ShowDialog();
+            // The detail views are reused, so the closed dialog lets go of its content.
+            dlg.Content = null;
         }
 
         private void CollaborateClick(object sender, RoutedEventArgs e)

@@ -27,9 +27,13 @@ namespace com.cyvotro.twelve.Windows.App.Pages
             if (id != null)
             {
                 // The field is set directly, so no change notification is raised before the page
-                // is bound. The month shown becomes the month containing this entry's date.
+                // is bound. The month shown becomes the month containing this entry's date; an
+                // entry that is no longer listed leaves the current month.
                 this._selectedCalendarEntry = TwelveDataLayer.Instance.PersonalMeetings.FirstOrDefault(m => m.Id == id);
-                selectedDate = new DateTime(this.SelectedCalendarEntry.Date.Value.Year, this.SelectedCalendarEntry.Date.Value.Month, 1);
+                if (this.SelectedCalendarEntry != null)
+                {
+                    selectedDate = new DateTime(this.SelectedCalendarEntry.Date.Value.Year, this.SelectedCalendarEntry.Date.Value.Month, 1);
+                }
             }
 
             this.SelectedDate = selectedDate;

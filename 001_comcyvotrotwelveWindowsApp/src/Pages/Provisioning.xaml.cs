@@ -177,7 +177,12 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 
         private void VideoCaptureNewFrame(object sender, Utility.VideoCapture.NewFrameEventArgs eventArgs)
         {
-            ScanBitmap(sender, (Bitmap)((Bitmap)eventArgs.Frame.Clone()).Clone());
+            // The copies of the frame are disposed once it has been shown and scanned.
+            using (var frame = (Bitmap)eventArgs.Frame.Clone())
+            using (var bitmap = (Bitmap)frame.Clone())
+            {
+                ScanBitmap(sender, bitmap);
+            }
         }
 
         private void ScanBitmap(object sender, Bitmap bitmap)
@@ -192,7 +197,11 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                 }
 
                 var bcr = new BarcodeReader();
-                var result = bcr.Decode((Bitmap)bitmap.Clone());
+                Result result;
+                using (var scanned = (Bitmap)bitmap.Clone())
+                {
+                    result = bcr.Decode(scanned);
+                }
 
                 if (result == null)
                 {

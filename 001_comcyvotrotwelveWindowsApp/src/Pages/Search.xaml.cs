@@ -247,8 +247,15 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 				Dispatcher.Invoke(() => data = Data);
 
 				// The query runs on the worker thread so the UI stays responsive while it
-				// executes.
-				data.Documents = TwelveDataLayer.Instance.Search(data.Search, data.Sort, data.Asc);
+				// executes. A failing query is logged, and the state below is restored all the same.
+				try
+				{
+					data.Documents = TwelveDataLayer.Instance.Search(data.Search, data.Sort, data.Asc);
+				}
+				catch (Exception exception)
+				{
+					Logger.Instance.Log(Level.Error, "Search.SearchDocument", exception);
+				}
 
 				// Cursor, button and progress state belong to the UI and are restored through the
 				// dispatcher.

@@ -202,9 +202,10 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
         internal override void ControlUnloaded(object sender, RoutedEventArgs e)
         {
             base.ControlUnloaded(sender, e);
-            // The selected document is cleared on unload, so a later delete click does not act on
-            // it.
+            // The selected document and meeting are cleared on unload, so a later delete click
+            // does not act on them.
             this.SelectedDocument = null;
+            this.SelectedMeeting = null;
         }
 
         /// <summary>The delete from list click.</summary>
@@ -373,8 +374,10 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
             okButton.Content = global::com.cyvotro.twelve.Windows.Data.Helper.Translations.Instance.MessageOk;
             dialog.Buttons = new[] { okButton };
 
-            // The call is modal and returns only after the dialog is closed.
+            // The call is modal and returns only after the dialog is closed. The closed dialog
+            // then lets go of the reused MeetingDetail.
             dialog.ShowDialog();
+            dialog.Content = null;
         }
 
         /// <summary>The open document.</summary>
