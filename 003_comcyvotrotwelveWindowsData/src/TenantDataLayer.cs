@@ -143,9 +143,11 @@ namespace com.cyvotro.twelve.Windows.Data
 			{
 				connection.Open();
 			}
-			var command = new SQLiteCommand("PRAGMA user_version", connection);
-			// SQLite returns integers as Int64, hence the cast to long.
-			return (long)command.ExecuteScalar();
+			using (var command = new SQLiteCommand("PRAGMA user_version", connection))
+			{
+				// SQLite returns integers as Int64, hence the cast to long.
+				return (long)command.ExecuteScalar();
+			}
 		}
 
 		private void ExecuteUpdateScript(string version)
@@ -167,8 +169,10 @@ namespace com.cyvotro.twelve.Windows.Data
 					{
 						connection.Open();
 					}
-					var command = new SQLiteCommand(result, connection);
-					command.ExecuteNonQuery();
+					using (var command = new SQLiteCommand(result, connection))
+					{
+						command.ExecuteNonQuery();
+					}
 				}
 			}
 		}
@@ -205,9 +209,8 @@ namespace com.cyvotro.twelve.Windows.Data
 
 		public Tenant GetTenant(string name, string username, bool create = false)
 		{
-			// The username is matched by suffix, so a stored username only needs to end with the
-			// given one.
-			Tenant tenant = Context.Tenants.FirstOrDefault(t => t.Name == name && t.Username.EndsWith(username));
+			// The username matches as given or after a domain, so "BOARD\anna" is found by "anna".
+			Tenant tenant = Context.Tenants.FirstOrDefault(t => t.Name == name && (t.Username == username || t.Username.EndsWith("\\" + username)));
 
 			if (tenant != null || create == false)
 			{

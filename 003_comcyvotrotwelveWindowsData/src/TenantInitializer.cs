@@ -24,7 +24,9 @@ namespace com.cyvotro.twelve.Windows.Data {
         protected override void Seed(TenantContext context) {
             // Stamps each new tenant database as schema version 8 via SQLite's user_version header
             // field, which is separate from any table.
-            new SQLiteCommand("PRAGMA user_version = 8;", (SQLiteConnection)context.Database.Connection).ExecuteNonQuery();
+            using(var command = new SQLiteCommand("PRAGMA user_version = 8;", (SQLiteConnection)context.Database.Connection)) {
+                command.ExecuteNonQuery();
+            }
         }
     }
 }

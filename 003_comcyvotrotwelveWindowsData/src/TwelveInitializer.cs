@@ -34,7 +34,9 @@ namespace com.cyvotro.twelve.Windows.Data {
                 using(var reader = new StreamReader(stream)) {
                     // The script runs on the context's own connection before the parameter rows
                     // are added, so they are inserted after it.
-                    new SQLiteCommand(reader.ReadToEnd(), (SQLiteConnection)context.Database.Connection).ExecuteNonQuery();
+                    using(var command = new SQLiteCommand(reader.ReadToEnd(), (SQLiteConnection)context.Database.Connection)) {
+                        command.ExecuteNonQuery();
+                    }
                 }
             }
             // Seed runs only when the database is first created, so these rows are never reset on

@@ -31,6 +31,7 @@ namespace com.cyvotro.twelve.Windows.Tests
             tenant.ServiceUrl = "https://127.0.0.1:8443/VRService.svc";
             TenantDataLayer.Instance.SaveChanges();
             Assert.Null(TenantDataLayer.Instance.GetTenant("board", "bob"));
+            Assert.Null(TenantDataLayer.Instance.GetTenant("board", "nna"));
             Assert.Equal(8, UserVersion());
 
             TenantDataLayer.Dispose(true);

@@ -120,6 +120,18 @@ namespace com.cyvotro.twelve.Windows.Tests
         }
 
         [Fact]
+        public void OpeningOrClosingAnAgendaRaisesWhatItShows()
+        {
+            var agenda = new Agenda { Description = "Budget" };
+            var changes = new System.Collections.Generic.List<string>();
+            agenda.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
+            agenda.IsAgendaOpen = true;
+            Assert.True(agenda.ShowAllDocuments);
+            agenda.IsAgendaOpen = false;
+            Assert.Equal(2, changes.Count(c => c == "ShowAllDocuments"));
+        }
+
+        [Fact]
         public void PageQueriesAnswerOnStoredMeetingsAndDocuments()
         {
             OpenStore();

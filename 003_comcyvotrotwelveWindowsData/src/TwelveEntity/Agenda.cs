@@ -529,6 +529,7 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
                 OnPropertyChanged("ShowDownIcon");
                 OnPropertyChanged("ShowAgendaPersonDocuments");
                 OnPropertyChanged("ShowDocuments");
+                OnPropertyChanged("ShowAllDocuments");
             }
         }
 

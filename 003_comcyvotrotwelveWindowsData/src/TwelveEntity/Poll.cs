@@ -295,7 +295,7 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
 				// A vote counts as transferred when TransferDate is set and not earlier than
 				// DecisionDate.
 				var complete = completed && PollItems.All(pi => pi.PollVotes.Any(v => v.IdPerson == CurrentUser.Instance.PersonId && (v.Decision == "yes" || v.Decision == "no" || v.Decision == "abstention") && v.TransferDate != null && v.TransferDate >= v.DecisionDate));
-				var incomplete = !complete && PollItems.Any(pi => pi.PollVotes.Any(v => v.IdPerson == CurrentUser.Instance.PersonId && (v.Decision == "yes" || v.Decision == "no" || v.Decision == "abstention") && (v.TransferDate == null || v.TransferDate != null && v.TransferDate <= v.DecisionDate)));
+				var incomplete = !complete && PollItems.Any(pi => pi.PollVotes.Any(v => v.IdPerson == CurrentUser.Instance.PersonId && (v.Decision == "yes" || v.Decision == "no" || v.Decision == "abstention") && (v.TransferDate == null || v.TransferDate != null && v.TransferDate < v.DecisionDate)));
 				// The checks run in this order so a later match overrides an earlier one; Complete
 				// always wins when it applies.
 				if (notSubmitted) newStatus = PollStatus.Incomplete;
