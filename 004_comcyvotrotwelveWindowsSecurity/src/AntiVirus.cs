@@ -2,6 +2,7 @@ namespace com.cyvotro.twelve.Windows.Security
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
     using System.Management;
 
@@ -39,7 +40,9 @@ namespace com.cyvotro.twelve.Windows.Security
                     return _securityObjects;
                 }
 
-                IEnumerable<ManagementObject> securityCenterProduct = new ManagementObjectSearcher(new ManagementScope($@"\\{Environment.MachineName}\root\SecurityCenter2", new ConnectionOptions { EnablePrivileges = true, Impersonation = ImpersonationLevel.Impersonate }), new ObjectQuery("SELECT * FROM AntiVirusProduct")).Get().OfType<ManagementObject>();
+                using var searcher = new ManagementObjectSearcher(new ManagementScope($@"\\{Environment.MachineName}\root\SecurityCenter2", new ConnectionOptions { EnablePrivileges = true, Impersonation = ImpersonationLevel.Impersonate }), new ObjectQuery("SELECT * FROM AntiVirusProduct"));
+                using var products = searcher.Get();
+                IEnumerable<ManagementObject> securityCenterProduct = products.OfType<ManagementObject>();
                 // ToArray runs the query once so the cache holds values. A missing productState or
                 // timestamp throws, and nothing is cached, so the next access queries again.
                 _securityObjects = securityCenterProduct.Select(item => new SecurityObject
@@ -49,7 +52,7 @@ namespace com.cyvotro.twelve.Windows.Security
                     PathToSignedProductExe = (string)item["pathToSignedProductExe"],
                     PathToSignedReportingExe = (string)item["pathToSignedReportingExe"],
                     ProductState = (uint)item["productState"],
-                    Timestamp = DateTime.Parse((string)item["timestamp"])
+                    Timestamp = DateTime.Parse((string)item["timestamp"], CultureInfo.InvariantCulture)
                 }).ToArray();
 
                 return _securityObjects;

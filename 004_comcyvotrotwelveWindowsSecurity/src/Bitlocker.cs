@@ -99,10 +99,12 @@ namespace com.cyvotro.twelve.Windows.Security
                     return _volumeEncryptionObjects;
                 }
 
-                IEnumerable<ManagementObject> result = new ManagementObjectSearcher(
+                using var searcher = new ManagementObjectSearcher(
                      new ManagementScope($@"\\{Environment.MachineName}\root\CIMV2\Security\MicrosoftVolumeEncryption", 
                                          new ConnectionOptions { EnablePrivileges = true, Impersonation = ImpersonationLevel.Impersonate }), 
-                     new ObjectQuery("SELECT * FROM Win32_EncryptableVolume")).Get().OfType<ManagementObject>();
+                     new ObjectQuery("SELECT * FROM Win32_EncryptableVolume"));
+                using var volumes = searcher.Get();
+                IEnumerable<ManagementObject> result = volumes.OfType<ManagementObject>();
                 // DriveLetter and the ids may be null without error, but a missing numeric or bool
                 // value throws here and leaves the cache null.
                 _volumeEncryptionObjects = result.Select(item => new VolumeEncryptionObject
