@@ -46,7 +46,7 @@ namespace com.cyvotro.twelve.Windows.Sync {
 				if (item.PhysicalType.ToLower() == ".pdf" && TwelveServiceLayer.Instance.ExtractInitialAnnotations) {
 					try {
 						var pdf = new PdfNetHelper();
-						var pdfdoc = pdf.GetPdfDoc(documentData);
+						using var pdfdoc = pdf.GetPdfDoc(documentData);
 						// Server annotations are merged into the PDF and read back as the user's
 						// data, while the initial set is cleared; without them, the annotations
 						// inside the PDF become the initial set.
@@ -63,7 +63,6 @@ namespace com.cyvotro.twelve.Windows.Sync {
 						// and no longer matches the received one.
 						item.BaseDocumentContent.DocumentBlob = pdf.SaveWithoutAnnotations(pdfdoc);
 						item.BaseDocumentContent.ChecksumMd5 = Convert.ToBase64String((HashAlgorithm.Create("MD5") as MD5 ?? MD5.Create()).ComputeHash(item.BaseDocumentContent.DocumentBlob));
-						pdfdoc.Dispose();
 					} catch (Exception ex) {
 						Logger.Instance.Log(Level.Warning, "Error while extracting initial annotations", ex);
 						PdfNetHelper.Terminate();

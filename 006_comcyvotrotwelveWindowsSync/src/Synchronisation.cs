@@ -1286,7 +1286,7 @@ namespace com.cyvotro.twelve.Windows.Sync
                             if (doc.BaseDocumentContent.DocumentBlob != null)
                             {
                                 var helper = new PdfNetHelper();
-                                var pdfDoc = helper.GetPdfDoc(doc.BaseDocumentContent.DocumentBlob);
+                                using var pdfDoc = helper.GetPdfDoc(doc.BaseDocumentContent.DocumentBlob);
                                 if (doc.BaseDocumentContent.InitialAnnotationData != null && doc.BaseDocumentContent.InitialAnnotationData.Length > 0)
                                 {
                                     if (doc.BaseDocumentContent.AnnotationData == null || doc.BaseDocumentContent.AnnotationData.Length == 0)
@@ -1299,7 +1299,6 @@ namespace com.cyvotro.twelve.Windows.Sync
                                     helper.MergeFdf(pdfDoc, doc.BaseDocumentContent.AnnotationData);
                                 }
                                 signatureDocumentType.DocumentBlob = helper.SaveAsBase64String(pdfDoc);
-                                pdfDoc.Dispose();
                             }
                             result = TwelveServiceLayer.Instance.WriteSignatureDocument(signatureDocumentType);
                             Logger.Instance.Log(Level.Verbose, "Synchronisation.WriteCollaborationDocument", "Wrote Signature Document");
@@ -1314,7 +1313,7 @@ namespace com.cyvotro.twelve.Windows.Sync
                             if (doc.BaseDocumentContent.DocumentBlob != null)
                             {
                                 var helper = new PdfNetHelper();
-                                var pdfDoc = helper.GetPdfDoc(doc.BaseDocumentContent.DocumentBlob);
+                                using var pdfDoc = helper.GetPdfDoc(doc.BaseDocumentContent.DocumentBlob);
                                 if (doc.BaseDocumentContent.InitialAnnotationData != null && doc.BaseDocumentContent.InitialAnnotationData.Length > 0)
                                 {
                                     if (doc.BaseDocumentContent.AnnotationData == null || doc.BaseDocumentContent.AnnotationData.Length == 0)
@@ -1327,7 +1326,6 @@ namespace com.cyvotro.twelve.Windows.Sync
                                     helper.MergeFdf(pdfDoc, doc.BaseDocumentContent.AnnotationData);
                                 }
                                 taskDocumentType.DocumentBlob = helper.SaveAsBase64String(pdfDoc);
-                                pdfDoc.Dispose();
                             }
                             result = TwelveServiceLayer.Instance.WriteTaskDocument(taskDocumentType);
                             Logger.Instance.Log(Level.Verbose, "Synchronisation.WriteCollaborationDocument", "Wrote Task Document");
@@ -1342,7 +1340,7 @@ namespace com.cyvotro.twelve.Windows.Sync
                                 if (doc.BaseDocumentContent.DocumentBlob != null)
                                 {
                                     var helper = new PdfNetHelper();
-                                    var pdfDoc = helper.GetPdfDoc(doc.BaseDocumentContent.DocumentBlob);
+                                    using var pdfDoc = helper.GetPdfDoc(doc.BaseDocumentContent.DocumentBlob);
                                     if (doc.BaseDocumentContent.InitialAnnotationData != null && doc.BaseDocumentContent.InitialAnnotationData.Length > 0)
                                     {
                                         if (doc.BaseDocumentContent.AnnotationData == null || doc.BaseDocumentContent.AnnotationData.Length == 0)
@@ -1355,7 +1353,6 @@ namespace com.cyvotro.twelve.Windows.Sync
                                         helper.MergeFdf(pdfDoc, doc.BaseDocumentContent.AnnotationData);
                                     }
                                     collaborationDocumentType.DocumentBlob = helper.SaveAsBase64String(pdfDoc);
-                                    pdfDoc.Dispose();
                                 }
                                 collaborationDocumentType.CollaborationGUID = document.CollaborationGuid;
                                 collaborationDocumentType.Comment = document.Comment;
@@ -1571,11 +1568,13 @@ namespace com.cyvotro.twelve.Windows.Sync
 
         private void WriteAnnotations(DocumentBase document, int kind)
         {
-            document.BaseDocumentContent.AnnotationChanged = false;
             AnnotationType annotationType = new AnnotationType { AnnotationBlob = Convert.ToBase64String(document.BaseDocumentContent.AnnotationData), DocumentId = document.Id, KindOfDocument = kind };
             var result = TwelveServiceLayer.Instance.WriteAnnotaion(annotationType);
             if (result.SaveResult == 0)
+            {
+                document.BaseDocumentContent.AnnotationChanged = false;
                 TwelveDataLayer.Instance.SaveChanges();
+            }
         }
 
         private bool WritePollVotes()
@@ -1657,7 +1656,6 @@ namespace com.cyvotro.twelve.Windows.Sync
 
         private void WriteProjectTask(ProjectTask task)
         {
-            task.Changed = false;
             var projectTaskType = new ProjectTaskType
                                       {
                                           AssignedToPersonIds = String.Join(",", task.ProjectTaskPersonStatus.Where(i => i.IdAssignedToPerson != null).Select(i => i.IdAssignedToPerson.Value)),
@@ -1723,7 +1721,6 @@ namespace com.cyvotro.twelve.Windows.Sync
 
         private void WriteProjectTaskDocument(ProjectTaskDocument taskDocument)
         {
-            taskDocument.Changed = false;
             ProjectTaskDocumentType projectTaskDocumentType = new ProjectTaskDocumentType
                                                                 {
                                                                     DocumentGUID = taskDocument.DocumentGuid,
@@ -1746,7 +1743,7 @@ namespace com.cyvotro.twelve.Windows.Sync
                 if (taskDocument.PhysicalType.ToLower() == ".pdf")
                 {
                     var helper = new PdfNetHelper();
-                    var pdfDoc = helper.GetPdfDoc(taskDocument.BaseDocumentContent.DocumentBlob);
+                    using var pdfDoc = helper.GetPdfDoc(taskDocument.BaseDocumentContent.DocumentBlob);
                     if (taskDocument.BaseDocumentContent.InitialAnnotationData != null && taskDocument.BaseDocumentContent.InitialAnnotationData.Length > 0)
                     {
                         if (taskDocument.BaseDocumentContent.AnnotationData == null || taskDocument.BaseDocumentContent.AnnotationData.Length == 0)
@@ -1759,7 +1756,6 @@ namespace com.cyvotro.twelve.Windows.Sync
                         helper.MergeFdf(pdfDoc, taskDocument.BaseDocumentContent.AnnotationData);
                     }
                     projectTaskDocumentType.DocumentBlob = helper.SaveAsBase64String(pdfDoc);
-                    pdfDoc.Dispose();
                 }
                 else
                     projectTaskDocumentType.DocumentBlob = Convert.ToBase64String(taskDocument.ProjectTaskDocumentContent.DocumentBlob);
@@ -1807,7 +1803,6 @@ namespace com.cyvotro.twelve.Windows.Sync
 
         private void WriteProjectTaskPersonStatus(ProjectTaskPersonStatus taskPersonStatus)
         {
-            taskPersonStatus.Changed = false;
             AcknowledgeType result = TwelveServiceLayer.Instance.WriteProjectTaskPersonStatus(
                 new ProjectTaskPersonStatusType
                     {

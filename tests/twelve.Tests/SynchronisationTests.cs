@@ -88,6 +88,14 @@ namespace com.cyvotro.twelve.Windows.Tests
                 Assert.Equal("AQID", service.Host.Data.FindUser("anna").Annotations["Document/101"]);
                 Assert.False(layer.DocumentsSet.Single(d => d.Id == 101).DocumentContent.AnnotationChanged);
 
+                // The document is gone from the service: the annotation it refuses stays to be sent.
+                service.Host.Data.Find("Document", 101).Deleted = true;
+                content.AnnotationData = new byte[] { 4, 5, 6 };
+                content.AnnotationChanged = true;
+                layer.SaveChanges();
+                Assert.True(service.Run(s => s.RunAnnotation()), service.Error?.ToString());
+                Assert.True(content.AnnotationChanged);
+
                 Assert.True(TwelveServiceLayer.Instance.ChangePassword("new secret").Success);
                 Assert.Equal("new secret", service.Host.Data.FindUser("anna").Password);
             }
@@ -148,6 +156,14 @@ namespace com.cyvotro.twelve.Windows.Tests
 
                 Assert.True(service.Run(s => s.RunProjectTask()), service.Error?.ToString());
                 Assert.Equal("Prepare the budget 2027", service.Host.Data.Find("ProjectTask", 511).As<Sync.TwelveServiceReference.ProjectTaskType>().Title);
+
+                // The task is gone from the service: the change it refuses stays to be sent.
+                service.Host.Data.Find("ProjectTask", 511).Deleted = true;
+                task.Title = "Prepare the budget 2028";
+                task.Changed = true;
+                layer.SaveChanges();
+                Assert.True(service.Run(s => s.RunProjectTask()), service.Error?.ToString());
+                Assert.True(task.Changed);
 
                 var document = layer.DocumentsSet.Single(d => d.Id == 101);
                 var original = document.DocumentContent.DocumentBlob;
