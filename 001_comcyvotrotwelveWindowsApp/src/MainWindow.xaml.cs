@@ -265,9 +265,14 @@ namespace com.cyvotro.twelve.Windows.App
 
         public void InitializeEvents()
         {
+            // Each handler is taken off first, so a repeated sign-on subscribes it once.
+            Synchronisation.Instance.SynchronisationStatusChanged -= SynchronisationStatusChanged;
             Synchronisation.Instance.SynchronisationStatusChanged += SynchronisationStatusChanged;
+            Synchronisation.Instance.Unauthorized -= SynchronisationUnauthorized;
             Synchronisation.Instance.Unauthorized += SynchronisationUnauthorized;
+            this.Translations.PropertyChanged -= TranslationsChanged;
             this.Translations.PropertyChanged += TranslationsChanged;
+            this.SystemParameters.PropertyChanged -= SystemParametersChanged;
             this.SystemParameters.PropertyChanged += SystemParametersChanged;
         }
 
@@ -627,7 +632,7 @@ namespace com.cyvotro.twelve.Windows.App
                         // Clamps the dialog to the screen's working area in device-independent
                         // units. Example: a 1920-pixel-wide working area at 150% scaling (M11 =
                         // 1.5) allows 1280 units. Min, Width and Max are all pinned and the dialog
-                        // is moved to the left or top edge.
+                        // is moved to the left or top edge of that screen's working area.
                         dlg.SizeChanged += (o, args) =>
                         {
                             var window = (Window)o;
@@ -645,7 +650,7 @@ namespace com.cyvotro.twelve.Windows.App
                                 window.MinWidth = max_w;
                                 window.Width = max_w;
                                 window.MaxWidth = max_w;
-                                window.Left = 0;
+                                window.Left = screen.WorkingArea.Left / m.M11;
                             }
                             var max_h = screen.WorkingArea.Height / m.M22;
                             if (window.MinHeight > max_h || window.Height > max_h)
@@ -653,7 +658,7 @@ namespace com.cyvotro.twelve.Windows.App
                                 window.MinHeight = max_h;
                                 window.Height = max_h;
                                 window.MaxHeight = max_h;
-                                window.Top = 0;
+                                window.Top = screen.WorkingArea.Top / m.M22;
                             }
                         };
                         // The original OK command is handed to LoginCommand, which wraps it.
@@ -1142,7 +1147,7 @@ namespace com.cyvotro.twelve.Windows.App
                                            window.MinWidth = max_w;
                                            window.Width = max_w;
                                            window.MaxWidth = max_w;
-                                           window.Left = 0;
+                                           window.Left = screen.WorkingArea.Left / m.M11;
                                        }
                                        var max_h = screen.WorkingArea.Height/m.M22;
                                        if (window.MinHeight > max_h || window.Height > max_h)
@@ -1150,7 +1155,7 @@ namespace com.cyvotro.twelve.Windows.App
                                            window.MinHeight = max_h;
                                            window.Height = max_h;
                                            window.MaxHeight = max_h;
-                                           window.Top = 0;
+                                           window.Top = screen.WorkingArea.Top / m.M22;
                                        }
                                    };
             var dlgcommand = dlg.OkButton.Command;
@@ -1400,8 +1405,6 @@ namespace com.cyvotro.twelve.Windows.App
                     }
                     TwelveServiceLayer.Initialize(
                         TenantDataLayer.Instance.CurrentTenant.ServiceUrl, Settings.Default.SyncSendTimeout, Settings.Default.ChecksumCheckRetry, Settings.Default.ExtractInitialAnnotations, Settings.Default.WebServiceAvailableCheck);
-                    // Each call adds another subscription to the synchronisation, translation and
-                    // parameter events.
                     InitializeEvents();
                     // The licence is applied as at the password login.
                     SystemParametersChanged(this, new PropertyChangedEventArgs("License"));
@@ -1634,14 +1637,14 @@ namespace com.cyvotro.twelve.Windows.App
             {
                 this.MinWidth = max_w;
                 this.Width = max_w;
-                this.Left = 0;
+                this.Left = screen.WorkingArea.Left / m.M11;
             }
             var max_h = screen.WorkingArea.Height / m.M22;
             if (this.MinHeight > max_h || this.Height > max_h)
             {
                 this.MinHeight = max_h;
                 this.Height = max_h;
-                this.Top = 0;
+                this.Top = screen.WorkingArea.Top / m.M22;
             }
         }
         #endregion

@@ -460,16 +460,16 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 
             PdfNetHelper util = new PdfNetHelper();
             // Each file is checked by extension before it is read, then by content after
-            // conversion. The first file that fails shows the error dialog and returns at once.
-            // Files earlier in the batch are already saved, but Refresh, ExpandAgenda and the sync
-            // call are skipped for them.
+            // conversion. The first file that fails shows the error dialog and ends the batch.
+            // Files earlier in the batch are already saved, and are refreshed, expanded and
+            // synchronised below.
             foreach (string filePath in filePaths)
             {
                 // do not upload all files - just certain ones
                 if (!IsValidFileExtension(filePath))
                 {
                     NotExpectedFileErrorDialog();
-                    return;
+                    break;
                 }
 
                 byte[] data;
@@ -490,7 +490,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 if (!IsValidFileHeaderByContent(data))
                 {
                     NotExpectedFileErrorDialog();
-                    return;
+                    break;
                 }
 
                 var agendaPersonDocument = new AgendaPersonDocumentType

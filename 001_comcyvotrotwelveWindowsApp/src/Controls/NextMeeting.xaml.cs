@@ -53,6 +53,18 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       }
     }
 
+    private void StartTimer(object sender, RoutedEventArgs e)
+    {
+      // The timer stopped when the control was removed runs again when it is shown again.
+      Timer?.Start();
+    }
+
+    private void StopTimer(object sender, RoutedEventArgs e)
+    {
+      // A stopped timer no longer ticks for, or holds on to, a control that is not shown.
+      Timer?.Stop();
+    }
+
     private void TimerCallback(object sender, EventArgs eventArgs)
     {
       // The timer keeps ticking with no data context, so the tick is skipped rather than reading a
@@ -140,7 +152,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
               w.MinWidth = maxWidth;
               w.Width = maxWidth;
               w.MaxWidth = maxWidth;
-              w.Left = 0.0;
+              w.Left = screen.WorkingArea.Left / matrix.M11;
             }
             var maxHeight = screen.WorkingArea.Height / matrix.M22;
             if (w.MinHeight > maxHeight || w.Height > maxHeight)
@@ -148,7 +160,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
               w.MinHeight = maxHeight;
               w.Height = maxHeight;
               w.MaxHeight = maxHeight;
-              w.Top = 0.0;
+              w.Top = screen.WorkingArea.Top / matrix.M22;
             }
           }
         };

@@ -99,7 +99,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                     window.MinWidth = dipWidth;
                     window.Width = dipWidth;
                     window.MaxWidth = dipWidth;
-                    window.Left = 0;
+                    window.Left = screen.WorkingArea.Left / m.M11;
                 }
 
                 var dipHeight = screen.WorkingArea.Height / m.M22;
@@ -108,7 +108,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                     window.MinHeight = dipHeight;
                     window.Height = dipHeight;
                     window.MaxHeight = dipHeight;
-                    window.Top = 0;
+                    window.Top = screen.WorkingArea.Top / m.M22;
                 }
             };
 

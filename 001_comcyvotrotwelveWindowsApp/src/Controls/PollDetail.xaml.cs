@@ -74,11 +74,11 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                     {
                         // Setting the minimum, width and maximum together stops the two-thirds
                         // minimum from pushing the size back past the screen. The left edge is
-                        // then moved to 0.
+                        // then moved to the working area's left edge.
                         window.MinWidth = maxWidth;
                         window.Width = maxWidth;
                         window.MaxWidth = maxWidth;
-                        window.Left = 0;
+                        window.Left = screen.WorkingArea.Left / transform.M11;
                     }
                     double maxHeight = screen.WorkingArea.Height/transform.M22;
                     if (window.MinHeight > maxHeight || window.Height > maxHeight)
@@ -86,7 +86,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                         window.MinHeight = maxHeight;
                         window.Height = maxHeight;
                         window.MaxHeight = maxHeight;
-                        window.Top = 0;
+                        window.Top = screen.WorkingArea.Top / transform.M22;
                     }
                 }
             };

@@ -114,7 +114,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                         window.MinWidth = maxw;
                         window.Width = maxw;
                         window.MaxWidth = maxw;
-                        window.Left = 0;
+                        window.Left = screen.WorkingArea.Left / conv.M11;
                     }
                     var maxh = screen.WorkingArea.Height / conv.M22;
                     if (window.MinHeight > maxh || window.Height > maxh)
@@ -122,7 +122,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                         window.MinHeight = maxh;
                         window.Height = maxh;
                         window.MaxHeight = maxh;
-                        window.Top = 0;
+                        window.Top = screen.WorkingArea.Top / conv.M22;
                     }
                 }
             };
@@ -247,8 +247,8 @@ namespace com.cyvotro.twelve.Windows.App.Controls
             else
             {
                 // Cancelling a task that is local, unsynced and untitled deletes it, and the
-                // dialog closes. Any other cancel drops the New* edits, since only OK copies them
-                // back, and stays open in read mode.
+                // dialog closes. Any other cancel in edit mode drops the New* edits, since only OK
+                // copies them back, and stays open in read mode; in read mode the dialog closes.
                 if (Data.Id < 0
                     && Data.SyncDate == null
                     && string.IsNullOrEmpty(Data.Title))
@@ -258,7 +258,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                     TwelveDataLayer.Instance.SaveChanges();
                 }
                 //Cancel
-                else
+                else if (EditMode)
                 {
                     EditMode = false;
                     _okButton.Content = Translations.CloseButton;

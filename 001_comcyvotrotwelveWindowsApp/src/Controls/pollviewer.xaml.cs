@@ -207,7 +207,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                     window.MinWidth = maxWidth;
                     window.Width = maxWidth;
                     window.MaxWidth = maxWidth;
-                    window.Left = 0;
+                    window.Left = screen.WorkingArea.Left / m.M11;
                 }
                 var maxHeight = screen.WorkingArea.Height / m.M22;
                 if (window.MinHeight > maxHeight || window.Height > maxHeight)
@@ -215,7 +215,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                     window.MinHeight = maxHeight;
                     window.Height = maxHeight;
                     window.MaxHeight = maxHeight;
-                    window.Top = 0;
+                    window.Top = screen.WorkingArea.Top / m.M22;
                 }
             };
 

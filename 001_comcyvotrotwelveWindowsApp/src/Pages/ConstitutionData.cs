@@ -34,6 +34,8 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 			try
 			{
 				Committees = TwelveDataLayer.Instance.ConstitutionCommittees.ToList();
+				// The member is remembered first, because a new committee object resets it.
+				var selectedMember = SelectedMember;
 				if (SelectedCommittee != null)
 				{
 					// Match the earlier choice by Id in the reloaded list; if it is gone, this
@@ -44,11 +46,11 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 				{
 					SelectedCommittee = Committees.FirstOrDefault();
 				}
-				if (SelectedMember != null && SelectedCommittee != null)
+				if (selectedMember != null && SelectedCommittee != null)
 				{
 					// Keep the same member by Id within the current committee, falling back to its
 					// first member.
-					SelectedMember = Members.FirstOrDefault(c => c.Id == SelectedMember.Id);
+					SelectedMember = Members.FirstOrDefault(c => c.Id == selectedMember.Id);
 				}
 				if (SelectedMember == null && SelectedCommittee != null)
 				{

@@ -140,7 +140,9 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                 ParentWindow.ShowAppBar(Data);
             }
             InitializeGrid();
-            // The grid is rebuilt whenever CalendarEntries is reported as changed.
+            // The grid is rebuilt whenever CalendarEntries is reported as changed. The handler is
+            // taken off first, so a data context kept across loads has it once.
+            Data.PropertyChanged -= DataPropertyChanged;
             Data.PropertyChanged += DataPropertyChanged;
 
             CheckDialogs();
@@ -736,7 +738,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                         window.MinWidth = maxWidth;
                         window.Width = maxWidth;
                         window.MaxWidth = maxWidth;
-                        window.Left = 0;
+                        window.Left = activeScreen.WorkingArea.Left / m.M11;
                     }
 
                     double maxHeight = activeScreen.WorkingArea.Height / m.M22;
@@ -745,7 +747,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                         window.MinHeight = maxHeight;
                         window.Height = maxHeight;
                         window.MaxHeight = maxHeight;
-                        window.Top = 0;
+                        window.Top = activeScreen.WorkingArea.Top / m.M22;
                     }
                 }
             };

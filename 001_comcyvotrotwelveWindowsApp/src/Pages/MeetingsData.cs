@@ -128,8 +128,8 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 
         public DateTime SelectedDateEnd
         {
-            // Inclusive end of the selected year, e.g. 2024-01-01 gives 2024-12-31.
-            get { return SelectedDate.AddYears(1).AddDays(-1); }
+            // Last minute of the selected year, e.g. 2024-01-01 gives 2024-12-31 23:59.
+            get { return SelectedDate.AddYears(1).AddMinutes(-1); }
         }
 
         public List<Committee> Committees

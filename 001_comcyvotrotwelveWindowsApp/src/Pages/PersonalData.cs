@@ -79,7 +79,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                 // Example: for SelectedDate 1 May, nextdate is 1 June 00:00 and prevdate is 30
                 // April 23:59.
                 DateTime nextdate = this.SelectedDate.AddMonths(1);
-                DateTime prevdate = this.SelectedDateEnd.AddMonths(-1);
+                DateTime prevdate = this.SelectedDate.AddMinutes(-1);
 
 
                 IEnumerable<ICalendarEntry> meetings = TwelveDataLayer.Instance.PersonalMeetings.Where(m => m.BeginDate >= this.SelectedDate && m.BeginDate <= this.SelectedDateEnd).OrderBy(m => m.BeginDate).ToList();

@@ -118,7 +118,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 							window.MinWidth = widthFactor;
 							window.Width = widthFactor;
 							window.MaxWidth = widthFactor;
-							window.Left = 0;
+							window.Left = s.WorkingArea.Left / dpiFactor.M11;
 						}
 
 						double heightFactor = s.WorkingArea.Height / dpiFactor.M22;
@@ -127,7 +127,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 							window.MinHeight = heightFactor;
 							window.Height = heightFactor;
 							window.MaxHeight = heightFactor;
-							window.Top = 0;
+							window.Top = s.WorkingArea.Top / dpiFactor.M22;
 						}
 					}
 				};

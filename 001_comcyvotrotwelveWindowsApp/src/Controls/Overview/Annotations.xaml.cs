@@ -296,7 +296,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
             // This keeps the dialog inside the working area of its screen. Screen pixels are
             // divided by the DPI scale to get WPF units: 1920 pixels at 150% (M11 = 1.5) allow
             // 1280. Min, current and max size are all pinned to the limit so the dialog cannot
-            // grow past it again, and it is moved to position 0.
+            // grow past it again, and it is moved to the working area's edge.
             dialog.SizeChanged += (o, args) =>
             {
                 var window = (Window)o;
@@ -317,7 +317,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
                     window.MinWidth = maxWidth;
                     window.Width = maxWidth;
                     window.MaxWidth = maxWidth;
-                    window.Left = 0;
+                    window.Left = screen.WorkingArea.Left / matrix.M11;
                 }
 
                 var maxHeight = screen.WorkingArea.Height / matrix.M22;
@@ -326,7 +326,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
                     window.MinHeight = maxHeight;
                     window.Height = maxHeight;
                     window.MaxHeight = maxHeight;
-                    window.Top = 0;
+                    window.Top = screen.WorkingArea.Top / matrix.M22;
                 }
             };
 
