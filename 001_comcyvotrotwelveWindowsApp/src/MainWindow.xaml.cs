@@ -1358,7 +1358,8 @@ namespace com.cyvotro.twelve.Windows.App
                     // Only handle the resetting of expired certificates.
                     if (ex.Task == twelve.Windows.Data.TwelveDataLayer.OutOfDateException.OutOfDateTask.CertificatesExpired)
                     {
-                        ModernDialog.ShowMessage(
+                        // The dialog is a window, so it is made on the UI thread.
+                        Dispatcher.Invoke(() => ModernDialog.ShowMessage(
                             "Current mandate will be reseted.",
                             ex.Message,
                             MessageBoxButton.OK,
@@ -1374,7 +1375,7 @@ namespace com.cyvotro.twelve.Windows.App
                             null,
                             null,
                             Translations.Instance.MessageOk,
-                            null);
+                            null));
                     }
                 }
                 catch (System.Exception ex)

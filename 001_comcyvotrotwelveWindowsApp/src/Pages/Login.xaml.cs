@@ -193,7 +193,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
                     TwelveDataLayer.Initialize(data.Tenant, parentWindow.TwelveDataInProgressChanged);
                 } catch (TwelveDataLayer.OutOfDateException ex) {
                     if (ex.Task == TwelveDataLayer.OutOfDateException.OutOfDateTask.InitDatabase)
-                        ModernDialog.ShowMessage("Current mandate will be reseted.", ex.Message, MessageBoxButton.OK, parentWindow, new Action<MessageBoxResult>(result => {
+                        Dispatcher.Invoke(() => ModernDialog.ShowMessage("Current mandate will be reseted.", ex.Message, MessageBoxButton.OK, parentWindow, new Action<MessageBoxResult>(result => {
                             // Synchronisation stops first. Certificates are copied to the tenant
                             // before BaseDataLayer.Reset so they outlive it, and then the data
                             // layer is initialised again.
@@ -202,13 +202,13 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
                             BaseDataLayer.Reset();
                             Logger.Instance.Log(Level.Info, "Login.BtnLoginClick", "Mandate reseted.");
                             TwelveDataLayer.Initialize(data.Tenant, parentWindow.TwelveDataInProgressChanged);
-                        }), button1: parentWindow.Translations.MessageOk);
+                        }), button1: parentWindow.Translations.MessageOk));
                 } catch (Exception ex) {
                     // Any other failure is logged and shown, and the input is enabled again so
                     // the user can try once more.
                     Logger.Instance.Log(Level.Error, "Login.BtnLoginClick", ex);
                     Dispatcher.Invoke(() => IsHitTestVisible = true);
-                    ModernDialog.ShowMessage(ex.Message, "Login", MessageBoxButton.OK, parentWindow, button1: parentWindow.Translations.MessageOk);
+                    Dispatcher.Invoke(() => ModernDialog.ShowMessage(ex.Message, "Login", MessageBoxButton.OK, parentWindow, button1: parentWindow.Translations.MessageOk));
                     return;
                 }
 
