@@ -4,7 +4,6 @@
 //        [--provisioning-port 8080] [--quiet]
 // Prints the address it listens on, then runs until Enter (when stdin is a terminal), Ctrl+C or SIGTERM.
 using System;
-using System.Threading;
 
 namespace TwelveServer
 {
@@ -55,15 +54,7 @@ namespace TwelveServer
             if (host.Provisioning != null) Console.WriteLine("Provisioning served on " + host.Provisioning.Address);
             Console.Out.Flush();
 
-            var stop = new ManualResetEvent(false);
-            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
-            StandIn.UnixSignals.Watch(stop);
-            if (!Console.IsInputRedirected)
-            {
-                Console.WriteLine("Press Enter to stop.");
-                new Thread(() => { Console.ReadLine(); stop.Set(); }) { IsBackground = true }.Start();
-            }
-            stop.WaitOne();
+            StandIn.UnixSignals.WaitForStop();
             host.Stop();
             Console.WriteLine("TwelveServer stopped.");
             return 0;

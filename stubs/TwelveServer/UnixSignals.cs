@@ -8,6 +8,22 @@ namespace StandIn
     public static class UnixSignals
     {
         /// <summary>
+        /// Blocks until Ctrl+C, SIGTERM or SIGINT, or Enter when the console is interactive.
+        /// </summary>
+        public static void WaitForStop()
+        {
+            var stop = new ManualResetEvent(false);
+            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
+            Watch(stop);
+            if (!Console.IsInputRedirected)
+            {
+                Console.WriteLine("Press Enter to stop.");
+                new Thread(() => { Console.ReadLine(); stop.Set(); }) { IsBackground = true }.Start();
+            }
+            stop.WaitOne();
+        }
+
+        /// <summary>
         /// Under Mono, SIGTERM and SIGINT set stop (Mono.Posix's UnixSignal, loaded by name so the
         /// program builds against the plain .NET Framework); elsewhere nothing is watched.
         /// </summary>

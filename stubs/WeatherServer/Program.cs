@@ -4,7 +4,6 @@
 // Prints the address it listens on and one line per request, then runs until Enter (when stdin is
 // a terminal), Ctrl+C or SIGTERM.
 using System;
-using System.Threading;
 
 namespace WeatherServer
 {
@@ -50,15 +49,7 @@ namespace WeatherServer
             Console.WriteLine("WeatherServer listening on {0} ({1} places from {2})", host.Address, host.Data.Places.Count, data);
             Console.Out.Flush();
 
-            var stop = new ManualResetEvent(false);
-            Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stop.Set(); };
-            StandIn.UnixSignals.Watch(stop);
-            if (!Console.IsInputRedirected)
-            {
-                Console.WriteLine("Press Enter to stop.");
-                new Thread(() => { Console.ReadLine(); stop.Set(); }) { IsBackground = true }.Start();
-            }
-            stop.WaitOne();
+            StandIn.UnixSignals.WaitForStop();
             host.Stop();
             Console.WriteLine("WeatherServer stopped.");
             return 0;
