@@ -1,7 +1,7 @@
 // Stand-in for the organisation's twelve web service (IVRService), written for this project.
 // The server side of the contract: only the operations the client (TwelveServiceLayer,
 // Synchronisation) calls, with the Action/ReplyAction strings and parameter names of
-// 006_comcyvotrotwelveWindowsSync/src/TwelveServiceReference/IVRService.cs (parameter names are
+// com.cyvotro.twelve.Windows.Sync/TwelveServiceReference/IVRService.cs (parameter names are
 // the message part names). The data contracts are twelve.Sync's own.
 using System.ServiceModel;
 using com.cyvotro.twelve.Windows.Sync.TwelveServiceReference;
