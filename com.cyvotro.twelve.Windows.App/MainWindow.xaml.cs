@@ -214,7 +214,7 @@ namespace com.cyvotro.twelve.Windows.App
                                                                        Translations.Instance.Language);
                 _init = false;
 
-                Messenger.Default.Register<LinkErrorNotidication>(this, OnLinkInvalidEvent);
+                Messenger.Default.Register<LinkErrorNotification>(this, OnLinkInvalidEvent);
                 Messenger.Default.Register<LinkNotification>(this, OnInternalLinkOpen);
 
                 SetContentSource();
@@ -329,7 +329,7 @@ namespace com.cyvotro.twelve.Windows.App
                 new System.Action(() => new LinkHandler(false).ParseUri(notification.Uri)));
         }
 
-        private void OnLinkInvalidEvent(LinkErrorNotidication notidication)
+        private void OnLinkInvalidEvent(LinkErrorNotification notification)
         {
             this.Dispatcher.Invoke(
                 new System.Action(() =>

@@ -15,7 +15,7 @@ namespace com.cyvotro.twelve.Windows.App.Handler
     /// <c>twelve://tenant/meeting/id</c> (My Meetings with the meeting selected),
     /// <c>twelve://tenant/folder/id</c> (an information folder) and
     /// <c>twelve://tenant/information/id[/page]</c> (an information document). tenant is the
-    /// tenant's Name. A link that can't be opened raises <see cref="LinkErrorNotidication"/>.
+    /// tenant's Name. A link that can't be opened raises <see cref="LinkErrorNotification"/>.
     /// </summary>
     public class LinkHandler
     {
@@ -78,7 +78,7 @@ namespace com.cyvotro.twelve.Windows.App.Handler
                 var target = Parse(uri, TenantDataLayer.Instance.CurrentTenant?.Name);
                 if (target == null || !TwelveDataLayer.IsInitialized)
                 {
-                    Messenger.Default.Send(new LinkErrorNotidication());
+                    Messenger.Default.Send(new LinkErrorNotification());
                     return;
                 }
                 var window = (MainWindow)Application.Current.MainWindow;
@@ -99,12 +99,12 @@ namespace com.cyvotro.twelve.Windows.App.Handler
                         Show(window, new InformationDocumentNotification { DocumentType = document, Page = target.Item3 });
                         return;
                 }
-                Messenger.Default.Send(new LinkErrorNotidication());
+                Messenger.Default.Send(new LinkErrorNotification());
             }
             catch (Exception exception)
             {
                 Logger.Instance.Log(Level.Error, "LinkHandler.ParseUri", exception, uri);
-                Messenger.Default.Send(new LinkErrorNotidication());
+                Messenger.Default.Send(new LinkErrorNotification());
             }
         }
 
