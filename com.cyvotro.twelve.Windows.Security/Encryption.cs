@@ -96,8 +96,7 @@ namespace com.cyvotro.twelve.Windows.Security
                 throw new SecurityException("Debugger is attached.");
             }
 
-            MD5 hash = MD5.Create();
-            return hash.ComputeHash(data);
+            return MD5.Create().ComputeHash(data);
         }
 
         private static byte[] GetEntropy(string entropy)
