@@ -202,10 +202,10 @@ namespace com.cyvotro.twelve.Windows.Utility
                     answer = error;
                 }
             }
-            var description = answer?.Element("error");
-            if (description != null)
+            var errorElement = answer?.Element("error");
+            if (errorElement != null)
             {
-                throw new WebException((string)description.Element("description") ?? (string)description.Element("type") ?? "The weather service answered with an error.",
+                throw new WebException((string)errorElement.Element("description") ?? (string)errorElement.Element("type") ?? "The weather service answered with an error.",
                     null, WebExceptionStatus.ProtocolError, null);
             }
             if (answer == null) throw new InvalidDataException("The weather service gave an empty answer.");
