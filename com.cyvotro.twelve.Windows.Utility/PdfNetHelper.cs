@@ -211,26 +211,26 @@ namespace com.cyvotro.twelve.Windows.Utility
             }
 
             /// <summary>the size and components of a JPEG's frame (its SOF segment)</summary>
-            static bool ReadJpegFrame(byte[] d, out int bits, out int width, out int height, out int components)
+            static bool ReadJpegFrame(byte[] data, out int bits, out int width, out int height, out int components)
             {
                 bits = width = height = components = 0;
-                if (d.Length < 4 || d[0] != 0xFF || d[1] != 0xD8) return false;
+                if (data.Length < 4 || data[0] != 0xFF || data[1] != 0xD8) return false;
                 var i = 2;
-                while (i + 9 < d.Length)
+                while (i + 9 < data.Length)
                 {
-                    if (d[i] != 0xFF) return false;
-                    var marker = d[i + 1];
+                    if (data[i] != 0xFF) return false;
+                    var marker = data[i + 1];
                     if (marker == 0xFF) { i++; continue; }
                     if (marker == 0x01 || (marker >= 0xD0 && marker <= 0xD7)) { i += 2; continue; }
                     if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
                     {
-                        bits = d[i + 4];
-                        height = (d[i + 5] << 8) | d[i + 6];
-                        width = (d[i + 7] << 8) | d[i + 8];
-                        components = d[i + 9];
+                        bits = data[i + 4];
+                        height = (data[i + 5] << 8) | data[i + 6];
+                        width = (data[i + 7] << 8) | data[i + 8];
+                        components = data[i + 9];
                         return true;
                     }
-                    i += 2 + ((d[i + 2] << 8) | d[i + 3]);
+                    i += 2 + ((data[i + 2] << 8) | data[i + 3]);
                 }
                 return false;
             }
