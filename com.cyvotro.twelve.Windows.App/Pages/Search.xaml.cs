@@ -103,7 +103,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 				{
 					Window window = (Window)o;
 					System.Windows.Interop.WindowInteropHelper wih = new System.Windows.Interop.WindowInteropHelper(window);
-					var s = System.Windows.Forms.Screen.FromHandle(wih.Handle);
+					var activeScreen = System.Windows.Forms.Screen.FromHandle(wih.Handle);
 
 					System.Windows.Interop.HwndSource source = (System.Windows.Interop.HwndSource)PresentationSource.FromVisual(window);
 					// There is no presentation source or composition target before the window is
@@ -112,22 +112,22 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 					{
 						var dpiFactor = source.CompositionTarget.TransformToDevice;
 
-						double widthFactor = s.WorkingArea.Width / dpiFactor.M11;
+						double widthFactor = activeScreen.WorkingArea.Width / dpiFactor.M11;
 						if (window.MinWidth > widthFactor || window.Width > widthFactor)
 						{
 							window.MinWidth = widthFactor;
 							window.Width = widthFactor;
 							window.MaxWidth = widthFactor;
-							window.Left = s.WorkingArea.Left / dpiFactor.M11;
+							window.Left = activeScreen.WorkingArea.Left / dpiFactor.M11;
 						}
 
-						double heightFactor = s.WorkingArea.Height / dpiFactor.M22;
+						double heightFactor = activeScreen.WorkingArea.Height / dpiFactor.M22;
 						if (window.MinHeight > heightFactor || window.Height > heightFactor)
 						{
 							window.MinHeight = heightFactor;
 							window.Height = heightFactor;
 							window.MaxHeight = heightFactor;
-							window.Top = s.WorkingArea.Top / dpiFactor.M22;
+							window.Top = activeScreen.WorkingArea.Top / dpiFactor.M22;
 						}
 					}
 				};
@@ -229,17 +229,17 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 		{
 			// The progress indicator is switched off afterwards only if this call switched it on,
 			// so an operation already showing progress keeps it.
-			bool resetProgessBar = false;
+			bool resetProgressBar = false;
 			if (!ParentWindow.IsProgressActive)
 			{
-				resetProgessBar = true;
+				resetProgressBar = true;
 				ParentWindow.IsProgressActive = true;
 			}
 
 			BtnSearch.IsEnabled = false;
 			BtnSearch.Cursor = Cursors.Wait;
 			Cursor = Cursors.Wait;
-			new Thread(resetprogessbar =>
+			new Thread(resetProgress =>
 			{
 				SearchData data = null;
 				// DataContext is a dependency property of the page and must be read on the UI
@@ -265,10 +265,10 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 					BtnSearch.IsEnabled = true;
 					Cursor = null;
 
-					if ((bool)resetprogessbar)
+					if ((bool)resetProgress)
 						ParentWindow.IsProgressActive = false;
 				});
-			}).Start(resetProgessBar);
+			}).Start(resetProgressBar);
 		}
 
 		/// <summary>
