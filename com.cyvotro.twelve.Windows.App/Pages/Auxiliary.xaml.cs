@@ -60,7 +60,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 		private void DocumentTypeNotification(DocumentTypeNotification notification)
 		{
 			// Check if the notification is valid
-			if (notification as DocumentTypeNotification != null && !(notification.DocumentType is DocumentType))
+			if (notification != null && !(notification.DocumentType is DocumentType))
 				return;
 
 			// Reached only when the notified DocumentType is a DocumentType, so the cast cannot
@@ -116,7 +116,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 			if (SystemParameters.ShowCollaboration && LicensingService.LicenseFeedbackCollaboration)
 			{
 				// Create the button for the collaboration
-				var modernbuttonmail = new ModernButton
+				var buttonCollaborate = new ModernButton
 				{
 					ToolTip = Translations.ButtonCollaborateAuxiliary,
 					IconData = Geometry.Parse("M16,9C18.33,9 23,10.17 23,12.5V15H17V12.5C17,11 16.19,9.89 15.04,9.05L16,9M8,9C10.33,9 15,10.17 15,12.5V15H1V12.5C1,10.17 5.67,9 8,9M8,7A3,3 0 0,1 5,4A3,3 0 0,1 8,1A3,3 0 0,1 11,4A3,3 0 0,1 8,7M16,7A3,3 0 0,1 13,4A3,3 0 0,1 16,1A3,3 0 0,1 19,4A3,3 0 0,1 16,7M9,16.75V19H15V16.75L18.25,20L15,23.25V21H9V23.25L5.75,20L9,16.75Z"),
@@ -128,10 +128,10 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 					IconWidth = 22,
 					Cursor = Cursors.Hand
 				};
-				modernbuttonmail.Click += CollaborateClick;
+				buttonCollaborate.Click += CollaborateClick;
 
 				// Add the button
-				stackpanel.Children.Add(modernbuttonmail);
+				stackpanel.Children.Add(buttonCollaborate);
 			}
 
 			// Create the DataContext
@@ -296,40 +296,40 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 		/// <summary>
 		/// Opens the notified DocumentType
 		/// </summary>
-		/// <param name="document">The document type.</param>
-		private void TryToOpenDocumentType(DocumentType document)
+		/// <param name="documentType">The document type.</param>
+		private void TryToOpenDocumentType(DocumentType documentType)
 		{
 			// List of document
-			List<DocumentType> parentyPathFolders = null;
+			List<DocumentType> parentPathFolders = null;
 			// The notified type is selected unless it has no parent at all.
-			DocumentType currentDocumentType = document;
+			DocumentType currentDocumentType = documentType;
 
 			// Find all element for the breadcrumb
-			if (!document.ParentDocumentType.HasValue)
+			if (!documentType.ParentDocumentType.HasValue)
 			{
 				// With no parent, the root folders are listed and the first root is selected
 				// instead of the notified type. That selection is null when there are no roots.
-				parentyPathFolders = TwelveDataLayer.Instance.InformationDocumentTypes.ToList();
-				currentDocumentType = parentyPathFolders.FirstOrDefault();
+				parentPathFolders = TwelveDataLayer.Instance.InformationDocumentTypes.ToList();
+				currentDocumentType = parentPathFolders.FirstOrDefault();
 			}
 			else
 			{
 				// Check if the parent is the root
-				if (document.ParentDocumentType.Value == 0)
+				if (documentType.ParentDocumentType.Value == 0)
 				{
 					// Parent 0 means the type sits at the root, so its siblings are the root
 					// folders.
-					parentyPathFolders = TwelveDataLayer.Instance.InformationDocumentTypes.ToList();
+					parentPathFolders = TwelveDataLayer.Instance.InformationDocumentTypes.ToList();
 				}
 				else
 				{
 					// Get all document types for the parent
-					parentyPathFolders = TwelveDataLayer.Instance.DocumentTypesSet.Where(w => w.ParentDocumentType == document.ParentDocumentType).ToList();
+					parentPathFolders = TwelveDataLayer.Instance.DocumentTypesSet.Where(w => w.ParentDocumentType == documentType.ParentDocumentType).ToList();
 				}
 			}
 
 			// The breadcrumb row lists the siblings of the selected folder.
-			Data.DocumentTypes = new System.Collections.ObjectModel.ObservableCollection<DocumentType>(parentyPathFolders);
+			Data.DocumentTypes = new System.Collections.ObjectModel.ObservableCollection<DocumentType>(parentPathFolders);
 			Data.SelectedDocumentType = currentDocumentType;
 			Data.Refresh();
 		}
@@ -346,18 +346,18 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 			var informationDocument = (InformationDocument)notification.DocumentType;
 
 			// A document whose folder Id matches no type is ignored.
-			var documentType = TwelveDataLayer.Instance.DocumentTypesSet.FirstOrDefault(documntType => documntType.Id == informationDocument.IdDocumentType);
+			var documentType = TwelveDataLayer.Instance.DocumentTypesSet.FirstOrDefault(type => type.Id == informationDocument.IdDocumentType);
 			if (documentType == null)
 				return;
 
 			// Returns null for a folder without a parent, so a document in such a folder is never
 			// opened.
-			var parentyPathFolders = GetFoldersByParentId(documentType.ParentDocumentType);
-			if (parentyPathFolders == null)
+			var parentPathFolders = GetFoldersByParentId(documentType.ParentDocumentType);
+			if (parentPathFolders == null)
 				return;
 
 			Data.SelectedDocumentType = documentType;
-			Data.DocumentTypes = new System.Collections.ObjectModel.ObservableCollection<DocumentType>(parentyPathFolders);
+			Data.DocumentTypes = new System.Collections.ObjectModel.ObservableCollection<DocumentType>(parentPathFolders);
 			Data.Refresh();
 
 			// Opens at the notified page. OpenViewer defaults to page 0 when no page is passed.
@@ -370,7 +370,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 		/// </summary>
 		private List<DocumentType> GetFoldersByParentId(int? parentId)
 		{
-			List<DocumentType> breashCrumbElements;
+			List<DocumentType> breadcrumbElements;
 			switch (parentId)
 			{
 				case null:
@@ -381,14 +381,14 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 					}
 				case 0:
 					// Get the root document
-					breashCrumbElements = TwelveDataLayer.Instance.InformationDocumentTypes.ToList();
+					breadcrumbElements = TwelveDataLayer.Instance.InformationDocumentTypes.ToList();
 					break;
 				default:
 					// Get the document types of the parent
-					breashCrumbElements = TwelveDataLayer.Instance.DocumentTypesSet.Where(documntType => documntType.ParentDocumentType == parentId).ToList();
+					breadcrumbElements = TwelveDataLayer.Instance.DocumentTypesSet.Where(type => type.ParentDocumentType == parentId).ToList();
 					break;
 			}
-			return breashCrumbElements;
+			return breadcrumbElements;
 		}
 		#endregion
 	}
