@@ -48,10 +48,10 @@ namespace com.cyvotro.twelve.Windows.App.Pages
             {
                 InformationDocumentService.Init();
 
-                var insideStateResult =
+                var documentTypes =
                     TwelveDataLayer.Instance.InformationDocumentTypes.ToList();
 
-                DocumentTypes = new ObservableCollection<DocumentType>(insideStateResult);
+                DocumentTypes = new ObservableCollection<DocumentType>(documentTypes);
 
 
                 // A root-level selection is looked up by Id in the reloaded list. If it is gone,
@@ -68,10 +68,10 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                 {
                     // For a nested selection, the list becomes that selection's siblings,
                     // replacing the root list assigned above. The selection object itself is kept.
-                    insideStateResult =
+                    documentTypes =
                         TwelveDataLayer.Instance.DocumentTypesSet.Where(w =>
                             w.ParentDocumentType == SelectedDocumentType.ParentDocumentType).ToList();
-                    DocumentTypes = new ObservableCollection<DocumentType>(insideStateResult);
+                    DocumentTypes = new ObservableCollection<DocumentType>(documentTypes);
                 }
             }
             catch (Exception ex)
@@ -117,14 +117,14 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                         &&
                         _selectedDocumentType.ParentDocumentType != fromDocumentType.ParentDocumentType)
                     {
-                        var insideStateResult =
+                        var documentTypes =
                             TwelveDataLayer.Instance.DocumentTypesSet.Where(
                                 w => w.ParentDocumentType == SelectedDocumentType.ParentDocumentType).ToList();
                         // An empty sibling query keeps the current list, so the view never turns
                         // blank.
-                        if (insideStateResult.Any())
+                        if (documentTypes.Any())
                         {
-                            DocumentTypes = new ObservableCollection<DocumentType>(insideStateResult);
+                            DocumentTypes = new ObservableCollection<DocumentType>(documentTypes);
                         }
                     }
                 }
@@ -146,10 +146,10 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 
 
                 // A parent of 0 means the parent sits at root level, so the root list is shown.
-                var isStateResult = result.ParentDocumentType == 0
+                var documentTypes = result.ParentDocumentType == 0
                     ? TwelveDataLayer.Instance.InformationDocumentTypes.ToList()
                     : TwelveDataLayer.Instance.DocumentTypesSet.Where(w => w.ParentDocumentType == result.ParentDocumentType).ToList();
-                DocumentTypes = new ObservableCollection<DocumentType>(isStateResult);
+                DocumentTypes = new ObservableCollection<DocumentType>(documentTypes);
                 // Assigns the field rather than the property, so the setter's sibling reload does
                 // not replace the list built above. The selection's change is raised here, and
                 // Refresh raises the others.
@@ -189,8 +189,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
             {
                 // With no selection, a null Id is passed on. Each read builds a new collection, so
                 // every notification queries the data layer again.
-                var subDocumentType = TwelveDataLayer.Instance.SubDocumentTypes(SelectedDocumentType?.Id);
-                return new ObservableCollection<DocumentType>(subDocumentType);
+                return new ObservableCollection<DocumentType>(TwelveDataLayer.Instance.SubDocumentTypes(SelectedDocumentType?.Id));
             }
         }
 
@@ -198,9 +197,8 @@ namespace com.cyvotro.twelve.Windows.App.Pages
         {
             get
             {
-                var subDocumentType = TwelveDataLayer.Instance.SubInformationDocuments(SelectedDocumentType?.Id)
-                    .OrderBy(document => document.SortOrder);
-                return new ObservableCollection<InformationDocument>(subDocumentType);
+                return new ObservableCollection<InformationDocument>(TwelveDataLayer.Instance.SubInformationDocuments(SelectedDocumentType?.Id)
+                    .OrderBy(document => document.SortOrder));
             }
         }
 
@@ -226,9 +224,8 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                 {
                     if (SelectedDocumentType.ParentDocumentType != 0)
                     {
-                        var documentType = TwelveDataLayer.Instance.DocumentTypesSet.First(d =>
-                            d.Id == SelectedDocumentType.ParentDocumentType);
-                        return documentType.DisplayText;
+                        return TwelveDataLayer.Instance.DocumentTypesSet.First(d =>
+                            d.Id == SelectedDocumentType.ParentDocumentType).DisplayText;
                     }
                 }
                 // With no selection or a root-level selection, the translated default header is
