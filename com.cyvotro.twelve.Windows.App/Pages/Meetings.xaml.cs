@@ -34,7 +34,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
         public PollDetail PollDetail { get; set; }
         private readonly Geometry _exporticon = Geometry.Parse("M5.12,5L5.93,4H17.93L18.87,5M12,17.5L6.5,12H10V10H14V12H17.5L12,17.5M20.54,5.23L19.15,3.55C18.88,3.21 18.47,3 18,3H6C5.53,3 5.12,3.21 4.84,3.55L3.46,5.23C3.17,5.57 3,6 3,6.5V19A2,2 0 0,0 5,21H19A2,2 0 0,0 21,19V6.5C21,6 20.83,5.57 20.54,5.23Z");
         private readonly Geometry _removeicon = Geometry.Parse("M19,4H15.5L14.5,3H9.5L8.5,4H5V6H19M6,19A2,2 0 0,0 8,21H16A2,2 0 0,0 18,19V7H6V19Z");
-        string _calendername;
+        string _calendarName;
         private ModernButton _export;
         private ModernButton _remove;
         private StackPanel _meetingAppBarContent = new StackPanel();
@@ -102,7 +102,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
             if (SystemParameters.EnableCalendarExport)
             {
                 Scroller.Margin = new Thickness(0, 8, 0, 40);
-                _calendername = TenantDataLayer.Instance.CurrentTenant.DisplayName;
+                _calendarName = TenantDataLayer.Instance.CurrentTenant.DisplayName;
                 _export = GetExportButton();
                 _remove = GetRemoveButton();
                 _meetingAppBarContent = new StackPanel
@@ -179,11 +179,11 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                     {
                         // An existing calendar is emptied before filling, so repeated exports
                         // replace the entries instead of duplicating them.
-                        if (oh.CalendarCreated(_calendername))
+                        if (oh.CalendarCreated(_calendarName))
                         {
-                            oh.RemoveAppointments(oh.GetCalendar(_calendername));
+                            oh.RemoveAppointments(oh.GetCalendar(_calendarName));
                         }
-                        var calendar = oh.GetCalendar(_calendername);
+                        var calendar = oh.GetCalendar(_calendarName);
                         // Only entries from today on are exported, with no upper bound. A null
                         // BeginDate compares false, so such meetings are skipped before .Value is
                         // read.
@@ -244,7 +244,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                     using (var oh = new OutlookHandler())
                     {
                         // Deletes the whole tenant calendar, not single entries.
-                        oh.RemoveCalendar(_calendername);
+                        oh.RemoveCalendar(_calendarName);
                     }
                     isFinish = true;
                 }
@@ -351,8 +351,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                         Converter = new ByteArrayToImageSource()
                     }));
                 grid.Children.Add(GetTextBlock(0, 1, new Binding("CommitteeName"), true, true));
-                var tile = GetStaticTileBox(committee, 0, i + 1, grid, true, true, false);
-                ContentGrid.Children.Add(tile);
+                ContentGrid.Children.Add(GetStaticTileBox(committee, 0, i + 1, grid, true, true, false));
             }
             var rowIndex = 0;
             Meeting tripHeader = null;
@@ -390,7 +389,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                         }
                         else
                         {
-                            grid.Children.Add(GetStaticTileBox(tripHeader, 0, 0, Application.Current.Resources["Accent"] as Brush, Application.Current.Resources["AccentForeground"] as Brush, GetGrid(GetTextBlock(new Binding("Title"), warp: true))));
+                            grid.Children.Add(GetStaticTileBox(tripHeader, 0, 0, Application.Current.Resources["Accent"] as Brush, Application.Current.Resources["AccentForeground"] as Brush, GetGrid(GetTextBlock(new Binding("Title"), wrap: true))));
                         }
                         childIndex = 1;
                     }
@@ -406,7 +405,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                             }
                             else
                             {
-                                grid.Children.Add(GetStaticTileBox(meetings[j], j + childIndex, 0, Application.Current.Resources["Accent"] as Brush, Application.Current.Resources["AccentForeground"] as Brush, GetGrid(GetTextBlock(new Binding("Title"), warp: true))));
+                                grid.Children.Add(GetStaticTileBox(meetings[j], j + childIndex, 0, Application.Current.Resources["Accent"] as Brush, Application.Current.Resources["AccentForeground"] as Brush, GetGrid(GetTextBlock(new Binding("Title"), wrap: true))));
                             }
                         }
                         else
@@ -569,7 +568,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
             return border;
         }
 
-        private TextBlock GetTextBlock(string text = null, bool bold = false, bool warp = false)
+        private TextBlock GetTextBlock(string text = null, bool bold = false, bool wrap = false)
         {
             var textblock = new TextBlock
             {
@@ -585,7 +584,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                 // Bold switches the font family instead of setting FontWeight.
                 textblock.FontFamily = new FontFamily("Segoe UI Bold");
             }
-            if (warp)
+            if (wrap)
             {
                 textblock.TextWrapping = TextWrapping.Wrap;
             }
@@ -597,16 +596,16 @@ namespace com.cyvotro.twelve.Windows.App.Pages
             return textblock;
         }
 
-        private TextBlock GetTextBlock(Binding binding, bool bold = false, bool warp = false)
+        private TextBlock GetTextBlock(Binding binding, bool bold = false, bool wrap = false)
         {
-            var textblock = GetTextBlock(bold: bold, warp: warp);
+            var textblock = GetTextBlock(bold: bold, wrap: wrap);
             textblock.SetBinding(TextBlock.TextProperty, binding);
             return textblock;
         }
 
-        private TextBlock GetTextBlock(int row, int column, Binding binding, bool bold = false, bool warp = false)
+        private TextBlock GetTextBlock(int row, int column, Binding binding, bool bold = false, bool wrap = false)
         {
-            var textblock = GetTextBlock(binding, bold, warp);
+            var textblock = GetTextBlock(binding, bold, wrap);
             Grid.SetRow(textblock, row);
             Grid.SetColumn(textblock, column);
             return textblock;
