@@ -88,18 +88,18 @@ namespace com.cyvotro.twelve.Windows.App.Pages {
                 // colour skips recolouring instead of failing the cast.
                 if (accentColorUnconverted != null && textColorUnconverted != null && documentTextColor != null) {
                     ParentWindow.ChangeAccentColor((Color)accentColorUnconverted, (Color)textColorUnconverted, (Color)documentTextColor);
-                    var accentColorUnconvertedCasted = new SolidColorBrush((Color)accentColorUnconverted);
+                    var accentBrush = new SolidColorBrush((Color)accentColorUnconverted);
                     // The original brush is saved only once. If repeated visits overwrote it, the
                     // backup would hold a tenant brush.
                     if (!Application.Current.Resources.Contains("WindowTextBackup"))
                         Application.Current.Resources.Add("WindowTextBackup", Application.Current.Resources["WindowText"]);
 
-                    Application.Current.Resources["WindowText"] = accentColorUnconvertedCasted;
-                    var textColorUnconvertedCasted = new SolidColorBrush((Color)textColorUnconverted);
+                    Application.Current.Resources["WindowText"] = accentBrush;
+                    var textBrush = new SolidColorBrush((Color)textColorUnconverted);
                     if (!Application.Current.Resources.Contains("MenuTextSelectedBackup"))
                         Application.Current.Resources.Add("MenuTextSelectedBackup", Application.Current.Resources["MenuTextSelected"]);
 
-                    Application.Current.Resources["MenuTextSelected"] = textColorUnconvertedCasted;
+                    Application.Current.Resources["MenuTextSelected"] = textBrush;
                 }
 
                 ParentWindow.BackgroundContent = new Rectangle {
