@@ -64,8 +64,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                 var tenant = new LinkHandler(false).GetTenant();
                 if (tenant != null)
                 {
-                    var selection = new SelectionData(tenant);
-                    Click(selection);
+                    Click(new SelectionData(tenant));
                 }
             });
         }
