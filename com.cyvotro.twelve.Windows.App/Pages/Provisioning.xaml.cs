@@ -366,27 +366,27 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 
                         if (configXmlDoc != null)
                         {
-                            foreach (var n in new[] { "defaultDomain", "webServiceUrl", "addressCAUrl1", "addressCAUrl2", "addressCAUrl3", "authenticationMethod", "identificationField" })
+                            foreach (var tagName in new[] { "defaultDomain", "webServiceUrl", "addressCAUrl1", "addressCAUrl2", "addressCAUrl3", "authenticationMethod", "identificationField" })
                             {
-                                var nl = configXmlDoc.GetElementsByTagName(n);
+                                var nodes = configXmlDoc.GetElementsByTagName(tagName);
 
-                                if (n == "webServiceUrl" && nl.Count == 0)
+                                if (tagName == "webServiceUrl" && nodes.Count == 0)
                                 {
                                     throw new Exception("Not enough lines in configuration file. Check the file on the server.");
                                 }
 
-                                if (nl.Count != 0)
+                                if (nodes.Count != 0)
                                 {
-                                    var element = nl[0].InnerText;
+                                    var element = nodes[0].InnerText;
 
-                                    if (n == "webServiceUrl" && string.IsNullOrEmpty(element))
+                                    if (tagName == "webServiceUrl" && string.IsNullOrEmpty(element))
                                     {
                                         throw new Exception("Not enough lines in configuration file. Check the file on the server.");
                                     }
 
                                     if (!string.IsNullOrEmpty(element))
                                     {
-                                        switch (n)
+                                        switch (tagName)
                                         {
                                             case "defaultDomain":
                                                 tenant.DefaultDomain = element;
@@ -421,11 +421,11 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                                                     AddToOutput("Installing intermediate certificate");
                                                     Certificate.InstallIntermediateCertificate(cadata);
 
-                                                    if (n == "addressCAUrl2")
+                                                    if (tagName == "addressCAUrl2")
                                                     {
                                                         tenant.RootCa2 = cadata;
                                                     }
-                                                    else if (n == "addressCAUrl3")
+                                                    else if (tagName == "addressCAUrl3")
                                                     {
                                                         tenant.RootCa3 = cadata;
                                                     }
