@@ -112,21 +112,21 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 					{
 						var dpiFactor = source.CompositionTarget.TransformToDevice;
 
-						double widthFactor = activeScreen.WorkingArea.Width / dpiFactor.M11;
-						if (window.MinWidth > widthFactor || window.Width > widthFactor)
+						double maxWidth = activeScreen.WorkingArea.Width / dpiFactor.M11;
+						if (window.MinWidth > maxWidth || window.Width > maxWidth)
 						{
-							window.MinWidth = widthFactor;
-							window.Width = widthFactor;
-							window.MaxWidth = widthFactor;
+							window.MinWidth = maxWidth;
+							window.Width = maxWidth;
+							window.MaxWidth = maxWidth;
 							window.Left = activeScreen.WorkingArea.Left / dpiFactor.M11;
 						}
 
-						double heightFactor = activeScreen.WorkingArea.Height / dpiFactor.M22;
-						if (window.MinHeight > heightFactor || window.Height > heightFactor)
+						double maxHeight = activeScreen.WorkingArea.Height / dpiFactor.M22;
+						if (window.MinHeight > maxHeight || window.Height > maxHeight)
 						{
-							window.MinHeight = heightFactor;
-							window.Height = heightFactor;
-							window.MaxHeight = heightFactor;
+							window.MinHeight = maxHeight;
+							window.Height = maxHeight;
+							window.MaxHeight = maxHeight;
 							window.Top = activeScreen.WorkingArea.Top / dpiFactor.M22;
 						}
 					}
