@@ -291,15 +291,15 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
 				// A vote counts only when its Decision is "yes", "no" or "abstention"; any other
 				// value is treated as not voted.
 				var completed = PollItems.All(pi => pi.PollVotes.Any(v => v.IdPerson == CurrentUser.Instance.PersonId && (v.Decision == "yes" || v.Decision == "no" || v.Decision == "abstention")));
-				var notSubmitted = !completed && PollItems.Any(pi => pi.PollVotes.Any(v => v.IdPerson == CurrentUser.Instance.PersonId && (v.Decision == "yes" || v.Decision == "no" || v.Decision == "abstention")));
+				var incomplete = !completed && PollItems.Any(pi => pi.PollVotes.Any(v => v.IdPerson == CurrentUser.Instance.PersonId && (v.Decision == "yes" || v.Decision == "no" || v.Decision == "abstention")));
 				// A vote counts as transferred when TransferDate is set and not earlier than
 				// DecisionDate.
 				var complete = completed && PollItems.All(pi => pi.PollVotes.Any(v => v.IdPerson == CurrentUser.Instance.PersonId && (v.Decision == "yes" || v.Decision == "no" || v.Decision == "abstention") && v.TransferDate != null && v.TransferDate >= v.DecisionDate));
-				var incomplete = !complete && PollItems.Any(pi => pi.PollVotes.Any(v => v.IdPerson == CurrentUser.Instance.PersonId && (v.Decision == "yes" || v.Decision == "no" || v.Decision == "abstention") && (v.TransferDate == null || v.TransferDate != null && v.TransferDate < v.DecisionDate)));
+				var notSubmitted = !complete && PollItems.Any(pi => pi.PollVotes.Any(v => v.IdPerson == CurrentUser.Instance.PersonId && (v.Decision == "yes" || v.Decision == "no" || v.Decision == "abstention") && (v.TransferDate == null || v.TransferDate != null && v.TransferDate < v.DecisionDate)));
 				// The checks run in this order so a later match overrides an earlier one; Complete
 				// always wins when it applies.
-				if (notSubmitted) newStatus = PollStatus.Incomplete;
-				if (incomplete) newStatus = PollStatus.NotSubmitted;
+				if (incomplete) newStatus = PollStatus.Incomplete;
+				if (notSubmitted) newStatus = PollStatus.NotSubmitted;
 				if (complete) newStatus = PollStatus.Complete;
 			}
 
