@@ -21,12 +21,11 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         [Autoincrement]
         public override int Id
         {
-            // Backing field name aside, this is the queue row's own auto-incremented key.
-            get { return _invalidcertificatedocumentid; }
+            get { return _idcollaborationqueue; }
             set
             {
-                if (_invalidcertificatedocumentid == value) return;
-                _invalidcertificatedocumentid = value;
+                if (_idcollaborationqueue == value) return;
+                _idcollaborationqueue = value;
                 OnPropertyChanged("Id");
             }
         }
@@ -37,11 +36,11 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         [Column("idcollaborationdocument")]
         public int? IdCollaborationDocument
         {
-            get { return _documentcollaborationid; }
+            get { return _idcollaborationdocument; }
             set
             {
-                if (Equals(_documentcollaborationid, value)) return;
-                _documentcollaborationid = value;
+                if (Equals(_idcollaborationdocument, value)) return;
+                _idcollaborationdocument = value;
                 OnPropertyChanged("IdCollaborationDocument");
             }
         }
@@ -119,9 +118,9 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
             }
         }
         
-        private int _invalidcertificatedocumentid;
+        private int _idcollaborationqueue;
         
-        private int? _documentcollaborationid;
+        private int? _idcollaborationdocument;
 
         
         private string _personidguid;
