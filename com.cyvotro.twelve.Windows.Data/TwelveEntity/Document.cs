@@ -64,9 +64,9 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         }
 
         /// <summary>
-        /// This field backs IdMeeting; _meetingKey holds the Meeting navigation object.
+        /// This field backs IdMeeting; _meeting holds the Meeting navigation object.
         /// </summary>
-        private int _meeting;
+        private int _idMeeting;
 
         /// <summary>
         /// Gets or sets the IdMeeting value.
@@ -74,20 +74,20 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         [Column("idmeeting")]
         public int IdMeeting
         {
-            get { return _meeting; }
+            get { return _idMeeting; }
             set
             {
-                if (_meeting == value)
+                if (_idMeeting == value)
                 {
                     return;
                 }
 
-                _meeting = value;
+                _idMeeting = value;
                 OnPropertyChanged("IdMeeting");
             }
         }
 
-        private Meeting _meetingKey;
+        private Meeting _meeting;
 
         /// <summary>
         /// Gets or sets the Meeting value.
@@ -95,15 +95,15 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         [ForeignKey("idmeeting")]
         public virtual Meeting Meeting
         {
-            get { return _meetingKey; }
+            get { return _meeting; }
             set
             {
-                if (Equals(_meetingKey, value))
+                if (Equals(_meeting, value))
                 {
                     return;
                 }
 
-                _meetingKey = value;
+                _meeting = value;
 
                 // Information and SearchDate are read through Meeting, so they are announced again
                 // whenever the meeting object is replaced.
