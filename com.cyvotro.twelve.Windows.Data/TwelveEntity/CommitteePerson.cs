@@ -44,7 +44,7 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         /// This field backs IdCommittee; it is distinct from _committee, which holds the navigation
         /// object.
         /// </summary>
-        private int _committe;
+        private int _idCommittee;
 
         /// <summary>
         /// Gets or sets the IdCommittee value.
@@ -52,15 +52,15 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         [Column("idcommittee")]
         public int IdCommittee
         {
-            get { return _committe; }
+            get { return _idCommittee; }
             set
             {
-                if (_committe == value)
+                if (_idCommittee == value)
                 {
                     return;
                 }
 
-                _committe = value;
+                _idCommittee = value;
                 OnPropertyChanged("IdCommittee");
             }
         }

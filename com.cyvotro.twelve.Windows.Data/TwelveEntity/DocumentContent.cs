@@ -37,7 +37,7 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
             }
         }
 
-        private int _document;
+        private int _idDocument;
 
         /// <summary>
         /// Gets or sets the IdDocument value.
@@ -46,15 +46,15 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         public int IdDocument
         {
             // This holds the owning document id; the link back is Document.IdDocumentContent.
-            get { return _document; }
+            get { return _idDocument; }
             set
             {
-                if (_document == value)
+                if (_idDocument == value)
                 {
                     return;
                 }
 
-                _document = value;
+                _idDocument = value;
                 OnPropertyChanged("IdDocument");
             }
         }
