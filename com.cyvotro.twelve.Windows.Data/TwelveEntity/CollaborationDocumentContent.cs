@@ -19,11 +19,11 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         [Autoincrement]
         public override int Id
         {
-            get { return _idCollborationDocumentContent; }
+            get { return _idCollaborationDocumentContent; }
             set
             {
-                if (_idCollborationDocumentContent == value) return;
-                _idCollborationDocumentContent = value;
+                if (_idCollaborationDocumentContent == value) return;
+                _idCollaborationDocumentContent = value;
                 OnPropertyChanged("Id");
             }
         }
@@ -44,7 +44,7 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
             }
         }
         
-        private int _idCollborationDocumentContent;
+        private int _idCollaborationDocumentContent;
         
         private int _idCollaborationDocument;
     }
