@@ -264,8 +264,8 @@ namespace com.cyvotro.twelve.Windows.Data
 
 		/// <summary>
 		/// Filtered meetings with a document or personal file in the annotations overview, by
-		/// begin date: the same rule as Meeting.DocumentsWithAnnotaionBookmark and
-		/// MyFilesWithAnnotaionBookmark (annotated or bookmarked and shown in the overview, or a
+		/// begin date: the same rule as Meeting.DocumentsWithAnnotationBookmark and
+		/// MyFilesWithAnnotationBookmark (annotated or bookmarked and shown in the overview, or a
 		/// flagged document). Home page (AnnotationsData).
 		/// </summary>
 		public IEnumerable<Meeting> MeetingsWithAnnotations

@@ -272,7 +272,7 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
                 OnPropertyChanged("HasAnyDocuments");
                 OnPropertyChanged("UnreadDocuments");
                 OnPropertyChanged("HasUnreadDocuments");
-                OnPropertyChanged("DocumentsWithAnnotaionBookmark");
+                OnPropertyChanged("DocumentsWithAnnotationBookmark");
                 OnPropertyChanged("Documents");
             }
         }
@@ -296,7 +296,7 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
                 OnPropertyChanged("UnreadDocuments");
                 OnPropertyChanged("HasUnreadDocuments");
                 OnPropertyChanged("HasNoUnreadDocuments");
-                OnPropertyChanged("MyFilesWithAnnotaionBookmark");
+                OnPropertyChanged("MyFilesWithAnnotationBookmark");
                 OnPropertyChanged("MyFiles");
             }
         }
@@ -416,9 +416,9 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
         /// &amp;&amp; binds tighter than ||, so a flagged document is included whether or not it
         /// has annotations or bookmarks or is shown in the overview.
         /// </summary>
-        public IEnumerable<Document> DocumentsWithAnnotaionBookmark => Documents.Where(d => (d.HasAnnotations || d.Bookmarks.Any()) && d.ShowInOverview == true || d.IsFlag == true).ToList();
+        public IEnumerable<Document> DocumentsWithAnnotationBookmark => Documents.Where(d => (d.HasAnnotations || d.Bookmarks.Any()) && d.ShowInOverview == true || d.IsFlag == true).ToList();
 
-        public IEnumerable<MyFile> MyFilesWithAnnotaionBookmark => MyFiles.Where(d => (d.HasAnnotations || d.Bookmarks.Any()) && d.ShowInOverview == true).ToList();
+        public IEnumerable<MyFile> MyFilesWithAnnotationBookmark => MyFiles.Where(d => (d.HasAnnotations || d.Bookmarks.Any()) && d.ShowInOverview == true).ToList();
 
         public bool HasUnreadDocuments
         {

@@ -231,13 +231,13 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
                 // A meeting is removed by hiding every annotated or bookmarked document and file
                 // it holds. Only documents have their flag cleared. Both loops run over a copy, so
                 // changes made inside cannot alter the sequence being enumerated.
-                foreach (var d in this.SelectedMeeting.DocumentsWithAnnotaionBookmark.ToList())
+                foreach (var d in this.SelectedMeeting.DocumentsWithAnnotationBookmark.ToList())
                 {
                     d.ShowInOverview = false;
                     d.IsFlag = false;
                 }
 
-                foreach (var f in this.SelectedMeeting.MyFilesWithAnnotaionBookmark.ToList())
+                foreach (var f in this.SelectedMeeting.MyFilesWithAnnotationBookmark.ToList())
                 {
                     f.ShowInOverview = false;
                 }

@@ -142,7 +142,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
 				}
 				// Counts annotated items, not meetings. For example, two meetings with 2+1 and 0+3
 				// annotated documents and files give 6.
-				return Enumerable.Sum(data, m => Enumerable.Count(m.DocumentsWithAnnotaionBookmark) + Enumerable.Count(m.MyFilesWithAnnotaionBookmark));
+				return Enumerable.Sum(data, m => Enumerable.Count(m.DocumentsWithAnnotationBookmark) + Enumerable.Count(m.MyFilesWithAnnotationBookmark));
 			}
 		}
 
