@@ -584,8 +584,7 @@ namespace com.cyvotro.twelve.Windows.Data.TwelveEntity
                 int result;
                 // A purely numeric duration gets a minute mark: "15" gives "15'". Any other text,
                 // such as "15 min", is shown unchanged, and null stays null.
-                bool success = int.TryParse(Duration, out result);
-                if( !success )
+                if( !int.TryParse(Duration, out result) )
                     return Duration;
                 else 
                     return string.Format("{0}'", Duration);
