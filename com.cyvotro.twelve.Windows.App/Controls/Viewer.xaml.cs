@@ -129,11 +129,11 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 
     public bool SharingAllowed
     {
-      get { return _sharingllowed; }
+      get { return _sharingAllowed; }
       set
       {
-        if (_sharingllowed == value) return;
-        _sharingllowed = value;
+        if (_sharingAllowed == value) return;
+        _sharingAllowed = value;
         OnPropertyChanged("SharingAllowed");
       }
     }
@@ -158,11 +158,11 @@ namespace com.cyvotro.twelve.Windows.App.Controls
     private bool _updatingFromPdfViewWpf,
       _annotationsAllowed = true,
       _printingAllowed = true,
-      _sharingllowed = true;
+      _sharingAllowed = true;
     private PDFViewWPF.Selection _currentSearchSelection;
     private bool _isPresenting;
-    private WindowState _beforPresenting;
-    private PDFViewWPF.PageViewMode _modeBeforPresenting;
+    private WindowState _windowStateBeforePresenting;
+    private PDFViewWPF.PageViewMode _modeBeforePresenting;
     private bool _bookmarkschanged;
     string s_initialSearch;
     Bookmark s_initialBookmark;
@@ -1353,15 +1353,15 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       if (!_isPresenting)
       {
         _isPresenting = true;
-        _modeBeforPresenting = _pdfViewer.GetPageViewMode();
+        _modeBeforePresenting = _pdfViewer.GetPageViewMode();
         _pdfViewer.SetPageViewMode(PDFViewWPF.PageViewMode.FitPage);
-        _beforPresenting = Window.WindowState;
+        _windowStateBeforePresenting = Window.WindowState;
       }
       else
       {
         _isPresenting = false;
-        _pdfViewer.SetPageViewMode(_modeBeforPresenting);
-        windowState = _beforPresenting;
+        _pdfViewer.SetPageViewMode(_modeBeforePresenting);
+        windowState = _windowStateBeforePresenting;
       }
       Window.Topmost = _isPresenting;
       Window.CanMinimize = !_isPresenting;
@@ -1388,9 +1388,9 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       {
         tb.FontSize = _isPresenting ? 12 : 18;
       }
-      foreach (var x in VisualTreeAssistant.FindChildren<Label>(FooterTray))
+      foreach (var label in VisualTreeAssistant.FindChildren<Label>(FooterTray))
       {
-        x.FontSize = _isPresenting ? 12 : 18;
+        label.FontSize = _isPresenting ? 12 : 18;
       }
       _pdfViewer.SetPagePresentationMode(_isPresenting ? PDFViewWPF.PagePresentationMode.Single : PDFViewWPF.PagePresentationMode.SingleContinuous);
       Presentation.IsSelected = _isPresenting;
