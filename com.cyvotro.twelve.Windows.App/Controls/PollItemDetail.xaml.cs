@@ -28,23 +28,23 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 
         /// <summary>
         /// Returns the DataContext string of the first checked button, in yes, no, abstain order.
-        /// DesicionNoVote is not read here, so choosing it, or nothing, yields null.
+        /// DecisionNoVote is not read here, so choosing it, or nothing, yields null.
         /// </summary>
-        public string Desicion
+        public string Decision
         {
             get
             {
-                if (DesicionYes.IsChecked == true)
+                if (DecisionYes.IsChecked == true)
                 {
-                    return (string) DesicionYes.DataContext;
+                    return (string) DecisionYes.DataContext;
                 }
-                if (DesicionNo.IsChecked == true)
+                if (DecisionNo.IsChecked == true)
                 {
-                    return (string) DesicionNo.DataContext;
+                    return (string) DecisionNo.DataContext;
                 }
-                if (DesicionAbstenion.IsChecked == true)
+                if (DecisionAbstention.IsChecked == true)
                 {
-                    return (string) DesicionAbstenion.DataContext;
+                    return (string) DecisionAbstention.DataContext;
                 }
                 return null;
             }

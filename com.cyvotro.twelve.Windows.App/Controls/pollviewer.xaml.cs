@@ -186,8 +186,8 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 return;
 
             //Open in window
-            var data = new PollItemDetail { Comment = pollitem.PersonalVote?.Comment, IsOpen = Data.PollStatus != PollStatus.Closed && Data.PollStatus != PollStatus.AccessRemoved };
-            var wnd = new ModernDialog { Title = Data.Title, DataContext = pollitem, Content = data, Owner = Window};
+            var detail = new PollItemDetail { Comment = pollitem.PersonalVote?.Comment, IsOpen = Data.PollStatus != PollStatus.Closed && Data.PollStatus != PollStatus.AccessRemoved };
+            var wnd = new ModernDialog { Title = Data.Title, DataContext = pollitem, Content = detail, Owner = Window};
             wnd.SizeChanged += (o, args) =>
             {
                 var window = (Window)o;
@@ -225,7 +225,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
             wnd.Closing += (o, args) =>
             {
                 // Without a chosen decision nothing is saved, even an edited comment.
-                if (data.Desicion == null) return;
+                if (detail.Decision == null) return;
                 // A first vote gets its own row, with an id below all others until the service
                 // gives it one.
                 if (pollitem.PersonalVote == null)
@@ -234,10 +234,10 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 }
                 // An unchanged decision and comment leave the vote and its decision date
                 // untouched.
-                if (pollitem.PersonalVote.Decision == data.Desicion && pollitem.PersonalVote.Comment == data.Comment) return;
+                if (pollitem.PersonalVote.Decision == detail.Decision && pollitem.PersonalVote.Comment == detail.Comment) return;
 
-                pollitem.PersonalVote.Decision = data.Desicion;
-                pollitem.PersonalVote.Comment = data.Comment;
+                pollitem.PersonalVote.Decision = detail.Decision;
+                pollitem.PersonalVote.Comment = detail.Comment;
                 pollitem.PersonalVote.DecisionDate = DateTime.Now;
 
                 TwelveDataLayer.Instance.SaveChanges();
