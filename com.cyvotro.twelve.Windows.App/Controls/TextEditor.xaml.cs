@@ -17,7 +17,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
     /// </summary>
     public partial class TextEditor : UserControlBase, INotifyPropertyChanged
 	{
-		private DialogTypes dt;
+		private DialogTypes _dialogTypes;
 		
 		/// <summary>
 		/// The dialog type is fixed here. The setter is private and never called.
@@ -26,7 +26,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 		{
 			InitializeComponent();
 			
-			dt = dialogTypes;
+			_dialogTypes = dialogTypes;
 			Loaded += OnLoaded;
 		}
 		
@@ -36,7 +36,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 		{
 			get
 			{
-				return dt;
+				return _dialogTypes;
 			}
 			
 			private set
@@ -44,7 +44,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 				if(DialogTypes == value)
 					return;
 				
-				dt = value;
+				_dialogTypes = value;
 				OnPropertyChanged("DialogTypes");
 			}
 		}
@@ -67,7 +67,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 		/// Runs on every Loaded event, so re-showing the control reloads the stored text and
 		/// discards unsaved edits in the box.
 		/// </summary>
-		private void OnLoaded(object obj, System.EventArgs e)
+		private void OnLoaded(object sender, System.EventArgs e)
 		{
 			// Same guard as Save, so an Unknown editor fails when shown rather than only when
 			// saved.
