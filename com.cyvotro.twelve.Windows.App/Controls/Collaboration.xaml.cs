@@ -16,7 +16,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
     using Sync;
     using Application = System.Windows.Application;
     using CancelEventArgs = System.ComponentModel.CancelEventArgs;
-    using B = com.cyvotro.twelve.Windows.App.Properties.Settings;
+    using Settings = com.cyvotro.twelve.Windows.App.Properties.Settings;
     using Screen = System.Windows.Forms.Screen;
     using com.cyvotro.twelve.Windows.Security;
 
@@ -239,13 +239,13 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         {
             // The sender's DataContext is the recipient item from the list template. Other data
             // contexts are ignored.
-            var d = ((FrameworkElement)sender).DataContext as Data.TwelveEntity.Collaboration;
+            var collaboration = ((FrameworkElement)sender).DataContext as Data.TwelveEntity.Collaboration;
 
-            if (d?.Answer != null)
+            if (collaboration?.Answer != null)
             {
                 // The viewer is owned by the hosting dialog when there is one, otherwise by the
                 // parent window.
-                Viewer.OpenViewer(d.Answer, Parent is ModernDialog ? (Window)Parent : ParentWindow);
+                Viewer.OpenViewer(collaboration.Answer, Parent is ModernDialog ? (Window)Parent : ParentWindow);
                 ListBox.Items.Refresh();
             }
 
@@ -256,7 +256,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OpenOrginalDocument(object sender, RoutedEventArgs e)
+        private void OpenOriginalDocument(object sender, RoutedEventArgs e)
         {
             Viewer.OpenViewer(Data, Parent is ModernDialog ? (Window)Parent : ParentWindow, true);
         }
@@ -380,7 +380,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 
                 // Immediate collaboration sync is tied to the same setting that controls sync on
                 // startup.
-                if (B.Default.AutoSyncOnStartup)
+                if (Settings.Default.AutoSyncOnStartup)
                     Synchronisation.Instance.RunCollaboration();
             }
         }
@@ -392,19 +392,19 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         /// <param name="e"></param>
         private void Select(object sender, MouseButtonEventArgs e)
         {
-            var c = ((FrameworkElement)sender).DataContext as Data.TwelveEntity.Collaboration;
-            if (c != null)
+            var collaboration = ((FrameworkElement)sender).DataContext as Data.TwelveEntity.Collaboration;
+            if (collaboration != null)
             {
                 // A second right click on the same recipient, compared by Id, toggles the
                 // selection off.
-                if (SelectedCollaboration != null && SelectedCollaboration.Id == c.Id)
+                if (SelectedCollaboration != null && SelectedCollaboration.Id == collaboration.Id)
                 {
                     SelectedCollaboration = null;
                     HideAppBar();
                     return;
                 }
 
-                SelectedCollaboration = c;
+                SelectedCollaboration = collaboration;
                 ShowAppBar(SelectedCollaboration);
             }
         }
