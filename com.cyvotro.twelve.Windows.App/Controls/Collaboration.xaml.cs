@@ -183,24 +183,24 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 // is checked on a later SizeChanged.
                 if (presentationSource?.CompositionTarget == null) return;
 
-                var m = presentationSource.CompositionTarget.TransformToDevice;
+                var transform = presentationSource.CompositionTarget.TransformToDevice;
 
-                var dipWidth = screen.WorkingArea.Width / m.M11;
+                var dipWidth = screen.WorkingArea.Width / transform.M11;
                 if (window.MinWidth > dipWidth || window.Width > dipWidth)
                 {
                     window.MinWidth = dipWidth;
                     window.Width = dipWidth;
                     window.MaxWidth = dipWidth;
-                    window.Left = screen.WorkingArea.Left / m.M11;
+                    window.Left = screen.WorkingArea.Left / transform.M11;
                 }
 
-                var dipHeight = screen.WorkingArea.Height / m.M22;
+                var dipHeight = screen.WorkingArea.Height / transform.M22;
                 if (window.MinHeight > dipHeight || window.Height > dipHeight)
                 {
                     window.MinHeight = dipHeight;
                     window.Height = dipHeight;
                     window.MaxHeight = dipHeight;
-                    window.Top = screen.WorkingArea.Top / m.M22;
+                    window.Top = screen.WorkingArea.Top / transform.M22;
                 }
             };
 

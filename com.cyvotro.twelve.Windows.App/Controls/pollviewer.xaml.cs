@@ -196,26 +196,26 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 var source = (System.Windows.Interop.HwndSource)System.Windows.PresentationSource.FromVisual(window);
                 // Before the dialog has a presentation source there is nothing to measure.
                 if (source == null || source.CompositionTarget == null) return;
-                var m = source.CompositionTarget.TransformToDevice;
+                var transform = source.CompositionTarget.TransformToDevice;
 
                 // The working area is in device pixels and WPF sizes are in device-independent
                 // units, so dividing by the DPI scale converts them; 1920 pixels at 150% scaling
                 // (M11 = 1.5) gives 1280 units.
-                var maxWidth = screen.WorkingArea.Width / m.M11;
+                var maxWidth = screen.WorkingArea.Width / transform.M11;
                 if (window.MinWidth > maxWidth || window.Width > maxWidth)
                 {
                     window.MinWidth = maxWidth;
                     window.Width = maxWidth;
                     window.MaxWidth = maxWidth;
-                    window.Left = screen.WorkingArea.Left / m.M11;
+                    window.Left = screen.WorkingArea.Left / transform.M11;
                 }
-                var maxHeight = screen.WorkingArea.Height / m.M22;
+                var maxHeight = screen.WorkingArea.Height / transform.M22;
                 if (window.MinHeight > maxHeight || window.Height > maxHeight)
                 {
                     window.MinHeight = maxHeight;
                     window.Height = maxHeight;
                     window.MaxHeight = maxHeight;
-                    window.Top = screen.WorkingArea.Top / m.M22;
+                    window.Top = screen.WorkingArea.Top / transform.M22;
                 }
             };
 
