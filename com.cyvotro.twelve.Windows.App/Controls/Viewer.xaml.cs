@@ -236,7 +236,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 
     #region ## Viewer ##
 
-    public static void OpenViewer(byte[] data, Window parent, bool annotationsallowed = false, bool printingallowed = true, bool sharingsallowed = true)
+    public static void OpenViewer(byte[] data, Window parent, bool annotationsallowed = false, bool printingallowed = true, bool sharingallowed = true)
     {
       var document = new Document
       {
@@ -253,7 +253,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         DataContext = document,
         AnnotationsAllowed = annotationsallowed,
         PrintingAllowed = printingallowed,
-        SharingAllowed = sharingsallowed
+        SharingAllowed = sharingallowed
       };
       var wnd = new ModernWindow
       {
@@ -347,7 +347,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       wnd.Closing += (sender, args) =>
       {
         // Notes are written back on every close, before the viewer is disposed.
-        viewer.UpdatehandWrittenNotesData(agendaPersonDocument);
+        viewer.UpdateHandWrittenNotesData(agendaPersonDocument);
         viewer.Dispose();
         viewer.ParentWindow.Viewers.Remove(wnd);
       };
@@ -362,7 +362,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       }
     }
 
-    public static void OpenViewer(DocumentBase document, Window parent, bool annotationsallowed = false, bool printingallowed = true, bool sharingsallowed = true, Bookmark bookmark = null, string search = null, int page = -1)
+    public static void OpenViewer(DocumentBase document, Window parent, bool annotationsallowed = false, bool printingallowed = true, bool sharingallowed = true, Bookmark bookmark = null, string search = null, int page = -1)
     {
       // The view date is saved before the window opens.
       document.ViewDate = DateTime.Now;
@@ -374,7 +374,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         InitialBookmark = bookmark,
         AnnotationsAllowed = annotationsallowed,
         PrintingAllowed = printingallowed,
-        SharingAllowed = sharingsallowed,
+        SharingAllowed = sharingallowed,
         DataContext = document
       };
       viewer.ParentWindow.UpdateCounter(true);
@@ -482,7 +482,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
     /// Unlike UpdateData, this saves the whole PDF, annotations included, into the agenda
     /// document's blob. It does so on every close, whether or not anything changed.
     /// </summary>
-    public void UpdatehandWrittenNotesData(AgendaPersonDocumentType agendaPersonDocument)
+    public void UpdateHandWrittenNotesData(AgendaPersonDocumentType agendaPersonDocument)
     {
       var document = _pdfViewer?.GetDoc();
       if (document == null) return;
