@@ -19,8 +19,8 @@ namespace com.cyvotro.twelve.Windows.Sync {
 			item.Title = data.Title;
 			// DateTime.MinValue from the server means no view date; an existing local view date is
 			// only replaced by a later one.
-			var begin = (data.ViewDate == DateTime.MinValue) ? (DateTime?)null : data.ViewDate;
-			if (!item.ViewDate.HasValue || (begin.HasValue && begin.Value > item.ViewDate)) item.ViewDate = begin;
+			var viewDate = (data.ViewDate == DateTime.MinValue) ? (DateTime?)null : data.ViewDate;
+			if (!item.ViewDate.HasValue || (viewDate.HasValue && viewDate.Value > item.ViewDate)) item.ViewDate = viewDate;
 			byte[] documentData = string.IsNullOrEmpty(data.DocumentBlob) ? null : Convert.FromBase64String(data.DocumentBlob);
 			byte[] annotationData = string.IsNullOrEmpty(data.AnnotationBlob) ? null : Convert.FromBase64String(data.AnnotationBlob);
 			// A type such as "application:.pdf" keeps only the part after the first colon, here
@@ -33,14 +33,14 @@ namespace com.cyvotro.twelve.Windows.Sync {
 				if (!force && version >= new Version("3.4.6") && !string.IsNullOrEmpty(data.ChecksumMD5)) {
 					// The received checksum is the Base64 form of the MD5 hash, so the comparison
 					// is made on that text.
-					var calculatedhecksum = Convert.ToBase64String((HashAlgorithm.Create("MD5") as MD5 ?? MD5.Create()).ComputeHash(documentData));
-					if (calculatedhecksum != data.ChecksumMD5) {
-						throw new ChecksumCheckException(data.Id, data.Title, physicaltype, data.ChecksumMD5, calculatedhecksum);
+					var calculatedChecksum = Convert.ToBase64String((HashAlgorithm.Create("MD5") as MD5 ?? MD5.Create()).ComputeHash(documentData));
+					if (calculatedChecksum != data.ChecksumMD5) {
+						throw new ChecksumCheckException(data.Id, data.Title, physicaltype, data.ChecksumMD5, calculatedChecksum);
 					}
 				}
 				// Inserted documents take the server view date as sync date so they keep their
 				// original time.
-				item.SyncDate = (data.Operation == "insert" && begin.HasValue) ? begin.Value : DateTime.Now;
+				item.SyncDate = (data.Operation == "insert" && viewDate.HasValue) ? viewDate.Value : DateTime.Now;
 				item.PhysicalType = physicaltype;
 
 				if (item.PhysicalType.ToLower() == ".pdf" && TwelveServiceLayer.Instance.ExtractInitialAnnotations) {
