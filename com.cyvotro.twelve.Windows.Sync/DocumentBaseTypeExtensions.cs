@@ -82,9 +82,7 @@ namespace com.cyvotro.twelve.Windows.Sync {
 					}
 				}
 				if (!string.IsNullOrEmpty(data.Content)) {
-					var contentdata = Convert.FromBase64String(data.Content);
-					var content = Encoding.UTF8.GetString(contentdata);
-					item.BaseDocumentContent.Content = content;
+					item.BaseDocumentContent.Content = Encoding.UTF8.GetString(Convert.FromBase64String(data.Content));
 				}
 			} else if (annotationData != null) {
 				item.BaseDocumentContent.InitialAnnotationData = null;
