@@ -20,11 +20,11 @@ namespace com.cyvotro.twelve.Windows.Sync {
 			if (!data.GotItem) return false;
 			if (data.IsValid) {
 				GetItems(data).ToList().ForEach(i => data.Update(i, version, force));
-				var data2 = data as DocumentPersonType;
-				if (data2 != null) {
+				var documentPerson = data as DocumentPersonType;
+				if (documentPerson != null) {
 					// Person documents also update their information items with the same ids
 					// before one shared save.
-					data2.InformationItems.Where(i => data.Ids.Contains(i.Id)).ToList().ForEach(i => data2.Update(i, version, force));
+					documentPerson.InformationItems.Where(i => data.Ids.Contains(i.Id)).ToList().ForEach(i => documentPerson.Update(i, version, force));
 				}
 				TwelveDataLayer.Instance.SaveChanges();
 			}
@@ -41,8 +41,8 @@ namespace com.cyvotro.twelve.Windows.Sync {
 			// Picks the two-argument Enumerable.Contains overload; Single throws if the match is
 			// ever ambiguous.
 			var containsmethodinfo = typeof(Enumerable).GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly).Single(m => m.Name == "Contains" && m.IsGenericMethodDefinition && m.IsStatic && m.GetGenericArguments().Length == 1 && m.GetParameters().Length == 2 && m.ReturnType == typeof(bool) && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(IEnumerable<>).MakeGenericType(m.GetGenericArguments()[0]), m.GetGenericArguments()[0] }));
-			var query2 = Expression.Call(null, containsmethodinfo.MakeGenericMethod(typeof(int)), Expression.Property(Expression.Constant(data), "Ids"), Expression.Property(parameter, "Id"));
-			return data.Items.Where(Expression.Lambda<Func<T, bool>>(query2, parameter));
+			var containsCall = Expression.Call(null, containsmethodinfo.MakeGenericMethod(typeof(int)), Expression.Property(Expression.Constant(data), "Ids"), Expression.Property(parameter, "Id"));
+			return data.Items.Where(Expression.Lambda<Func<T, bool>>(containsCall, parameter));
 		}
 	}
 }
