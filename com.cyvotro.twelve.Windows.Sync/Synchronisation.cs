@@ -1569,7 +1569,7 @@ namespace com.cyvotro.twelve.Windows.Sync
         private void WriteAnnotations(DocumentBase document, int kind)
         {
             AnnotationType annotationType = new AnnotationType { AnnotationBlob = Convert.ToBase64String(document.BaseDocumentContent.AnnotationData), DocumentId = document.Id, KindOfDocument = kind };
-            var result = TwelveServiceLayer.Instance.WriteAnnotaion(annotationType);
+            var result = TwelveServiceLayer.Instance.WriteAnnotation(annotationType);
             if (result.SaveResult == 0)
             {
                 document.BaseDocumentContent.AnnotationChanged = false;

@@ -791,9 +791,9 @@ namespace com.cyvotro.twelve.Windows.Sync
 		}
 
 		/// <summary>
-		/// Writes the annotaion.
+		/// Writes the annotation.
 		/// </summary>
-		public AnnotationType WriteAnnotaion(AnnotationType type)
+		public AnnotationType WriteAnnotation(AnnotationType type)
 		{
 			// The device id comes from the APNS token. The returned annotation goes through the
 			// item rule of CheckValid, passing when IsValid or GotItem is true.
