@@ -145,7 +145,7 @@ namespace com.cyvotro.twelve.Windows.Sync
 					// certificate.
 					if (((HttpWebResponse)((WebException)e).Response).StatusCode == HttpStatusCode.Unauthorized || ((HttpWebResponse)((WebException)e).Response).StatusCode == HttpStatusCode.NotFound)
 					{
-						throw (WebException)e;
+						throw e;
 					}
 				}
 				Logger.Instance.Log(Level.Debug, "TwelveServiceLayer.IsOnline", e, "Check service online.");
@@ -349,7 +349,7 @@ namespace com.cyvotro.twelve.Windows.Sync
 			{
 				// Item responses pass when either IsValid or GotItem is true. They are rejected
 				// only when both are false.
-				if (!((ITwelveServiceItemType)item).IsValid && !((ITwelveServiceItemType)item).GotItem)
+				if (!item.IsValid && !((ITwelveServiceItemType)item).GotItem)
 				{
 					throw new UnauthorizedAccessException("Response not valid. Please contact system administrator.");
 				}
