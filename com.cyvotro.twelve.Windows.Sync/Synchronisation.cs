@@ -98,7 +98,7 @@ namespace com.cyvotro.twelve.Windows.Sync
         public void RunCollaboration()
         {
             if (_worker.IsBusy) return;
-            _worker.RunWorkerAsync(new object[] {Task.Collabotation, false});
+            _worker.RunWorkerAsync(new object[] {Task.Collaboration, false});
         }
 
         public void RunAnnotation()
@@ -470,7 +470,7 @@ namespace com.cyvotro.twelve.Windows.Sync
 
                 if (LicensingService.LicenseElectronicSignature)
                 {
-                    if (task == Task.All || task == Task.Collabotation)
+                    if (task == Task.All || task == Task.Collaboration)
                     {
                         if (!DownloadSignatureDocument(version))
                         {
@@ -486,7 +486,7 @@ namespace com.cyvotro.twelve.Windows.Sync
 
                 if (LicensingService.LicenseFeedbackCollaboration)
                 {
-                    if (task == Task.All || task == Task.Collabotation)
+                    if (task == Task.All || task == Task.Collaboration)
                     {
                         if (!DownloadCollaborationDocument(version))
                         {
@@ -495,7 +495,7 @@ namespace com.cyvotro.twelve.Windows.Sync
                         }
                     }
 
-                    if (task == Task.All || task == Task.Collabotation)
+                    if (task == Task.All || task == Task.Collaboration)
                     {
                         if (!WriteCollaborationDocument(version))
                         {
@@ -504,7 +504,7 @@ namespace com.cyvotro.twelve.Windows.Sync
                         }
                     }
 
-                    if (task == Task.All || task == Task.Collabotation)
+                    if (task == Task.All || task == Task.Collaboration)
                     {
                         if (!DownloadTaskDocument(version))
                         {
@@ -597,7 +597,7 @@ namespace com.cyvotro.twelve.Windows.Sync
 
                 #region DocumentReadDate
 
-                if (task == Task.All || task == Task.Collabotation || task == Task.Poll || task == Task.Annotation)
+                if (task == Task.All || task == Task.Collaboration || task == Task.Poll || task == Task.Annotation)
                 {
                     if (!SyncReadDate(version))
                     {
@@ -611,7 +611,7 @@ namespace com.cyvotro.twelve.Windows.Sync
                 SystemParameters.Instance.LastCompleteSyncDate = syncDate;
                 SystemParameters.Instance.LastSyncComplete = true;
 
-                UpdateDocumetTypeTree();
+                UpdateDocumentTypeTree();
 
             }
             catch (WebException ex)
@@ -1075,7 +1075,7 @@ namespace com.cyvotro.twelve.Windows.Sync
                     TwelveDataLayer.Instance.SaveChanges();
                 }
             } while (cont);
-            UpdateDocumetTypeTree();
+            UpdateDocumentTypeTree();
             InformationDocumentType.Refresh();
             return true;
         }
@@ -1859,7 +1859,7 @@ namespace com.cyvotro.twelve.Windows.Sync
             Logger.Instance.Log(Level.Verbose, "Synchronisation.SyncDocumentReadDate", "Synced Document Read Dates");
         }
 
-        private void UpdateDocumetTypeTree()
+        private void UpdateDocumentTypeTree()
         {
             Logger.Instance.Log(Level.Verbose, "Synchronisation.UpdateDocumetTypeTree", "Update Documet Type Tree");
             try
@@ -1947,7 +1947,7 @@ namespace com.cyvotro.twelve.Windows.Sync
         private enum Task
         {
             All = 0,
-            Collabotation = 1,
+            Collaboration = 1,
             Poll = 2,
             Annotation = 3,
             ProjectTask = 4,
