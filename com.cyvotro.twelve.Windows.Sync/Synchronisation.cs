@@ -1409,11 +1409,11 @@ namespace com.cyvotro.twelve.Windows.Sync
 
                             if (queue.ObjectType == "Collaboration")
                             {
-                                foreach (string xperson in queue.PersonIdGuid.Split(','))
+                                foreach (string personIdGuid in queue.PersonIdGuid.Split(','))
                                 {
-                                    string[] arr = xperson.Split(';');
-                                    string guid = arr[1];
-                                    int recipient = Int32.Parse(arr[0]);
+                                    string[] parts = personIdGuid.Split(';');
+                                    string guid = parts[1];
+                                    int recipient = Int32.Parse(parts[0]);
                                     TwelveDataLayer.Instance.CollaborationsSet.Where(
                                         c => c.CollaborationGuid == guid && c.IdRecipientPerson == recipient).ToList().
                                         ForEach(c => { c.SyncDate = DateTime.Now; });
@@ -1865,10 +1865,10 @@ namespace com.cyvotro.twelve.Windows.Sync
             try
             {
                 var documentTypes = TwelveDataLayer.Instance.DocumentTypesSet;
-                var parents = documentTypes.Where(item => item.ParentDocumentType.HasValue && item.ParentDocumentType > 0);
-                var parentIds = parents.Select(item => item.ParentDocumentType);
-                var parent2 = documentTypes.Where(item => parentIds.Contains(item.Id));
-                foreach (Data.TwelveEntity.DocumentType type in parents.Union(parent2).ToList()) type.IsItemTree = true;
+                var childTypes = documentTypes.Where(item => item.ParentDocumentType.HasValue && item.ParentDocumentType > 0);
+                var parentIds = childTypes.Select(item => item.ParentDocumentType);
+                var parentTypes = documentTypes.Where(item => parentIds.Contains(item.Id));
+                foreach (Data.TwelveEntity.DocumentType type in childTypes.Union(parentTypes).ToList()) type.IsItemTree = true;
                 TwelveDataLayer.Instance.SaveChanges();
                 DocumentTypeType.Refresh();
                 InformationDocumentType.Refresh();
