@@ -37,7 +37,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls {
             }
         }
 
-        public string ModerButtonToolTip {
+        public string ModernButtonToolTip {
             set {
                 FlagButton.ToolTip = value;
             }

@@ -195,7 +195,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center,
                 Padding = new Thickness(5, 0, 0, 0),
-                ModerButtonToolTip = Translations.AddHandWrittenNotesButton
+                ModernButtonToolTip = Translations.AddHandWrittenNotesButton
             };
 
             // The add-file button's visibility is fixed here from the upload setting and is not
@@ -205,7 +205,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center,
                 Padding = new Thickness(5, 0, 0, 0),
-                ModerButtonToolTip = Translations.AddPersonalFilesButton,
+                ModernButtonToolTip = Translations.AddPersonalFilesButton,
                 Visibility = SystemParameters.UseAgendaDocumentUpload ? Visibility.Visible : Visibility.Collapsed
             };
 
@@ -214,7 +214,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center,
                 Padding = new Thickness(5, 0, 0, 0),
-                ModerButtonToolTip = Translations.AgendaVotingButton
+                ModernButtonToolTip = Translations.AgendaVotingButton
             };
 
             _minutesButton = new Minutes(this)
@@ -222,7 +222,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center,
                 Padding = new Thickness(5, 0, 0, 0),
-                ModerButtonToolTip = Translations.AgendaActionMinutes,
+                ModernButtonToolTip = Translations.AgendaActionMinutes,
                 Visibility = Visibility.Collapsed
             };
 
@@ -231,7 +231,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center,
                 Padding = new Thickness(5, 0, 0, 0),
-                ModerButtonToolTip = Translations.AgendaActionNotesTypeWriter,
+                ModernButtonToolTip = Translations.AgendaActionNotesTypeWriter,
                 Visibility = Visibility.Collapsed
             };
 
@@ -347,7 +347,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
             {
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center,
-                ModerButtonToolTip = Translations.ButtonFlagMyMeetings
+                ModernButtonToolTip = Translations.ButtonFlagMyMeetings
             };
         }
 

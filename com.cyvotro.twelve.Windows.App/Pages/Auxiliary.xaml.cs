@@ -152,7 +152,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 				HorizontalAlignment = HorizontalAlignment.Center,
 				VerticalAlignment = VerticalAlignment.Center,
 				Padding = new Thickness(5, 0, 0, 0),
-				ModerButtonToolTip = Translations.ButtonFlagAuxiliary
+				ModernButtonToolTip = Translations.ButtonFlagAuxiliary
 
 			};
 

@@ -796,7 +796,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
                     EllipseDiameter = 30,
                     IconHeight = 16,
                     IconWidth = 16,
-                    ModerButtonToolTip = Translations.ButtonFlagMyMeetings,
+                    ModernButtonToolTip = Translations.ButtonFlagMyMeetings,
                     Padding = new Thickness(5, 0, 0, 0)
                 };
                 stackpanel.Children.Add(flag);

@@ -170,7 +170,7 @@ namespace com.cyvotro.twelve.Windows.App.Pages
 					EllipseDiameter = 30,
 					IconHeight = 16,
 					IconWidth = 16,
-					ModerButtonToolTip = Translations.ButtonFlagSearch,
+					ModernButtonToolTip = Translations.ButtonFlagSearch,
 					Padding = new Thickness(5, 0, 0, 0)
 				};
 				panel.Children.Add(flag);

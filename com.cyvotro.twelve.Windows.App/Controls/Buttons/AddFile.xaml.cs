@@ -66,10 +66,10 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Buttons
         }
 
         /// <summary>
-        /// Sets the moder button tool tip.
+        /// Sets the modern button tool tip.
         /// </summary>
-        /// <value>The moder button tool tip.</value>
-        public string ModerButtonToolTip
+        /// <value>The modern button tool tip.</value>
+        public string ModernButtonToolTip
         {
             set
             {

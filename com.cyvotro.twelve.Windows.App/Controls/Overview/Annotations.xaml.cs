@@ -362,7 +362,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
                              EllipseDiameter = 30,
                              IconHeight = 16.0,
                              IconWidth = 16.0,
-                             ModerButtonToolTip = Translations.ButtonFlagMyMeetings,
+                             ModernButtonToolTip = Translations.ButtonFlagMyMeetings,
                              Padding = new Thickness(5, 0, 0, 0)
                          };
             panel.Children.Add(flag);
