@@ -36,7 +36,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         /// <summary>
         /// The chosen decision; the agenda's earlier one when none is chosen.
         /// </summary>
-        public string Desicion
+        public string Decision
         {
             get { return (string)Buttons.FirstOrDefault(b => b.IsChecked == true)?.Tag ?? (DataContext as Agenda)?.PreVoteResult; }
         }

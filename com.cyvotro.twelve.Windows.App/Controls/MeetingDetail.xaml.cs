@@ -633,7 +633,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 {
                     // The decision is copied from the details control when the dialog closes,
                     // however it is closed.
-                    _selectedAgenda.PreVoteResult = detail.Desicion;
+                    _selectedAgenda.PreVoteResult = detail.Decision;
                     _selectedAgenda.HasChanges = true;
                     AgendaVoteAsteriskVisibly = true;
                     TwelveDataLayer.Instance.SaveChanges();
