@@ -68,7 +68,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
                             new ModernButton
                                 {
                                     ToolTip = Translations.ButtonSendBack,
-                                    IconData = (System.Windows.Media.Geometry)System.Windows.Media.Geometry.Parse("M2,21L23,12L2,3V10L17,12L2,14V21Z"),
+                                    IconData = System.Windows.Media.Geometry.Parse("M2,21L23,12L2,3V10L17,12L2,14V21Z"),
                                     HorizontalAlignment = System.Windows.HorizontalAlignment.Center,
                                     VerticalAlignment = System.Windows.VerticalAlignment.Center,
                                     Foreground = (System.Windows.Media.Brush)Application.Current.Resources["AccentForeground"],
@@ -81,7 +81,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
                             new ModernButton
                                 {
                                     ToolTip = Translations.ButtonDeleteHomeTasks,
-                                    IconData = (System.Windows.Media.Geometry)System.Windows.Media.Geometry.Parse("M19,4H15.5L14.5,3H9.5L8.5,4H5V6H19M6,19A2,2 0 0,0 8,21H16A2,2 0 0,0 18,19V7H6V19Z"),
+                                    IconData = System.Windows.Media.Geometry.Parse("M19,4H15.5L14.5,3H9.5L8.5,4H5V6H19M6,19A2,2 0 0,0 8,21H16A2,2 0 0,0 18,19V7H6V19Z"),
                                     HorizontalAlignment = System.Windows.HorizontalAlignment.Center,
                                     VerticalAlignment = System.Windows.VerticalAlignment.Center,
                                     Foreground = (System.Windows.Media.Brush)Application.Current.Resources["AccentForeground"],
@@ -338,7 +338,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
 
                     case "TaskDocument":
                         ((ModernButton)((StackPanel)ParentWindow.AppBarContent).Children[0]).Visibility =
-                            ((DocumentBase)SelectedDocument).HasAnnotations
+                            SelectedDocument.HasAnnotations
                                 ? Visibility.Visible
                                 : Visibility.Collapsed;
                         break;
@@ -346,7 +346,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
                     default:
                         var collaborationDocument = (CollaborationDocument)SelectedDocument;
                         ((ModernButton)((StackPanel)ParentWindow.AppBarContent).Children[0]).Visibility =
-                            collaborationDocument.Collaborations.Count == 0 && ((DocumentBase)SelectedDocument).HasAnnotations
+                            collaborationDocument.Collaborations.Count == 0 && SelectedDocument.HasAnnotations
                                 ? Visibility.Visible
                                 : Visibility.Collapsed;
                         break;
