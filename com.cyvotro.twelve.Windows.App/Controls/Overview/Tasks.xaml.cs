@@ -120,10 +120,10 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
             // Branches on the name of the runtime type's base type. Only direct subclasses of
             // SignatureDocument or TaskDocument take those branches, and every other type goes to
             // the collaboration branch and is cast to CollaborationDocument.
-            string value = (SelectedDocument.GetType().BaseType != null)
+            string baseTypeName = (SelectedDocument.GetType().BaseType != null)
                                ? SelectedDocument.GetType().BaseType.Name
                                : SelectedDocument.GetType().Name;
-            switch (value)
+            switch (baseTypeName)
             {
                 case "SignatureDocument":
                     ModernDialog.ShowMessage(Translations.AlertTextDeleteSignatureDocumentManual,
@@ -210,10 +210,10 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
 
         private void SendClick(object sender, RoutedEventArgs e)
         {
-            string value = (SelectedDocument.GetType().BaseType != null)
+            string baseTypeName = (SelectedDocument.GetType().BaseType != null)
                                ? SelectedDocument.GetType().BaseType.Name
                                : SelectedDocument.GetType().Name;
-            switch (value)
+            switch (baseTypeName)
             {
                 case "SignatureDocument":
                     TwelveDataLayer.Instance.CollaborationQueuesSet.Add(new CollaborationQueue
@@ -320,10 +320,10 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
             else
             {
                 SelectedDocument = document;
-                string value = (SelectedDocument.GetType().BaseType != null)
+                string baseTypeName = (SelectedDocument.GetType().BaseType != null)
                                ? SelectedDocument.GetType().BaseType.Name
                                : SelectedDocument.GetType().Name;
-                switch (value)
+                switch (baseTypeName)
                 {
                     // Send back is shown only when the document allows it: signature documents
                     // when NeedsSendBack is set, task documents when they have annotations, and
