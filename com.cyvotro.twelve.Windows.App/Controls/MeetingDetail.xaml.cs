@@ -566,7 +566,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
             // asterisk is set to true without checking whether any text was entered. It then saves
             // and starts the agenda sync. It writes to the _selectedAgenda field as it is at close
             // time, not to the dialog's DataContext.
-            dialog.Closing += (obj, args) =>
+            dialog.Closing += (sender, args) =>
             {
                 detail.Save();
                 _selectedAgenda.HasChanges = true;
@@ -629,7 +629,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                     okButton
                 };
 
-                dialog.Closing += (obj, args) =>
+                dialog.Closing += (sender, args) =>
                 {
                     // The decision is copied from the details control when the dialog closes,
                     // however it is closed.
@@ -681,11 +681,11 @@ namespace com.cyvotro.twelve.Windows.App.Controls
             if (!SystemParameters.UseAgendaDocumentUpload)
                 return;
 
-            var obj = ((FrameworkElement)sender).DataContext;
+            var dataContext = ((FrameworkElement)sender).DataContext;
 
-            if (obj != null && obj is Agenda)
+            if (dataContext != null && dataContext is Agenda)
             {
-                var agenda = obj as Agenda;
+                var agenda = dataContext as Agenda;
                 // Data that holds no files (text, say) gives no paths and adds nothing.
                 var filePaths = (string[])e.Data.GetData(DataFormats.FileDrop);
                 if (filePaths != null)
@@ -704,11 +704,11 @@ namespace com.cyvotro.twelve.Windows.App.Controls
         {
             SelectedDocument = null;
 
-            var obj = ((FrameworkElement)sender).DataContext;
+            var dataContext = ((FrameworkElement)sender).DataContext;
 
-            if (obj != null && obj is Agenda)
+            if (dataContext != null && dataContext is Agenda)
             {
-                var agenda = (Agenda)obj;
+                var agenda = (Agenda)dataContext;
                 SelectedDocument = null;
                 if (SelectedAgenda != null && SelectedAgenda.Id == agenda.Id)
                 {
