@@ -124,13 +124,13 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 		{
 			// Unsaved tasks get a negative Id below every existing Id. An empty set or a minimum
 			// of 5 gives -1, and a minimum of -3 gives -4.
-			var Id = TwelveDataLayer.Instance.ProjectTasksSet.Any() ? TwelveDataLayer.Instance.ProjectTasksSet.Min(p=>p.Id) : 0;
-			if(Id > 0)
-				Id = 0;
+			var lowestId = TwelveDataLayer.Instance.ProjectTasksSet.Any() ? TwelveDataLayer.Instance.ProjectTasksSet.Min(p=>p.Id) : 0;
+			if(lowestId > 0)
+				lowestId = 0;
 
-			var t = new ProjectTask
+			var projectTask = new ProjectTask
 			{
-				Id = Id - 1,
+				Id = lowestId - 1,
 				Meeting = Data,
 				IdMeeting = Data.Id,
 				ProjectTaskCommitteeOwner = Data.Committee,
@@ -144,10 +144,10 @@ namespace com.cyvotro.twelve.Windows.App.Controls
 			
 			// Saved before the viewer opens, so the task exists even if the viewer is closed
 			// without further edits.
-			TwelveDataLayer.Instance.ProjectTasksSet.Add(t);
+			TwelveDataLayer.Instance.ProjectTasksSet.Add(projectTask);
 			TwelveDataLayer.Instance.SaveChanges();
 			
-			ProjectTaskViewer.Open(t,
+			ProjectTaskViewer.Open(projectTask,
 			                       true,
 			                       () =>
 			                       {
