@@ -441,8 +441,8 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
                 return;
             }
 
-            var h = (Utility.Extensions.HierarchyNode<Bookmark>) e.NewValue;
-            var bookmark = h.Entity;
+            var node = (Utility.Extensions.HierarchyNode<Bookmark>) e.NewValue;
+            var bookmark = node.Entity;
             DocumentBase document = null;
 
             var viewAnnotations = true;
@@ -511,7 +511,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls.Overview
 
             // Deselecting the node lets a click on the same bookmark register as a new selection
             // change.
-            h.IsSelected = false;
+            node.IsSelected = false;
             e.Handled = true;
         }
 
