@@ -138,29 +138,29 @@ namespace com.cyvotro.twelve.Windows.App.Controls
       // Min, size and max are set together so the dialog cannot grow past the screen again.
       modalWindow.SizeChanged += (object o, SizeChangedEventArgs args) =>
         {
-          var w = (Window)o;
-          var helper = new WindowInteropHelper(w);
+          var window = (Window)o;
+          var helper = new WindowInteropHelper(window);
           var screen = System.Windows.Forms.Screen.FromHandle(helper.Handle);
-          var hwndSource = (HwndSource)PresentationSource.FromVisual(w);
+          var hwndSource = (HwndSource)PresentationSource.FromVisual(window);
           if (hwndSource != null && hwndSource.CompositionTarget != null)
           {
             var matrix = hwndSource.CompositionTarget.TransformToDevice;
 
             var maxWidth = screen.WorkingArea.Width / matrix.M11;
-            if (w.MinWidth > maxWidth || w.Width > maxWidth)
+            if (window.MinWidth > maxWidth || window.Width > maxWidth)
             {
-              w.MinWidth = maxWidth;
-              w.Width = maxWidth;
-              w.MaxWidth = maxWidth;
-              w.Left = screen.WorkingArea.Left / matrix.M11;
+              window.MinWidth = maxWidth;
+              window.Width = maxWidth;
+              window.MaxWidth = maxWidth;
+              window.Left = screen.WorkingArea.Left / matrix.M11;
             }
             var maxHeight = screen.WorkingArea.Height / matrix.M22;
-            if (w.MinHeight > maxHeight || w.Height > maxHeight)
+            if (window.MinHeight > maxHeight || window.Height > maxHeight)
             {
-              w.MinHeight = maxHeight;
-              w.Height = maxHeight;
-              w.MaxHeight = maxHeight;
-              w.Top = screen.WorkingArea.Top / matrix.M22;
+              window.MinHeight = maxHeight;
+              window.Height = maxHeight;
+              window.MaxHeight = maxHeight;
+              window.Top = screen.WorkingArea.Top / matrix.M22;
             }
           }
         };

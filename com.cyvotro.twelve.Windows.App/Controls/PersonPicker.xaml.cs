@@ -91,24 +91,24 @@ namespace com.cyvotro.twelve.Windows.App.Controls
                 // retries.
                 if (presentationSource?.CompositionTarget == null) return;
 
-                var m = presentationSource.CompositionTarget.TransformToDevice;
+                var matrix = presentationSource.CompositionTarget.TransformToDevice;
 
-                var dipWidth = screen.WorkingArea.Width / m.M11;
+                var dipWidth = screen.WorkingArea.Width / matrix.M11;
                 if (window.MinWidth > dipWidth || window.Width > dipWidth)
                 {
                     window.MinWidth = dipWidth;
                     window.Width = dipWidth;
                     window.MaxWidth = dipWidth;
-                    window.Left = screen.WorkingArea.Left / m.M11;
+                    window.Left = screen.WorkingArea.Left / matrix.M11;
                 }
 
-                var dipHeight = screen.WorkingArea.Height / m.M22;
+                var dipHeight = screen.WorkingArea.Height / matrix.M22;
                 if (window.MinHeight > dipHeight || window.Height > dipHeight)
                 {
                     window.MinHeight = dipHeight;
                     window.Height = dipHeight;
                     window.MaxHeight = dipHeight;
-                    window.Top = screen.WorkingArea.Top / m.M22;
+                    window.Top = screen.WorkingArea.Top / matrix.M22;
                 }
             };
 
