@@ -75,7 +75,7 @@ namespace com.cyvotro.twelve.Windows.App
         private bool _init = true;
         private bool _firstOfflineException = true;
         private bool _firstUnavailableException = true;
-        private ModernDialog _inProgessDlg;
+        private ModernDialog _inProgressDlg;
 
         #region Binding Variables
 
@@ -464,7 +464,7 @@ namespace com.cyvotro.twelve.Windows.App
             }
         }
 
-        public bool IsProgess { get; set; }
+        public bool IsProgress { get; set; }
 
         /// <summary>
         /// Shows a single modal, buttonless progress dialog while args.IsRunning is true.
@@ -479,10 +479,10 @@ namespace com.cyvotro.twelve.Windows.App
                     new System.Action(
                         () =>
                             {
-                                if (args.IsRunning && _inProgessDlg == null)
+                                if (args.IsRunning && _inProgressDlg == null)
                                 {
-                                    IsProgess = true;
-                                    _inProgessDlg = new ModernDialog
+                                    IsProgress = true;
+                                    _inProgressDlg = new ModernDialog
                                                         {
                                                             Title = args.Title,
                                                             Owner = this,
@@ -499,15 +499,15 @@ namespace com.cyvotro.twelve.Windows.App
                                                             MaxHeight = 480,
                                                             MaxWidth = 640
                                                         };
-                                    // Modal: this call does not return until _inProgessDlg is
+                                    // Modal: this call does not return until _inProgressDlg is
                                     // closed by the stop branch.
-                                    _inProgessDlg.ShowDialog();
+                                    _inProgressDlg.ShowDialog();
                                 }
-                                else if (!args.IsRunning && _inProgessDlg != null)
+                                else if (!args.IsRunning && _inProgressDlg != null)
                                 {
-                                    _inProgessDlg.Close();
-                                    _inProgessDlg = null;
-                                    IsProgess = false;
+                                    _inProgressDlg.Close();
+                                    _inProgressDlg = null;
+                                    IsProgress = false;
                                 }
                             }));
             }

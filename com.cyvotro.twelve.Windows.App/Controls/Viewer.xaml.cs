@@ -791,7 +791,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
           DocumentBase data = null;
           Dispatcher.Invoke(new System.Action(() =>
           {
-            ParentWindow.IsProgess = true;
+            ParentWindow.IsProgress = true;
             dialog = new ModernDialog
             {
               Title = Translations.MessageTitleDocumentCorrupt,
@@ -822,7 +822,7 @@ namespace com.cyvotro.twelve.Windows.App.Controls
           {
             dialog?.Close();
             dialog = null;
-            ParentWindow.IsProgess = false;
+            ParentWindow.IsProgress = false;
             DataContext = data;
             // The counter is raised before the next load, so each pass through ReloadDocument
             // moves one step closer to the retry limit.
