@@ -1026,13 +1026,13 @@ namespace com.cyvotro.twelve.Windows.App
         }
 
         /// <summary>
-        /// Does nothing unless flag is true, which is not the default. Without an initialised data
+        /// Does nothing unless update is true, which is not the default. Without an initialised data
         /// layer or a current person, the three counters are set to zero.
         /// </summary>
-        public void UpdateCounter(bool flag = false)
+        public void UpdateCounter(bool update = false)
         {
             // flag for updating
-            if (flag == false)
+            if (update == false)
             {
                 return;
             }
