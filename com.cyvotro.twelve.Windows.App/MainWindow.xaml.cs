@@ -1600,10 +1600,10 @@ namespace com.cyvotro.twelve.Windows.App
         /// </summary>
         private void WindowClosing(object sender, CancelEventArgs e)
         {
-            var overviewpages = this.FindChildren<PageBase>();
-            foreach (var overviewpage in overviewpages)
+            var pages = this.FindChildren<PageBase>();
+            foreach (var page in pages)
             {
-                overviewpage.WindowClosing(sender, e);
+                page.WindowClosing(sender, e);
             }
             // Relies on each viewer's Close removing it from Viewers; otherwise this loop would
             // not end.
