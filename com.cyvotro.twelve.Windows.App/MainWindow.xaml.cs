@@ -1305,9 +1305,9 @@ namespace com.cyvotro.twelve.Windows.App
             Application.Current.Resources["SliderThumbBackgroundDragging"] = accentColorBrush;
             Application.Current.Resources["SliderSelectionBorderSliderThumbBorderDragging"] = accentColorBrush;
 
-            var accentColorBrush2 = new SolidColorBrush(accent);
-            accentColorBrush2.Opacity = 0.5;
-            Application.Current.Resources["WindowBorder"] = accentColorBrush2;
+            var windowBorderBrush = new SolidColorBrush(accent);
+            windowBorderBrush.Opacity = 0.5;
+            Application.Current.Resources["WindowBorder"] = windowBorderBrush;
 
             // Override these reources to style the application by the accent text color specified
             Application.Current.Resources["AccentTextColor"] = text;
