@@ -669,7 +669,7 @@ namespace com.cyvotro.twelve.Windows.App
                         dlg.OkButton.IsDefault = true;
                         dlg.CancelButton.Content = Translations.MessageCancel;
                         dlg.Buttons = new[] { dlg.OkButton, dlg.CancelButton };
-                        dlg.Closed += (sender1, args1) =>
+                        dlg.Closed += (o, args) =>
                         {
                             if (dlg.MessageBoxResult != MessageBoxResult.OK)
                             {
@@ -1167,7 +1167,7 @@ namespace com.cyvotro.twelve.Windows.App
             dlg.Buttons = new[] { dlg.OkButton, dlg.CancelButton };
             // Closing rather than Closed, so setting Cancel on failure keeps the dialog open for
             // another attempt with the typed values.
-            dlg.Closing += (sender1, args1) =>
+            dlg.Closing += (o, args) =>
             {
                 if (dlg.MessageBoxResult != MessageBoxResult.OK)
                 {
@@ -1235,7 +1235,7 @@ namespace com.cyvotro.twelve.Windows.App
                             dlg.Title,
                             MessageBoxButton.OK,
                             MessageBoxImage.Error);
-                        args1.Cancel = true;
+                        args.Cancel = true;
                     }
                 }
                 catch (System.Exception ex)
@@ -1246,7 +1246,7 @@ namespace com.cyvotro.twelve.Windows.App
                         dlg.Title,
                         MessageBoxButton.OK,
                         MessageBoxImage.Error);
-                    args1.Cancel = true;
+                    args.Cancel = true;
                 }
             };
             dlg.ShowDialog();
