@@ -1465,29 +1465,29 @@ namespace com.cyvotro.twelve.Windows.App
                 var now = System.DateTime.Now;
                 bool error = false;
                 string file = null;
-                DirectoryInfo d = null;
+                DirectoryInfo folder = null;
                 try
                 {
                     // build zip file
                     var tmp = System.IO.Path.GetTempPath();
                     // A GUID in "N" format is 32 hex digits without dashes, giving a fresh folder
                     // name per run.
-                    d = Directory.CreateDirectory(System.IO.Path.Combine(tmp, System.Guid.NewGuid().ToString("N")));
+                    folder = Directory.CreateDirectory(System.IO.Path.Combine(tmp, System.Guid.NewGuid().ToString("N")));
                     var applog = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), @"cyvotro\twelve\Logs\twelve.log");
                     if (File.Exists(applog))
                     {
-                        var applogcopy = System.IO.Path.Combine(d.FullName, "twelve_app.log");
+                        var applogcopy = System.IO.Path.Combine(folder.FullName, "twelve_app.log");
                         File.Copy(applog, applogcopy);
                     }
                     var servicelog = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetEntryAssembly().Location), "twelve.log");
                     if (File.Exists(servicelog))
                     {
-                        var servicelogcopy = System.IO.Path.Combine(d.FullName, "twelve_service.log");
+                        var servicelogcopy = System.IO.Path.Combine(folder.FullName, "twelve_service.log");
                         File.Copy(servicelog, servicelogcopy);
                     }
                     if (twelve.Windows.Data.TwelveDataLayer.IsInitialized)
                     {
-                        File.WriteAllLines(System.IO.Path.Combine(d.FullName, "twelve_db.log"), twelve.Windows.Data.TwelveDataLayer.Instance.GetAppLogs());
+                        File.WriteAllLines(System.IO.Path.Combine(folder.FullName, "twelve_db.log"), twelve.Windows.Data.TwelveDataLayer.Instance.GetAppLogs());
                     }
                     // Lower-cased, with the tenant, domain and user name joined by underscores.
                     // "hh" is the 12-hour clock, so 14:05:09 appears as 020509.
@@ -1497,7 +1497,7 @@ namespace com.cyvotro.twelve.Windows.App
                         CurrentUser.Instance.Domain,
                         CurrentUser.Instance.Username).ToLower();
                     file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), filename);
-                    ZipFile.CreateFromDirectory(d.FullName, file, CompressionLevel.Optimal, false);
+                    ZipFile.CreateFromDirectory(folder.FullName, file, CompressionLevel.Optimal, false);
 
                     // send to destination
                     string location = null;
@@ -1568,9 +1568,9 @@ namespace com.cyvotro.twelve.Windows.App
                 {
                     // The temp folder and the zip are removed in every case, so nothing is left in
                     // the temp folder after success or failure.
-                    if (d != null && d.Exists)
+                    if (folder != null && folder.Exists)
                     {
-                        d.Delete(true);
+                        folder.Delete(true);
                     }
                     if (!string.IsNullOrWhiteSpace(file) && File.Exists(file))
                     {
