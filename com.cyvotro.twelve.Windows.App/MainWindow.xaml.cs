@@ -662,9 +662,7 @@ namespace com.cyvotro.twelve.Windows.App
                             }
                         };
                         // The original OK command is handed to LoginCommand, which wraps it.
-                        var dlgcommand = dlg.OkButton.Command;
-                        var command = new LoginCommand((Controls.Login)dlg.Content, dlgcommand);
-                        dlg.OkButton.Command = command;
+                        dlg.OkButton.Command = new LoginCommand((Controls.Login)dlg.Content, dlg.OkButton.Command);
                         dlg.OkButton.Content = Translations.MessageOk;
                         dlg.OkButton.IsDefault = true;
                         dlg.CancelButton.Content = Translations.MessageCancel;
@@ -1158,9 +1156,7 @@ namespace com.cyvotro.twelve.Windows.App
                                            window.Top = screen.WorkingArea.Top / m.M22;
                                        }
                                    };
-            var dlgcommand = dlg.OkButton.Command;
-            var command = new LoginCommand((Controls.Login)dlg.Content, dlgcommand);
-            dlg.OkButton.Command = command;
+            dlg.OkButton.Command = new LoginCommand((Controls.Login)dlg.Content, dlg.OkButton.Command);
             dlg.OkButton.Content = Translations.Instance.MessageOk;
             dlg.OkButton.IsDefault = true;
             dlg.CancelButton.Content = Translations.Instance.MessageCancel;
