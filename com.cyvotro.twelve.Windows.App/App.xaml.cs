@@ -117,7 +117,7 @@ namespace com.cyvotro.twelve.Windows.App
         }
         private NotificationServiceCallback _notificationcallback;
 
-        private readonly TimeSpan _maxTimeout = TimeSpan.FromMilliseconds((double)(Int32.MaxValue - 1));
+        private readonly TimeSpan _maxTimeout = TimeSpan.FromMilliseconds(Int32.MaxValue - 1);
         private readonly TimeSpan _minTimeout = TimeSpan.FromMilliseconds(10000);
         private Timer _notificationtimer;
 
