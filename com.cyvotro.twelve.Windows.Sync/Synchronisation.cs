@@ -1861,7 +1861,7 @@ namespace com.cyvotro.twelve.Windows.Sync
 
         private void UpdateDocumentTypeTree()
         {
-            Logger.Instance.Log(Level.Verbose, "Synchronisation.UpdateDocumetTypeTree", "Update Documet Type Tree");
+            Logger.Instance.Log(Level.Verbose, "Synchronisation.UpdateDocumentTypeTree", "Update Documet Type Tree");
             try
             {
                 var documentTypes = TwelveDataLayer.Instance.DocumentTypesSet;
@@ -1875,7 +1875,7 @@ namespace com.cyvotro.twelve.Windows.Sync
             }
             catch (Exception ex)
             {
-                Logger.Instance.Log(Level.Error, "Synchronisation.UpdateDocumetTypeTree", ex, "Update Documet Type Tree Error: {0}.", ex.Message);
+                Logger.Instance.Log(Level.Error, "Synchronisation.UpdateDocumentTypeTree", ex, "Update Documet Type Tree Error: {0}.", ex.Message);
             }
         }
 
